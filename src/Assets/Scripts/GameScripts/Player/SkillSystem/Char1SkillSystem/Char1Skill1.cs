@@ -1,0 +1,35 @@
+using Spine;
+using UnityEngine;
+
+namespace GameScripts
+{
+    public class Char1Skill1 : DamageMessage
+    {
+        private float _currentDelayDmg;
+        private float delayDmg = 1;
+        private void Update()
+        {
+            if (_currentDelayDmg > 0)
+            {
+                _currentDelayDmg -= Time.deltaTime;
+            }
+        }
+
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            if (other.gameObject.layer != 9) return;
+
+            other.GetComponent<EnemyHealth>().TakenDamage(damage);
+        }
+
+        private void OnTriggerStay2D(Collider2D other)
+        {
+            if (_currentDelayDmg > 0) return;
+
+            if (other.gameObject.layer != 9) return;
+
+            _currentDelayDmg = delayDmg;
+            other.GetComponent<EnemyHealth>().TakenDamage(damage);
+        }
+    }
+}

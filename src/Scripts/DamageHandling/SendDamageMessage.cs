@@ -1,0 +1,7 @@
+namespace GameScripts
+{
+    public abstract class SendDamageMessage : DamageMessage
+    {
+        public DamageMessageType messageName;
+    }
+}

@@ -1,0 +1,60 @@
+using System.Collections;
+using UnityEngine.SceneManagement;
+using UnityEngine;
+using CustomMessage;
+
+namespace GameScripts
+{
+    public class LevelPortal : MonoBehaviour
+    {
+        public int nextZone;
+        public float offsetX;
+        private Transform m_Transform;
+        private Transform _camTransform;
+        private float _camSizeX;
+        private bool _inSpawnPos;
+
+        private void Awake()
+        {
+            m_Transform = transform;
+            _camTransform = Camera.main.transform;
+            _camSizeX = Camera.main.orthographicSize * Camera.main.aspect;
+        }
+
+        private void Update()
+        {
+            if (_inSpawnPos)
+            {
+                return;
+            }
+
+            if (m_Transform.position.x < _camTransform.position.x + _camSizeX - offsetX)
+            {
+                _inSpawnPos = true;
+                MessageManager.Broadcast(MessageName.GameStateChange, GameState.ClearStage);
+            }
+        }
+
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            MessageManager.Broadcast(MessageName.GameStateChange, GameState.SwitchStage);
+            QuestManager.modifyPropertyValue(TrackingPropertyName.RunThroughPortalCount, ModifyType.ADD, 1);
+            StartCoroutine(LoadNextScene());
+        }
+
+        private IEnumerator LoadNextScene()
+        {
+            if (PersistentSingleton<AdmobAds>.Instance.IsLoaded())
+            {
+                GameManager.instance.isAdShowing = true;
+				PersistentSingleton<AdmobAds>.Instance.ShowInterstitial();
+			}
+            else
+            {
+                PersistentSingleton<AdmobAds>.Instance.RequestInterstitial();
+            }
+            yield return new WaitForSeconds(0.25f);
+            SceneManager.LoadScene(nextZone);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameScripts
+{
+    public class BaseCharacterTakeDamage : MonoBehaviour
+    {
+        public virtual void TakeDamage(float dmg)
+        {
+        }
+    }
+}

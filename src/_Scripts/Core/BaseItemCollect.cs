@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameScripts
+{
+    public class BaseItemCollect : MonoBehaviour
+    {
+        public virtual void CollectItem(CollectiblesItemType itemType)
+        {
+        }
+    }
+}
