@@ -42,6 +42,24 @@ namespace GameScripts
         public const float magnetEffectDuration = 15f;
         public const float protectByItemDuration = 8f;
 
+        #region Layers
+
+        /// <summary>Physics layers (the value is the layer index: mask = 1 &lt;&lt; value).</summary>
+        public enum Layer
+        {
+            Enemy = 9,
+            Player = 10,
+            Obstacle = 11
+        }
+
+        /// <summary>Sorting layers (the value is the sorting layer's unique id).</summary>
+        public enum SortingLayers
+        {
+            MediumFront = -1361175411
+        }
+
+        #endregion
+
         public static string ConvertTime(float timer)
         {
             if (timer < 0)

@@ -301,7 +301,7 @@ namespace GameScripts
                 playerStatus.ApplyEffect(PlayerEffectType.ProtectBySkill);
             }
 
-            if (skillData.skill1.triggerType == SkillInfo.TriggerType.TriggerBySkill)
+            if (skillData.skill1.triggerType == SkillInfo.TriggerType.TriggerOnUse)
             {
                 AttackSkill1();
             }
@@ -329,7 +329,7 @@ namespace GameScripts
                 playerStatus.ApplyEffect(PlayerEffectType.ProtectBySkill);
             }
 
-            if (skillData.skill2.triggerType == SkillInfo.TriggerType.TriggerBySkill)
+            if (skillData.skill2.triggerType == SkillInfo.TriggerType.TriggerOnUse)
             {
                 AttackSkill2();
             }

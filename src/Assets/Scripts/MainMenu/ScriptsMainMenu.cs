@@ -1,0 +1,4 @@
+// The menu scripts' namespace (PanelShop and PanelStartGameShop import it).
+namespace Scripts.MainMenu
+{
+}

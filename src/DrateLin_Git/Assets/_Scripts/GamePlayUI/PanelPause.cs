@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameScripts
+{
+    public class PanelPause : MonoBehaviour
+    {
+        public void OnShow()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameScripts
+{
+    public class UIQuestInfo : MonoBehaviour
+    {
+        public void ResetValue()
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameScripts
+{
+    public class PanelMainMenu : BasePanelUI
+    {
+    }
+}

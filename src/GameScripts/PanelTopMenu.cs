@@ -1,0 +1,9 @@
+namespace GameScripts
+{
+    public class PanelTopMenu : BasePanelUI
+    {
+        public void MoveToMainMenu()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameScripts
+{
+    public class PanelUpgrade : BasePanelUI
+    {
+        public PlayerUpgradeInfo[] listPlayerInfo;
+    }
+}

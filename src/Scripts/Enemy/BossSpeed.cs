@@ -1,0 +1,9 @@
+using System;
+
+namespace GameScripts
+{
+    [Serializable]
+    public class BossSpeed
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace GameScripts
+{
+    [Serializable]
+    public class BaseSkillInfo
+    {
+        public int damage;
+        public int upgradeNumber;
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameScripts
+{
+    public class WorgenSkillSystem : SkillSystem
+    {
+        public void OnFeastDespawn()
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace GameUtils
+{
+    /// <summary>
+    /// The size of a piece of level (ground, platform, background), set in the inspector.
+    /// </summary>
+    public class ObjectBounds : MonoBehaviour
+    {
+        #region Variables
+
+        public Vector2 size;
+
+        private Transform _transform;
+
+        #endregion
+
+        #region Properties
+
+        // Cached on first use: the object may start inactive (no Awake yet) when others place it.
+        public Transform m_Transform
+        {
+            get
+            {
+                if (_transform == null)
+                {
+                    _transform = transform;
+                }
+
+                return _transform;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for Spine-Unity's SkeletonDataAsset (Spine.Unity): the asset that holds a
+// skeleton's data. Here the host or scene builder registers the animations an exported
+// skeleton would hold: AddAnimation(name, duration, (eventName, time)...).
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class SkeletonDataAsset : ScriptableObject
+    {
+        private SkeletonData _skeletonData;
+
+        public SkeletonData GetSkeletonData(bool quiet)
+        {
+            if (_skeletonData == null)
+            {
+                _skeletonData = new SkeletonData();
+            }
+            return _skeletonData;
+        }
+
+        /// <summary>Host hook: registers an animation with its duration (seconds) and its events (name, time in seconds).</summary>
+        public Animation AddAnimation(string name, float duration, params (string name, float time)[] events)
+        {
+            return GetSkeletonData(true).AddAnimation(name, duration, events);
+        }
+    }
+}

@@ -1,0 +1,199 @@
+// Stand-in for Unity's rendering and audio components. Nothing is drawn or heard: each keeps
+// what the game sets (sprites, colours, sorting, particle play state, audio play state) so the
+// game's code runs and what it asked for can be read back. Art is a blank placeholder.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        public static Sprite Placeholder(string name) => new Sprite { name = name };
+    }
+
+    public class Texture : Object
+    {
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
+        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+
+        public Color color = Color.white;
+        public Vector2 GetTextureOffset(string name) => _offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
+        public void SetTextureOffset(string name, Vector2 value) => _offsets[name] = value;
+        public void SetFloat(string name, float value) => _floats[name] = value;
+        public float GetFloat(string name) => _floats.TryGetValue(name, out var v) ? v : 0f;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public int sortingLayerID;
+        public string sortingLayerName = "Default";
+        public Material sharedMaterial = new Material();
+        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+        public Vector2 size = Vector2.one;
+    }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] _positions = new Vector3[2];
+        public float widthMultiplier = 1f;
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public Color startColor = Color.white;
+        public Color endColor = Color.white;
+
+        public int positionCount
+        {
+            get { return _positions.Length; }
+            set { Array.Resize(ref _positions, value); }
+        }
+
+        public void SetPosition(int index, Vector3 position) => _positions[index] = position;
+        public Vector3 GetPosition(int index) => _positions[index];
+        public void SetPositions(Vector3[] positions) => _positions = (Vector3[])positions.Clone();
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        public float time = 1f;
+        public bool emitting = true;
+        public void Clear() { }
+    }
+
+    public enum ParticleSystemSimulationSpace { Local, World, Custom }
+
+    public class ParticleSystem : Component
+    {
+        bool _playing;
+        internal ParticleSystemSimulationSpace simulationSpace;
+        internal Transform customSimulationSpace;
+
+        public bool isPlaying => _playing && gameObject.activeInHierarchy;
+        public bool playOnAwake = true;
+        public MainModule main => new MainModule(this);
+
+        public void Play() { _playing = true; }
+        public void Play(bool withChildren) { Play(); }
+        public void Stop() { _playing = false; }
+        public void Stop(bool withChildren) { Stop(); }
+        public void Clear() { }
+        public void Emit(int count) { }
+
+        public struct MainModule
+        {
+            readonly ParticleSystem _system;
+            internal MainModule(ParticleSystem system) { _system = system; }
+            public ParticleSystemSimulationSpace simulationSpace { get { return _system.simulationSpace; } set { _system.simulationSpace = value; } }
+            public Transform customSimulationSpace { get { return _system.customSimulationSpace; } set { _system.customSimulationSpace = value; } }
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public bool orthographic = true;
+        public float aspect = 16f / 9f;
+        public Color backgroundColor = Color.black;
+
+        /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in Engine.FindObjects(typeof(Camera)))
+                    if (c.enabled && c.CompareTag("MainCamera"))
+                        return c;
+                return null;
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3((p.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect, (p.y / Screen.height - 0.5f) * 2f * orthographicSize, p.z);
+        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(((p.x - transform.position.x) / (2f * orthographicSize * aspect) + 0.5f) * Screen.width, ((p.y - transform.position.y) / (2f * orthographicSize) + 0.5f) * Screen.height, p.z);
+    }
+
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+        public static AudioClip Placeholder(string name, float length = 1f) => new AudioClip { name = name, length = length };
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool _playing;
+        bool _paused;
+        float _time;
+
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+
+        /// <summary>The clips started with PlayOneShot, newest last (nothing is heard here).</summary>
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
+        public bool isPlaying => _playing && !_paused && gameObject.activeInHierarchy;
+        public float time => _time;
+
+        public void Play() { _playing = clip != null; _paused = false; _time = 0f; }
+        public void Stop() { _playing = false; _paused = false; _time = 0f; }
+        public void Pause() { _paused = true; }
+        public void UnPause() { _paused = false; }
+        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShots.Add(clip); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
+
+        void Update()
+        {
+            if (!_playing || _paused || AudioListener.pause)
+                return;
+            _time += Time.unscaledDeltaTime;
+            if (_time >= clip.length)
+            {
+                if (loop)
+                    _time %= Math.Max(clip.length, 1e-3f);
+                else
+                    Stop();
+            }
+        }
+
+        internal override Component CloneInto(GameObject target)
+        {
+            var copy = (AudioSource)Activator.CreateInstance(typeof(AudioSource), true);
+            copy._gameObject = target;
+            copy.clip = clip;
+            copy.volume = volume;
+            copy.pitch = pitch;
+            copy.loop = loop;
+            copy.mute = mute;
+            copy.SetEnabledSilently(enabled);
+            return copy;
+        }
+    }
+
+    public static class AudioListener
+    {
+        public static bool pause { get; set; }
+        public static float volume { get; set; } = 1f;
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
+    }
+}
