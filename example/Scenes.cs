@@ -10,6 +10,8 @@ namespace Example
         public static void RegisterAll()
         {
             Host.RegisterScene(0, "MainMenu", MainMenu);
+            Host.RegisterScene(1, "LoadingScene", Loading);
+            Host.RegisterScene(2, "LoadingStory", Story);
         }
     }
 }

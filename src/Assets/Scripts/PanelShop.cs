@@ -56,6 +56,7 @@ namespace GameScripts
             btWatchAds.onClick.AddListener(OnClickWatchAds);
             btBack.onClick.AddListener(OnClickBack);
             btAddMoney.onClick.AddListener(Show);
+            btRestore.onClick.AddListener(OnClickRestore);
 
             //Check if user completed purchased
             if (PlayerPrefManager.GetRemoveAds())

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI and UnityEngine.Events: Graphic, Image, Text, Selectable, Button,
-// Toggle, Slider, Canvas, CanvasGroup and UnityEvent. Nothing is drawn; a click, a toggle or a
+// Toggle, ToggleGroup, Slider, Canvas, CanvasGroup and UnityEvent. Nothing is drawn; a click, a toggle or a
 // slide that the host hands in fires the same events Unity's would.
 using System;
 using System.Collections.Generic;
@@ -141,6 +141,7 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
         [SerializeField] bool m_IsOn;
 
         public bool isOn
@@ -151,8 +152,40 @@ namespace UnityEngine.UI
                 if (m_IsOn == value)
                     return;
                 m_IsOn = value;
-                onValueChanged.Invoke(value);
+                if (group != null && group.isActiveAndEnabled && isActiveAndEnabled)
+                {
+                    // As Unity: the last toggle on in a group that does not allow switching off stays on.
+                    if (!m_IsOn && !group.allowSwitchOff && !group.AnyTogglesOn())
+                    {
+                        m_IsOn = true;
+                        return;
+                    }
+                    if (m_IsOn)
+                        group.NotifyToggleOn(this);
+                }
+                onValueChanged.Invoke(m_IsOn);
             }
+        }
+    }
+
+    /// <summary>The enabled toggles naming this group: turning one on turns the others off.</summary>
+    public class ToggleGroup : MonoBehaviour
+    {
+        public bool allowSwitchOff;
+
+        public bool AnyTogglesOn()
+        {
+            foreach (var t in FindObjectsOfType<Toggle>())
+                if (t.group == this && t.isOn)
+                    return true;
+            return false;
+        }
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (var t in FindObjectsOfType<Toggle>())
+                if (t.group == this && t != toggle)
+                    t.isOn = false;
         }
     }
 

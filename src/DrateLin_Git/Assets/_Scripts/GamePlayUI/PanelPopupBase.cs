@@ -19,16 +19,28 @@ namespace GameScripts
         {
         }
 
+        protected virtual void Update()
+        {
+            if (isShowing && Input.GetKeyDown(KeyCode.Escape))
+            {
+                BackButtonClosePopup();
+            }
+        }
+
         #endregion
 
         #region Show / Hide
 
         protected virtual void OnShow()
         {
+            isShowing = true;
+            PopupController.isShowing = true;
+            gameObject.SetActive(true);
         }
 
         protected virtual void OnHide()
         {
+            isShowing = false;
         }
 
         protected virtual void OnCompleteShow()
@@ -37,10 +49,14 @@ namespace GameScripts
 
         protected virtual void OnCompleteHide()
         {
+            gameObject.SetActive(false);
+            PopupController.isShowing = false;
+            PopupController.ShowNextPopup();
         }
 
         protected virtual void BackButtonClosePopup()
         {
+            OnHide();
         }
 
         #endregion
