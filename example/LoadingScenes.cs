@@ -19,6 +19,8 @@ namespace Example
         public static void Story()
         {
             MainCamera();
+            // The run's controller, kept across the zones: LoadingStory sets the zone it starts at.
+            Make<GameController>("GameController");
             var canvas = UIObject("Canvas", null).transform;
             var story = canvas.gameObject.AddComponent<LoadingStory>();
             story.story1 = Text("txtStory1", canvas, "Long ago, the stickmen lived in peace...").gameObject;
