@@ -252,7 +252,7 @@ namespace Tests
             // Back from the tutorial zone.
             GameManager.instance.tutorialStep = TutorialStep.OpenShop;
             Host.LoadScene(0);
-            Do("wait 0.1", "click btTapToPlay", "wait 2.5");
+            Do("wait 1");
             tut = Ui.pnlTutorial;
             Assert.Equal(1, tut.currentTutIndex);
             Do("click btAddMoney", "wait 1");

@@ -53,6 +53,7 @@ namespace GameScripts
                 return;
 
             AudioController.SoundClickButton();
+            GameManager.instance.isPlayOnce = true;
             pnlSetting.SaveValue();
             MainMenuUIController.instance.MoveFromTopToMainMenu();
         }
