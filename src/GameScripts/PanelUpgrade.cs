@@ -43,6 +43,7 @@ namespace GameScripts
         public Text[] listTxtPrice;
 
         private PlayerUpgradeInfo _currentInfo;
+        private bool _isShopShowing;
 
         #region MonoBehaviour callbacks
 
@@ -74,7 +75,10 @@ namespace GameScripts
 
         private void Update()
         {
-            if (MainMenuUIController.instance.isUpgradeMenuShowing && !MainMenuUIController.instance.isShopShowing)
+            // The shop over this panel takes the back key, also in the frame it closes.
+            bool isShopShowing = _isShopShowing || MainMenuUIController.instance.isShopShowing;
+            _isShopShowing = MainMenuUIController.instance.isShopShowing;
+            if (MainMenuUIController.instance.isUpgradeMenuShowing && !isShopShowing)
             {
                 if (!PopupController.isShowing && Input.GetKeyDown(KeyCode.Escape))
                 {
