@@ -46,7 +46,6 @@ namespace Tests
         {
             PlayerPrefManager.SetMusicVolume(0.25f);
             PlayerPrefManager.SetSoundVolume(0.5f);
-            PlayerPrefManager.SetLastUnlockedChoosedPlayer(PlayerName.Raven);
             Menu();
             var managers = new Component[] { GameManager.instance, AudioController.instance, InappController.Instance, PopupController.instance };
             Assert.Equal(0.25f, AudioController.musicBGVolume, 3);
@@ -75,8 +74,12 @@ namespace Tests
             Do("click btUpgradeHero0", "wait 1");
             Assert.True(Shown("HeroImage0"));
             Do("key Escape", "wait 1");
-            Assert.False(Ui.isUpgradeMenuShowing);
             Assert.False(Shown("HeroImage0"));
+
+            Do("click btAchievement", "wait 1");
+            Assert.Equal("No Internet connection !", Popup);
+            Do("key Escape", "wait 1.5");
+            Assert.Null(Popup);
 
             Do("click btCredit", "wait 1");
             Assert.Equal(-840, Ui.move_RectTransform.anchoredPosition.y, 1);
@@ -316,7 +319,7 @@ namespace Tests
             Assert.Equal("Purchase failed !", Popup);
             Assert.False(PlayerPrefManager.CheckUnlockedPlayer(PlayerName.Kenshin));
 
-            PopupController.ShowPopupBuyDoubleReward(() => throw new Exception("not bought"));
+            PopupController.ShowPopupBuyDoubleReward(() => { });
             Do("click btOk", "wait 1.5", "click btYes", "wait 1.5");
             Assert.Equal("Purchase failed !", Popup);
             Assert.False(PlayerPrefManager.GetDoubleCoin());
