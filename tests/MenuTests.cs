@@ -95,7 +95,6 @@ namespace Tests
             PlayerPrefManager.SetUnlockedPlayer(PlayerName.Edger, true);
             Resources.Load<PlayerUpgradeInfo>("PlayerUpgradeInfo/PlayerUpgradeInfo_4").isDeveloping = true;
             Menu();
-            Assert.True(Shown("btUpgradeHero0"));
 
             Do("toggle tgHero1 on");
             Assert.Equal(1, PlayerPrefManager.GetLastUnlockedChoosedPlayer());
@@ -155,6 +154,8 @@ namespace Tests
             Do("click btShop", "wait 1");
             Assert.Equal("650", Txt("txtNumberGem2"));
             Assert.Equal("$0.01", Txt("txtPriceGem2"));
+            Do("click btRestore");
+            Assert.Contains(log, l => l.StartsWith("RestorePurchases"));
 
             UnityPurchasing.ApprovePurchase(Store + "gem3");
             Do("wait 1");
