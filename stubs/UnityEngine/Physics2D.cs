@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics: box and circle colliders placed by their transforms,
 // overlap and box-cast queries over enabled colliders of active objects by layer mask,
-// Rigidbody2D moving by its velocity (with gravity), trigger messages. No contact solving.
+// Rigidbody2D moving by its velocity (with gravity), trigger messages. The only contact solved:
+// a dynamic body coming down onto a solid collider without a body stops on its top.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace UnityEngine
         public float mass = 1f;
         public float angularVelocity;
         public RigidbodyType2D bodyType;
+        internal float lastBottom = float.NegativeInfinity;
 
         public bool isKinematic
         {
@@ -140,9 +142,12 @@ namespace UnityEngine
             {
                 if (!body.simulated || body.bodyType == RigidbodyType2D.Static)
                     continue;
+                float before = Bottom(body);
                 if (body.bodyType == RigidbodyType2D.Dynamic)
                     body.velocity += gravity * body.gravityScale * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
+                if (body.bodyType == RigidbodyType2D.Dynamic)
+                    Land(body, Math.Max(before, body.lastBottom));
             }
             var all = Colliders(-1).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -162,6 +167,32 @@ namespace UnityEngine
                     Send(pair.Item1, pair.Item2, "OnTriggerExit2D");
             _touching.Clear();
             _touching.UnionWith(now);
+        }
+
+        static float Bottom(Rigidbody2D body)
+        {
+            var own = body.GetComponent<Collider2D>();
+            return own == null ? float.NegativeInfinity : own.Center.y - own.HalfExtents.y;
+        }
+
+        /// <summary>A dynamic body coming down through the top of a solid collider without a body of its own stops on that top.</summary>
+        static void Land(Rigidbody2D body, float from)
+        {
+            var own = body.GetComponent<Collider2D>();
+            if (own == null || own.isTrigger || !own.enabled)
+                return;
+            float bottom = Bottom(body);
+            if (body.velocity.y <= 0f)
+                foreach (var c in Colliders(-1))
+                {
+                    float top = c.Center.y + c.HalfExtents.y;
+                    if (c.isTrigger || c.attachedRigidbody != null || bottom >= top || from < top - 1e-3f || Math.Abs(c.Center.x - own.Center.x) > c.HalfExtents.x + own.HalfExtents.x)
+                        continue;
+                    body.transform.position += new Vector3(0f, top - bottom, 0f);
+                    body.velocity = new Vector2(body.velocity.x, 0f);
+                    bottom = top;
+                }
+            body.lastBottom = bottom;
         }
 
         static void Send(Collider2D a, Collider2D b, string message)

@@ -22,7 +22,10 @@ namespace CustomPool
         HorseManBossSkill1,
         LilithSkill1,
         LilithSkill2,
-        SoulBox
+        SoulBox,
+        Coin,
+        Magnet,
+        Shield
     }
 
     /// <summary>

@@ -1,9 +1,11 @@
+using CustomMessage;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace GameScripts
 {
     /// <summary>
-    /// The run in progress: its player, speed, zone and score.
+    /// The run in progress: its player, speed, zone and score. Kept across the zones of a run.
     /// </summary>
     public class GameController : MonoBehaviour
     {
@@ -16,10 +18,32 @@ namespace GameScripts
         public float gameSpeed { get; set; }
         public float metterRun { get; set; }
 
-        public int combo { get; set; }
+        public int combo
+        {
+            get { return _combo; }
+            set
+            {
+                _combo = value;
+                if (_combo > comboCount)
+                {
+                    comboCount = _combo;
+                }
+
+                if (_combo > 0)
+                {
+                    GamePlayUIController.instance.pnlGamePlay.SetCombo(_combo);
+                }
+            }
+        }
+
         public int comboCount { get; set; }
         public int coinCount { get; set; }
-        public int totalCollectedCoin { get; set; }
+
+        public int totalCollectedCoin
+        {
+            get { return PlayerPrefManager.GetDoubleCoin() ? coinCount * 2 : coinCount; }
+        }
+
         public int trapKillCount { get; set; }
         public int unitKillCount { get; set; }
         public int bossKillCount { get; set; }
@@ -35,25 +59,158 @@ namespace GameScripts
 
         public PlayerController player;
 
+        private int _combo;
+        private bool _isRunning;
+        private bool _isSwitchStage;
+        private bool _isExitGame;
+        private bool _isCoinBanked;
+
+        #endregion
+
+        #region MonoBehaviour callbacks
+
+        private void Awake()
+        {
+            if (instance)
+            {
+                DestroyImmediate(gameObject);
+                return;
+            }
+
+            instance = this;
+            DontDestroyOnLoad(gameObject);
+
+            isStartLevel = true;
+            ResetValue();
+
+            MessageManager.AddListener<GameState>(MessageName.GameStateChange, OnGameStateChange);
+            SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        private void OnDestroy()
+        {
+            MessageManager.RemoveListener<GameState>(MessageName.GameStateChange, OnGameStateChange);
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
+
+        private void Update()
+        {
+            if (_isRunning)
+            {
+                metterRun += player.currentSpeed * Time.deltaTime;
+            }
+        }
+
         #endregion
 
         #region Public Method
 
         public int GetTotalScore()
         {
-            return 0;
+            return unitKillCount * GameConstant.scorePerUnitKill
+                   + comboCount * GameConstant.scorePerCombo
+                   + (int)metterRun * GameConstant.scorePerMetterRun
+                   + trapKillCount * GameConstant.scorePerTrapDestroy
+                   + bossKillCount * GameConstant.scorePerBossKill;
         }
 
         public void RestartGame()
         {
+            SaveRunData();
+            ResetValue();
+            level = 0;
+            isStartLevel = true;
+            Time.timeScale = 1f;
+
+            MessageManager.Broadcast(MessageName.GameStateChange, GameState.GameRestart);
+            GamePlayUIController.instance.ResetValue();
+            SceneManager.LoadScene((int)ScenesName.Zone1);
         }
 
+        // Back to the main menu; once it is loaded, the run's objects go.
         public void ExitGame()
         {
+            _isExitGame = true;
+            SceneManager.LoadScene((int)ScenesName.MainMenu);
         }
 
         public void EndGame()
         {
+            SaveRunData();
+            Time.timeScale = 1f;
+
+            CameraController.instance.DestroyObject();
+            GamePlayUIController.instance.DestroyObject();
+            Destroy(gameObject);
+        }
+
+        #endregion
+
+        #region Private Method
+
+        private void ResetValue()
+        {
+            gameSpeed = GameConstant.startGameSpeed;
+            metterRun = 0;
+            _combo = 0;
+            comboCount = 0;
+            coinCount = 0;
+            trapKillCount = 0;
+            unitKillCount = 0;
+            bossKillCount = 0;
+            rebornCount = 0;
+            rebornByCoin = 0;
+            rebornByAds = 0;
+            rebornBySoul = 0;
+            _isRunning = false;
+            _isCoinBanked = false;
+        }
+
+        // The run's coins go to the player's coins once; the quests' progress is saved.
+        private void SaveRunData()
+        {
+            if (!_isCoinBanked)
+            {
+                _isCoinBanked = true;
+                PlayerPrefManager.SetCoin(PlayerPrefManager.GetCoin() + totalCollectedCoin);
+            }
+
+            QuestManager.instance.SaveData();
+        }
+
+        private void OnGameStateChange(GameState gameState)
+        {
+            switch (gameState)
+            {
+                case GameState.GameStart:
+                    _isRunning = true;
+                    break;
+                case GameState.PlayerReborn:
+                    _isRunning = true;
+                    rebornCount++;
+                    break;
+                case GameState.PlayerDie:
+                case GameState.GameRestart:
+                    _isRunning = false;
+                    break;
+                case GameState.SwitchStage:
+                    _isSwitchStage = true;
+                    break;
+            }
+        }
+
+        // A portal took the player on: the zone loaded is the next level.
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            if (_isExitGame)
+            {
+                EndGame();
+            }
+            else if (_isSwitchStage)
+            {
+                _isSwitchStage = false;
+                level++;
+            }
         }
 
         #endregion

@@ -34,6 +34,10 @@ public enum CompleteType
 
 public enum QuestName
 {
+    Jumper,
+    CoinCollector,
+    PortalRunner,
+    BossHunter
 }
 
 public delegate void ModifyPropertyValue(TrackingPropertyName propertyName, ModifyType modifyType, int value);

@@ -1,0 +1,42 @@
+using CustomPool;
+using UnityEngine;
+
+namespace GameScripts
+{
+    /// <summary>
+    /// A pooled pickup (coin, health, magnet, shield): on contact it hands its item to the collector
+    /// it touched (the player's BaseItemCollect) and goes back to its pool.
+    /// </summary>
+    public class CollectibleItem : MonoBehaviour
+    {
+        #region Variables
+
+        public CollectiblesItemType itemType;
+        public PoolKey poolKey;
+
+        private Transform m_Transform;
+
+        #endregion
+
+        #region MonoBehaviour callbacks
+
+        private void Awake()
+        {
+            m_Transform = transform;
+        }
+
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            BaseItemCollect itemCollect = other.GetComponentInParent<BaseItemCollect>();
+            if (itemCollect == null)
+            {
+                return;
+            }
+
+            itemCollect.CollectItem(itemType);
+            PoolManager.GetPool(PoolName.PoolItem).Despawn(poolKey, m_Transform);
+        }
+
+        #endregion
+    }
+}
