@@ -1,7 +1,7 @@
 // The zones: the tutorial zone (8), Zone1 (3) and the zones its portals lead to (4, 5, 6), as
 // their scene files hold them. Each zone holds the run's objects kept across zones (GameController
-// with the player and QuestManager, the camera rig, the HUD: copies made when they already exist
-// remove themselves) and its own level: input, music, pools, ground, parallax, LevelManager with
+// with the input, the player and QuestManager, the camera rig, the HUD: copies made when they
+// already exist remove themselves) and its own level: music, pools, ground, parallax, LevelManager with
 // its waves, platforms and items, the portals.
 using System;
 using System.Linq;
@@ -28,7 +28,6 @@ namespace Example
         {
             var data = Object.Instantiate(Resources.Load<ZoneData>("Zones/" + name));
             RunObjects();
-            Make<InputController>("InputController");
             Make<MusicPlay>("Music").listAudio = Clips(data.music);
             Pools();
             Ground();
@@ -66,10 +65,11 @@ namespace Example
         /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss). None yet.</summary>
         static GameObject Boss(string zone) => null;
 
-        /// <summary>What a run keeps across its zones: GameController with the player and QuestManager, the camera rig, the HUD.</summary>
+        /// <summary>What a run keeps across its zones: GameController with the input, the player and QuestManager, the camera rig, the HUD.</summary>
         public static void RunObjects()
         {
             var game = Make<GameController>("GameController");
+            Make<InputController>("InputController", game.transform);
             game.player = Player(GameManager.instance.playingCharacter, game.transform);
             var quests = Object.Instantiate(Resources.Load<QuestData>("Quests"));
             var questManager = Make<QuestManager>("QuestManager", game.transform);
