@@ -1,6 +1,6 @@
 // The zones: the tutorial zone (8), Zone1 (3) and the zones its portals lead to (4, 5, 6), as
 // their scene files hold them. Each zone holds the run's objects kept across zones (GameController
-// with the input, the player and QuestManager, the camera rig, the HUD: copies made when they
+// with the input, the player and QuestManager; the camera rig; the HUD: copies made when they
 // already exist remove themselves) and its own level: music, pools, ground, parallax, LevelManager with
 // its waves, platforms and items, the portals.
 using System;
@@ -27,7 +27,8 @@ namespace Example
         static void Zone(string name)
         {
             var data = Object.Instantiate(Resources.Load<ZoneData>("Zones/" + name));
-            RunObjects();
+            Run();
+            CameraAndHud();
             Make<MusicPlay>("Music").listAudio = Clips(data.music);
             Pools();
             Ground();
@@ -65,8 +66,12 @@ namespace Example
         /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss). None yet.</summary>
         static GameObject Boss(string zone) => null;
 
-        /// <summary>What a run keeps across its zones: GameController with the input, the player and QuestManager, the camera rig, the HUD.</summary>
-        public static void RunObjects()
+        /// <summary>
+        /// The run's controller with the input, the player of the hero being played and QuestManager,
+        /// kept across the zones of a run. The scene a run starts from (LoadingStory) holds it, as
+        /// each zone does: the copy made when one already exists removes itself.
+        /// </summary>
+        public static GameController Run()
         {
             var game = Make<GameController>("GameController");
             Make<InputController>("InputController", game.transform);
@@ -75,7 +80,12 @@ namespace Example
             var questManager = Make<QuestManager>("QuestManager", game.transform);
             questManager.listTotalValueTracking = quests.listTotalValueTracking;
             questManager.listQuest = quests.listQuest;
+            return game;
+        }
 
+        /// <summary>The camera rig and the HUD, kept across the zones too.</summary>
+        static void CameraAndHud()
+        {
             var rig = Make<CameraController>("CameraRig");
             rig.soundPlay = rig.gameObject.AddComponent<SoundPlay>();
             rig.soundPlay.listAudio = Clips("Earthquake");
