@@ -9,12 +9,12 @@ namespace Example
     {
         public static void RegisterAll()
         {
-            Host.RegisterScene(0, "MainMenu", MainMenu);
             Host.RegisterScene(3, "Zone1", Zone1);
             Host.RegisterScene(4, "Zone2", Zone2);
             Host.RegisterScene(5, "Zone3", Zone3);
             Host.RegisterScene(6, "Zone4", Zone4);
             Host.RegisterScene(8, "TutorialZone", TutorialZone);
+            Host.RegisterScene(0, "MainMenu", MainMenu);
         }
     }
 }
