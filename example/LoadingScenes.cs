@@ -20,7 +20,7 @@ namespace Example
         {
             MainCamera();
             // The run's controller, kept across the zones: LoadingStory sets the zone it starts at.
-            Make<GameController>("GameController");
+            Run();
             var canvas = UIObject("Canvas", null).transform;
             var story = canvas.gameObject.AddComponent<LoadingStory>();
             story.story1 = Text("txtStory1", canvas, "Long ago, the stickmen lived in peace...").gameObject;
