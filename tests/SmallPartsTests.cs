@@ -63,6 +63,8 @@ namespace Tests
 
             Assert.Null(reported);
             Assert.False(Social.localUser.authenticated);
+            Assert.Equal("No Internet connection !", Example.Commands.Find("txtPopupContent").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Single(log, l => l == "Popup: No Internet connection !");
         }
 
         #endregion

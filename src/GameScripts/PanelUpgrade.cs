@@ -236,7 +236,7 @@ namespace GameScripts
 
         private void OnBuySuccess(Product product)
         {
-            if (_currentInfo == null || PlayerPrefManager.CheckUnlockedPlayer(_currentInfo.heroName))
+            if (_currentInfo == null)
                 return;
 
             string inAppId = InappController.Instance.shopConfig.GetNonComsumableInAppId(_currentInfo.purchaseName);

@@ -3,7 +3,9 @@
 // store: Initialize answers the listener's OnInitialized at once with the builder's products;
 // every purchase is declined (OnPurchaseFailed with PaymentDeclined, nothing paid) and no
 // product has a receipt. Only a test's call to UnityPurchasing.ApprovePurchase delivers a
-// purchase (ProcessPurchase). Host.onReset forgets the store.
+// purchase (ProcessPurchase). A test may set another answer to a purchase with SetPurchaseAnswer
+// (another failure reason, or the purchase left open for its ApprovePurchase). Host.onReset
+// forgets the store and puts the answer back to PaymentDeclined.
 using System;
 using System.Collections.Generic;
 
@@ -46,10 +48,24 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         private static StoreController _controller;
+        private static PurchaseFailureReason? _purchaseAnswer = PurchaseFailureReason.PaymentDeclined;
 
         static UnityPurchasing()
         {
-            Host.onReset += () => _controller = null;
+            Host.onReset += () =>
+            {
+                _controller = null;
+                _purchaseAnswer = PurchaseFailureReason.PaymentDeclined;
+            };
+        }
+
+        /// <summary>
+        /// Test hook: how the store answers every purchase from now on: a failure with this reason,
+        /// or (null) nothing, the purchase left open until the test's ApprovePurchase.
+        /// </summary>
+        public static void SetPurchaseAnswer(PurchaseFailureReason? answer)
+        {
+            _purchaseAnswer = answer;
         }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -100,8 +116,13 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
+                if (_purchaseAnswer == null)
+                {
+                    Debug.Log("Purchasing: purchase of " + product.definition.id + " waits for the test's approval");
+                    return;
+                }
                 Debug.Log("Purchasing: purchase of " + (product != null ? product.definition.id : "null") + " declined (no store)");
-                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                listener.OnPurchaseFailed(product, _purchaseAnswer.Value);
             }
         }
 
