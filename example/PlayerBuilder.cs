@@ -59,6 +59,7 @@ namespace Example
             items.playerHealth = health;
             items.playerSound = sound;
             items.ptsEfxCollectItem = Make<ParticleSystem>("EfxCollectItem", go.transform);
+            Hero(hero, player, parent);
             return player;
         }
 

@@ -500,7 +500,7 @@ namespace UnityEngine
         /// <summary>Unloads the scene's objects (all but DontDestroyOnLoad ones) and builds the next.</summary>
         internal static void LoadScene(int buildIndex)
         {
-            foreach (var go in objects.Where(o => o.transform.parent == null && !o.dontDestroyOnLoad).ToArray())
+            foreach (var go in objects.Where(o => o.transform.parent == null && !o.dontDestroyOnLoad && !o.isPrefab).ToArray())
                 DestroyNow(go);
             _pendingDestroy.Clear();
             building = true;

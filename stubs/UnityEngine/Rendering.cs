@@ -83,11 +83,14 @@ namespace UnityEngine
         internal ParticleSystemSimulationSpace simulationSpace;
         internal Transform customSimulationSpace;
 
-        public bool isPlaying => _playing && gameObject.activeInHierarchy;
+        public bool isPlaying => _playing && gameObject.activeInHierarchy && (loop || Time.time - _playTime < duration);
         public bool playOnAwake = true;
+        internal bool loop = true;
+        internal float duration = 5f;
+        float _playTime;
         public MainModule main => new MainModule(this);
 
-        public void Play() { _playing = true; }
+        public void Play() { _playing = true; _playTime = Time.time; }
         public void Play(bool withChildren) { Play(); }
         public void Stop() { _playing = false; }
         public void Stop(bool withChildren) { Stop(); }
@@ -100,6 +103,8 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { _system = system; }
             public ParticleSystemSimulationSpace simulationSpace { get { return _system.simulationSpace; } set { _system.simulationSpace = value; } }
             public Transform customSimulationSpace { get { return _system.customSimulationSpace; } set { _system.customSimulationSpace = value; } }
+            public bool loop { get { return _system.loop; } set { _system.loop = value; } }
+            public float duration { get { return _system.duration; } set { _system.duration = value; } }
         }
     }
 
