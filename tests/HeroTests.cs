@@ -70,10 +70,11 @@ namespace Tests
             string bt = "btSkill" + index;
             float duration = index == 1 ? system.skillData.skill1.duration : system.skillData.skill2.duration;
             Assert.True(Bt(bt).interactable);
+            float start = Time.time;
             Do("click " + bt, $"wait {after}");
             Assert.False(Bt(bt).interactable);
             Assert.True(shows());
-            Do($"wait {duration - after - 0.2f}");
+            Do($"wait {start + duration - 0.2f - Time.time}");
             Assert.False(endSkillEfx.activeSelf);
             Do("wait 0.3");
             Assert.True(endSkillEfx.activeSelf);
@@ -143,7 +144,12 @@ namespace Tests
         {
             Play(PlayerName.Worgen);
             var worgen = (WorgenSkillSystem)system;
-            Skill(1, () => worgen.skill1Rage.enabled && worgen.skill1Rage.skeletonAnimation.gameObject.activeSelf);
+            var enemy = Enemy(2.5f);
+            Skill(1, () =>
+            {
+                Do("click btBaseAttack", "wait 0.4");
+                return worgen.skill1Rage.enabled && worgen.skill1Rage.skeletonAnimation.gameObject.activeSelf && enemy.names.Contains("BaseAttack");
+            }, 0.1f);
             Assert.False(worgen.skill1Rage.skeletonAnimation.gameObject.activeSelf);
             Skill(2, () => worgen.skill2Feast.Count(w => w.gameObject.activeSelf) == 1);
             Assert.DoesNotContain(worgen.skill2Feast, w => w.gameObject.activeSelf);
