@@ -63,8 +63,8 @@ namespace Example
                 BonusZone(data.bonusZoneLength);
         }
 
-        /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss). None yet.</summary>
-        static GameObject Boss(string zone) => null;
+        /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss).</summary>
+        static GameObject Boss(string zone) => BossPrefab(zone);
 
         /// <summary>
         /// The run's controller with the input, the player of the hero being played and QuestManager,
@@ -147,7 +147,7 @@ namespace Example
             Add(PoolName.PoolItem, PoolKey.Magnet, Item(PoolKey.Magnet, CollectiblesItemType.MagnetItem));
             Add(PoolName.PoolItem, PoolKey.Shield, Item(PoolKey.Shield, CollectiblesItemType.ShieldItem));
             Add(PoolName.PoolItem, PoolKey.SoulBox, Item(PoolKey.SoulBox, CollectiblesItemType.HealthItem));
-            // PoolName.PoolEnemy: the enemies that SpawnEnemyOnPlatform places on the platforms (none yet).
+            EnemyPools(Add);
         }
 
         static GameObject Effect(PoolKey key)

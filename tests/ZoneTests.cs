@@ -68,8 +68,12 @@ namespace Tests
             Do("wait 28");
             Assert.Contains(GameState.AwakeBoss, states);
 
-            // the boss's death, as the boss broadcasts it
-            MessageManager.Broadcast(MessageName.GameStateChange, GameState.BossExplose);
+            // the boss killed once it has appeared: it explodes
+            var boss = Object.FindObjectOfType<BaseBoss>();
+            Do("wait 2.5");
+            boss.GetComponent<EnemyHealth>().TakenDamage(100);
+            Do("wait 3.1");
+            Assert.Contains(GameState.BossExplose, states);
             var keptPlayer = player;
             Do("wait 10");
             Assert.Equal(4, Host.activeScene);

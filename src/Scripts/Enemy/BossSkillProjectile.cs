@@ -2,9 +2,13 @@ using UnityEngine;
 
 namespace GameScripts
 {
+    /// <summary>A boss's projectile: flies at its velocity from each spawn.</summary>
+    [RequireComponent(typeof(Rigidbody2D))]
     public class BossSkillProjectile : MonoBehaviour
     {
         #region Variables
+
+        public Vector2 velocity;
 
         protected Transform m_Transform;
         protected Rigidbody2D m_Rigidbody2D;
@@ -16,12 +20,21 @@ namespace GameScripts
 
         protected virtual void Awake()
         {
+            m_Transform = transform;
+            m_Rigidbody2D = GetComponent<Rigidbody2D>();
+        }
+
+        protected virtual void OnEnable()
+        {
+            _currentVelocity = velocity;
+            m_Rigidbody2D.velocity = _currentVelocity;
         }
 
         protected virtual void Update()
         {
         }
 
+        // A hit: the subclass deals the damage.
         protected virtual void OnTriggerEnter2D(Collider2D other)
         {
         }

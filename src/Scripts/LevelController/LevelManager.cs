@@ -309,6 +309,19 @@ namespace GameScripts
             spawnPosPlatform.Set(m_Cam.position.x + camSizeX + offsetSpawnX, postYSpawnPlatform, 0);
             listWaveSetting[_waveSettingIndex].listPlatform[index].Spawn(spawnPosPlatform);
             _lastPlatformActiveSize = listWaveSetting[_waveSettingIndex].listPlatform[index].platformSizeX;
+            SpawnEnemy(listWaveSetting[_waveSettingIndex], listWaveSetting[_waveSettingIndex].listPlatform[index].gameObject);
+        }
+
+        // The wave's enemies on the platform just spawned (SpawnEnemyOnPlatform places them).
+        private void SpawnEnemy(WaveSetting wave, GameObject platform)
+        {
+            if (wave.listEnemy == null || wave.listEnemy.Length == 0)
+            {
+                return;
+            }
+
+            PoolKey enemyType = wave.listEnemy[Random.Range(0, wave.listEnemy.Length)];
+            MessageManager.Broadcast(MessageName.SpawnEnemy, platform, enemyType, wave.maxEnemyOnPlatform);
         }
 
         private void SpawnSpecialItemChecking()

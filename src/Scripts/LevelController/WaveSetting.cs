@@ -13,6 +13,10 @@ namespace GameScripts
         [Header("ListPlatform")]
         public PlatformController[] listPlatform;
 
+        [Header("Enemies on the platforms")]
+        public CustomPool.PoolKey[] listEnemy;
+        public int maxEnemyOnPlatform;
+
         public float currentWaveDuration {get; set;}
         public float delaySpawnPlatform
         {

@@ -22,6 +22,8 @@ namespace CustomPool
         HorseManBossSkill1,
         LilithSkill1,
         LilithSkill2,
+        EnemyUnit,
+        EnemyTrap,
         SoulBox,
         Coin,
         Magnet,
