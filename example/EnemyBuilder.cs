@@ -39,6 +39,7 @@ namespace Example
             var skill1 = lilithSkill1.AddComponent<BossLilithSkill1>();
             skill1.velocity = new Vector2(-6f, 0f);
             skill1.damage = 1;
+            skill1.cullOffsetX = 4f;
             skill1.poolName = PoolName.PoolEnemy;
             skill1.poolKey = PoolKey.LilithSkill1;
             add(PoolName.PoolEnemy, PoolKey.LilithSkill1, lilithSkill1);
@@ -141,10 +142,10 @@ namespace Example
 
         static GameObject Lilith()
         {
-            var boss = Boss<BossLilith>("BossLilith", 20, new Vector2(-0.5f, 1f));
+            var boss = Boss<BossLilith>("BossLilith", 20, new Vector2(-1.8f, -1f));
             boss.offsetSpawnPos = new Vector2(3f, 1f);
             boss.damageObjectSpawnPoint = Make("DamageObjectSpawnPoint", boss.transform).transform;
-            boss.damageObjectSpawnPoint.localPosition = new Vector3(-0.8f, 1.2f, 0f);
+            boss.damageObjectSpawnPoint.localPosition = new Vector3(-0.8f, 0.2f, 0f);
             boss.listRangeOffsetXAttackSkill1 = new[] { new Vector2(-2.6f, -2.2f), new Vector2(-1.4f, -1f) };
             return boss.gameObject;
         }
