@@ -17,6 +17,7 @@ namespace Tests
         protected GameTest()
         {
             Host.Reset();
+            UnityEngine.Random.InitState(7);
             Host.log = log.Add;
             Scenes.RegisterAll();
             commands = new Commands(log.Add);
