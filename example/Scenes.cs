@@ -14,6 +14,7 @@ namespace Example
             Host.RegisterScene(5, "Zone3", Zone3);
             Host.RegisterScene(6, "Zone4", Zone4);
             Host.RegisterScene(8, "TutorialZone", TutorialZone);
+            Host.RegisterScene(7, "EndGame", EndGame);
             Host.RegisterScene(0, "MainMenu", MainMenu);
             Host.RegisterScene(1, "LoadingScene", Loading);
             Host.RegisterScene(2, "LoadingStory", Story);

@@ -105,6 +105,7 @@ namespace Example
             ui.pnlPause = Panel<PanelPause>("PanelPause", ui.transform, false);
             ui.pnlReborn = Panel<PanelReborn>("PanelReborn", ui.transform, false);
             ui.pnlGameOver = Panel<PanelGameOver>("PanelGameOver", ui.transform, false);
+            ui.pnlGameOver.pnlTryCharacter.gameObject.SetActive(false);
         }
 
         static T Panel<T>(string name, Transform parent, bool active) where T : Component

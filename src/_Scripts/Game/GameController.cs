@@ -1,3 +1,4 @@
+using System.Collections;
 using CustomMessage;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -64,6 +65,7 @@ namespace GameScripts
         private bool _isSwitchStage;
         private bool _isExitGame;
         private bool _isCoinBanked;
+        private PlayerName _playingCharacter;
 
         #endregion
 
@@ -81,6 +83,7 @@ namespace GameScripts
             DontDestroyOnLoad(gameObject);
 
             isStartLevel = true;
+            _playingCharacter = GameManager.instance.playingCharacter;
             ResetValue();
 
             MessageManager.AddListener<GameState>(MessageName.GameStateChange, OnGameStateChange);
@@ -116,6 +119,14 @@ namespace GameScripts
 
         public void RestartGame()
         {
+            // Another hero (one to try): this run's objects go and Zone1 makes them for that hero.
+            if (_playingCharacter != GameManager.instance.playingCharacter)
+            {
+                RemoveRun();
+                SceneManager.LoadScene((int)ScenesName.Zone1);
+                return;
+            }
+
             SaveRunData();
             ResetValue();
             level = 0;
@@ -136,12 +147,8 @@ namespace GameScripts
 
         public void EndGame()
         {
-            SaveRunData();
-            Time.timeScale = 1f;
-
-            CameraController.instance.DestroyObject();
-            GamePlayUIController.instance.DestroyObject();
-            Destroy(gameObject);
+            GameManager.instance.tryCharacter = PlayerName.Raven;
+            RemoveRun();
         }
 
         #endregion
@@ -164,6 +171,24 @@ namespace GameScripts
             rebornBySoul = 0;
             _isRunning = false;
             _isCoinBanked = false;
+        }
+
+        // The run ends: its coins are banked and its objects go.
+        private void RemoveRun()
+        {
+            SaveRunData();
+            Time.timeScale = 1f;
+
+            CameraController.instance.DestroyObject();
+            GamePlayUIController.instance.DestroyObject();
+            Destroy(gameObject);
+        }
+
+        // The player's death plays out, then PanelReborn offers to go on.
+        private IEnumerator ShowPanelReborn()
+        {
+            yield return new WaitForSeconds(1f);
+            GamePlayUIController.instance.pnlReborn.OnShow();
         }
 
         // The run's coins go to the player's coins once; the quests' progress is saved.
@@ -190,6 +215,9 @@ namespace GameScripts
                     rebornCount++;
                     break;
                 case GameState.PlayerDie:
+                    _isRunning = false;
+                    StartCoroutine(ShowPanelReborn());
+                    break;
                 case GameState.GameRestart:
                     _isRunning = false;
                     break;
