@@ -42,7 +42,7 @@ namespace GameScripts
 
         public int totalCollectedCoin
         {
-            get { return PlayerPrefManager.GetDoubleCoin() ? coinCount * 2 : coinCount; }
+            get { return _isDoubleCoin ? coinCount * 2 : coinCount; }
         }
 
         public int trapKillCount { get; set; }
@@ -65,6 +65,8 @@ namespace GameScripts
         private bool _isSwitchStage;
         private bool _isExitGame;
         private bool _isCoinBanked;
+        // The double reward as the run began: one bought at game over pays its extra coins itself.
+        private bool _isDoubleCoin;
         private PlayerName _playingCharacter;
 
         #endregion
@@ -171,6 +173,7 @@ namespace GameScripts
             rebornBySoul = 0;
             _isRunning = false;
             _isCoinBanked = false;
+            _isDoubleCoin = PlayerPrefManager.GetDoubleCoin();
         }
 
         // The run ends: its coins are banked and its objects go.
