@@ -257,15 +257,16 @@ namespace Tests
         }
 
         [Fact]
-        public void TheTutorialZoneRunsUntilTheTutorialMovesOnThenItsPortalLeadsToTheMenu()
+        public void TheTutorialZoneRunsItsDistanceThenMovesTheTutorialToTheShopAndItsPortalLeadsToTheMenu()
         {
             PlayerPrefs.SetInt("tutorialStep", (int)TutorialStep.GamePlay);
             Zone(8);
             Do("wait 30");
             Assert.DoesNotContain(GameState.ClearStage, states);
+            Assert.Equal(TutorialStep.GamePlay, GameManager.instance.tutorialStep);
 
-            GameManager.instance.tutorialStep = TutorialStep.OpenShop;
-            Do("wait 15");
+            Do("wait 25");
+            Assert.Equal((int)TutorialStep.OpenShop, PlayerPrefs.GetInt("tutorialStep"));
             Assert.Contains(GameState.SwitchStage, states);
             Assert.Equal(0, Host.activeScene);
         }

@@ -59,6 +59,8 @@ namespace GameScripts
         #region Variables
 
         public PlayerController player;
+        // The tutorial zone teaches running and jumping for this distance; then the shop's step comes.
+        public float tutorialDistance = 200f;
 
         private int _combo;
         private bool _isRunning;
@@ -103,6 +105,10 @@ namespace GameScripts
             if (_isRunning)
             {
                 metterRun += player.currentSpeed * Time.deltaTime;
+                if (GameManager.instance.tutorialStep == TutorialStep.GamePlay && metterRun >= tutorialDistance)
+                {
+                    GameManager.instance.tutorialStep = TutorialStep.OpenShop;
+                }
             }
         }
 
