@@ -67,7 +67,9 @@ namespace Tests
             Host.SetApplicationPause(true);
             Do("wait 1");
             Assert.True(Shown("PanelPause"));
-            Do("click btExit", "wait 1");
+            Do("click btExit", "wait 0.1");
+            Assert.True(Shown("txtLoading"));
+            Do("wait 1");
             Assert.Equal((1f, 0), (Time.timeScale, Host.activeScene));
         }
 

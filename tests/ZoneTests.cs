@@ -105,7 +105,7 @@ namespace Tests
             Assert.Equal(0, run.coinCount);
 
             run.ExitGame();
-            Do("wait 0.1");
+            Do("wait 1");
             Assert.Equal(0, Host.activeScene);
             Assert.Equal(1, PlayerPrefs.GetInt("coin"));
         }
@@ -246,7 +246,7 @@ namespace Tests
             Zone();
             Do("wait 2");
             run.ExitGame();
-            Do("wait 0.1");
+            Do("wait 1");
 
             Assert.Equal(0, Host.activeScene);
             Assert.True(GameController.instance == null);

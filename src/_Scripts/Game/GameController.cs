@@ -140,11 +140,11 @@ namespace GameScripts
             SceneManager.LoadScene((int)ScenesName.Zone1);
         }
 
-        // Back to the main menu; once it is loaded, the run's objects go.
+        // Back to the main menu through the loading scene; once that is loaded, the run's objects go.
         public void ExitGame()
         {
             _isExitGame = true;
-            SceneManager.LoadScene((int)ScenesName.MainMenu);
+            LoadingScene.LoadScene((int)ScenesName.MainMenu);
         }
 
         public void EndGame()
