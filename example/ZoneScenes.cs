@@ -33,6 +33,7 @@ namespace Example
             Pools();
             Ground();
             Parallax();
+            Weather();
 
             var level = Make<LevelManager>("LevelManager");
             level.startGameSpawnPoint = Make("StartGameSpawnPoint", level.transform).transform;
@@ -61,6 +62,14 @@ namespace Example
             }
             if (data.bonusZoneLength > 0f)
                 BonusZone(data.bonusZoneLength);
+        }
+
+        /// <summary>The zone's weather: one of its effects, or none, at random as a run starts, restarts or comes out of a portal; simulated in the camera rig's space.</summary>
+        static void Weather()
+        {
+            var weather = Make<RandomEvironmentEfx>("EnvironmentEfx");
+            weather.arrEfxEnvironment = new[] { Make<ParticleSystem>("Rain", weather.transform, false).gameObject, Make<ParticleSystem>("Leaves", weather.transform, false).gameObject };
+            weather.gameObject.AddComponent<SetParticleSimulationCamSpace>().listParticle = weather.GetComponentsInChildren<ParticleSystem>(true);
         }
 
         /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss).</summary>
