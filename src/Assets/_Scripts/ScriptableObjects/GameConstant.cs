@@ -67,7 +67,7 @@ namespace GameScripts
                 timer = 0;
             }
             var minutes = Mathf.Floor(timer / 60f);
-            var seconds = timer % 60f;
+            var seconds = Mathf.Floor(timer % 60f);
             return string.Format("{0:#00}:{1:00}", minutes, seconds);
         }
     }
