@@ -118,6 +118,11 @@ namespace Tests
             Die();
             Do("wait 7");
             Assert.StartsWith("Do you like " + hero + " ?", Popup);
+
+            GameManager.instance.playGameCount = 0;  // the double reward's countdown held at 89:59.999
+            GameManager.instance.countDowBuyDoubleReward = 5399.999f;
+            Do("wait 0.6");
+            Assert.Equal("89:59", Txt("txtCountDowBuyDoubleReward"));
         }
 
         [Fact]
