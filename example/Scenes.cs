@@ -1,6 +1,7 @@
 // The game's scenes, built in code as the scene files would hold them: objects, components,
 // inspector values and inspector-wired button calls. A builder sets data; it never does the
 // game's work.
+using GameScripts;
 using UnityEngine;
 
 namespace Example
@@ -18,6 +19,10 @@ namespace Example
             Host.RegisterScene(0, "MainMenu", MainMenu);
             Host.RegisterScene(1, "LoadingScene", Loading);
             Host.RegisterScene(2, "LoadingStory", Story);
+            // The project's layer collision matrix (Project Settings > Physics 2D): a portal meets only the
+            // player's body, not his attack, magnet or skills (Default layer), the ground or the enemies.
+            for (int layer = 0; layer < 32; layer++)
+                Physics2D.IgnoreLayerCollision((int)GameConstant.Layer.Portal, layer, layer != (int)GameConstant.Layer.Player);
         }
     }
 }

@@ -244,6 +244,7 @@ namespace Example
         static T Portal<T>() where T : MonoBehaviour
         {
             var portal = Make<T>(typeof(T).Name, null, false);
+            portal.gameObject.layer = (int)GameConstant.Layer.Portal;
             portal.transform.position = new Vector3(0f, -1f, 0f);
             var box = portal.gameObject.AddComponent<BoxCollider2D>();
             box.isTrigger = true;
@@ -267,6 +268,7 @@ namespace Example
             }
             var end = Make<EndBonusZonePortal>("EndBonusZonePortal");
             end.transform.position = new Vector3(length, -1f, 0f);
+            end.gameObject.layer = (int)GameConstant.Layer.Portal;
             var box = end.gameObject.AddComponent<BoxCollider2D>();
             box.isTrigger = true;
             box.size = new Vector2(1f, 3f);

@@ -89,6 +89,24 @@ namespace Tests
         }
 
         [Fact]
+        public void RunningIntoThePortalWithTheAttackOutCountsOnePortal()
+        {
+            Zone();
+            Do("wait 1");
+            int portals = 0;
+            QuestManager.modifyPropertyValue += (p, t, v) => portals += p == TrackingPropertyName.RunThroughPortalCount ? v : 0;
+            var attack = player.GetComponent<SkillSystem>().baseAttackCollider;
+            Do("click btBaseAttack");
+            while (!attack.activeSelf)
+                Host.Step();
+            var portal = Object.FindObjectOfType<LevelManager>().tfLevelPortal;
+            portal.position = new Vector3(player.transform.position.x + 1.5f, portal.position.y, 0f);
+            portal.gameObject.SetActive(true);
+            Do("wait 0.2");
+            Assert.Equal(1, portals);
+        }
+
+        [Fact]
         public void ACoinPickedUpIsCountedAndBankedOnce()
         {
             Zone();

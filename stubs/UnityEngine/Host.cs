@@ -20,7 +20,7 @@ namespace UnityEngine
         public static Action<string> log = Console.WriteLine;
         /// <summary>The file PlayerPrefs.Save writes; null keeps the prefs in memory only.</summary>
         public static string prefsPath;
-        public static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "Enemy" };
+        public static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "Enemy", "Player", "Obstacle", "Portal" };
         public const float defaultFrame = 1f / 30f;
 
         public static int activeScene { get; private set; } = -1;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's 2D physics: box and circle colliders placed by their transforms,
 // overlap and box-cast queries over enabled colliders of active objects by layer mask,
 // Rigidbody2D moving by its velocity (with gravity), trigger messages. The only contact solved:
-// a dynamic body coming down onto a solid collider without a body stops on its top.
+// a dynamic body coming down onto a solid collider without a body stops on its top. The layer
+// collision matrix (IgnoreLayerCollision, as Project Settings > Physics 2D) keeps both apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,6 +95,18 @@ namespace UnityEngine
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         static readonly HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly int[] _ignored = new int[32];
+
+        static Physics2D() => Host.onReset += () => Array.Clear(_ignored, 0, 32);
+
+        /// <summary>The layer collision matrix: colliders on the two layers get no trigger message and no contact.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            _ignored[layer1] = ignore ? _ignored[layer1] | 1 << layer2 : _ignored[layer1] & ~(1 << layer2);
+            _ignored[layer2] = ignore ? _ignored[layer2] | 1 << layer1 : _ignored[layer2] & ~(1 << layer1);
+        }
+
+        static bool Meet(Collider2D a, Collider2D b) => (_ignored[a.gameObject.layer] & 1 << b.gameObject.layer) == 0;
 
         static IEnumerable<Collider2D> Colliders(int layerMask) =>
             Engine.FindObjects(typeof(Collider2D)).Cast<Collider2D>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -156,7 +169,7 @@ namespace UnityEngine
                 {
                     var a = all[i];
                     var b = all[j];
-                    if ((!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject || !a.Overlaps(b))
+                    if ((!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject || !Meet(a, b) || !a.Overlaps(b))
                         continue;
                     now.Add((a, b));
                     string message = _touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
@@ -186,7 +199,7 @@ namespace UnityEngine
                 foreach (var c in Colliders(-1))
                 {
                     float top = c.Center.y + c.HalfExtents.y;
-                    if (c.isTrigger || c.attachedRigidbody != null || bottom >= top || from < top - 1e-3f || Math.Abs(c.Center.x - own.Center.x) > c.HalfExtents.x + own.HalfExtents.x)
+                    if (c.isTrigger || c.attachedRigidbody != null || !Meet(own, c) || bottom >= top || from < top - 1e-3f || Math.Abs(c.Center.x - own.Center.x) > c.HalfExtents.x + own.HalfExtents.x)
                         continue;
                     body.transform.position += new Vector3(0f, top - bottom, 0f);
                     body.velocity = new Vector2(body.velocity.x, 0f);

@@ -49,7 +49,8 @@ namespace GameScripts
         {
             Enemy = 9,
             Player = 10,
-            Obstacle = 11
+            Obstacle = 11,
+            Portal = 12
         }
 
         /// <summary>Sorting layers (the value is the sorting layer's unique id).</summary>
