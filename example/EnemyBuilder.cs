@@ -27,10 +27,15 @@ namespace Example
         static void EnemyPools(Action<PoolName, PoolKey, GameObject> add)
         {
             add(PoolName.PoolEnemy, PoolKey.EnemyUnit, Enemy(PoolKey.EnemyUnit, EnemyHealth.EnemyType.Unit, 1));
-            add(PoolName.PoolEnemy, PoolKey.EnemyTrap, Enemy(PoolKey.EnemyTrap, EnemyHealth.EnemyType.Trap, 2));
+            var trap = Enemy(PoolKey.EnemyTrap, EnemyHealth.EnemyType.Trap, 2);
+            var bob = trap.AddComponent<PingPongMovement>();
+            bob.moveDirection = PingPongMovement.MoveDirection.Vertical;
+            bob.m_Velocity = new Vector2(0f, 1.5f);
+            add(PoolName.PoolEnemy, PoolKey.EnemyTrap, trap);
 
             var horseManSkill = Projectile(PoolKey.HorseManBossSkill1, CullGameObject.CullType.DespawnOnOutOfLeftScreen);
             horseManSkill.AddComponent<ProjectileSpeed>().velocity = new Vector2(-8f, 0f);
+            horseManSkill.AddComponent<DestroyOnRestartGame>();
             add(PoolName.PoolEnemy, PoolKey.HorseManBossSkill1, horseManSkill);
 
             var lilithSkill1 = Host.MakePrefab(new GameObject(PoolKey.LilithSkill1.ToString()));
@@ -50,11 +55,7 @@ namespace Example
             add(PoolName.PoolEnemy, PoolKey.LilithSkill2, lilithSkill2);
 
             foreach (var key in new[] { PoolKey.Efx_HorseMan_Die, PoolKey.Efx_Medusa_Die })
-            {
-                var efx = Effect(key);
-                efx.GetComponent<CullPoolGameObject>().poolName = PoolName.PoolEfx;
-                add(PoolName.PoolEfx, key, efx);
-            }
+                add(PoolName.PoolEfx, key, Effect(key));
         }
 
         /// <summary>An enemy or a trap standing on a platform: it hurts the player it touches.</summary>

@@ -46,7 +46,10 @@ namespace Example
             player.doubleJumpVelocity = data.doubleJumpVelocity;
             player.baseAttackAnimationName = data.baseAttackAnimationName;
             player.deathAnimationName = data.deathAnimationName;
-            player.ptcDustRun = Make<ParticleSystem>("DustRun", go.transform);
+            player.ptcDustRun = Make<ParticleSystem>("DustRun", parent);
+            var dust = player.ptcDustRun.gameObject.AddComponent<FollowMovement>();
+            dust.target = go.transform;
+            dust.distanceOffset = 0.5f;
 
             var health = go.AddComponent<PlayerHealth>();
             health.playerController = player;

@@ -99,6 +99,10 @@ namespace Example
             rig.soundPlay = rig.gameObject.AddComponent<SoundPlay>();
             rig.soundPlay.listAudio = Clips("Earthquake");
             rig.bonusBG = Make<SpriteRenderer>("BonusBG", rig.transform);
+            var scroller = rig.bonusBG.gameObject.AddComponent<OffsetScroller>();
+            scroller.m_Renderer = rig.bonusBG;
+            scroller.sortingLayerName = "Background";
+            scroller.scrollSpeed = 0.5f;
             rig.sprRdOverlay = Make<SpriteRenderer>("Overlay", rig.transform);
             var cam = MainCamera();
             cam.orthographicSize = 4.5f;
@@ -164,10 +168,9 @@ namespace Example
         {
             var go = Host.MakePrefab(new GameObject(key.ToString()));
             go.AddComponent<ParticleSystem>();
-            var cull = go.AddComponent<CullPoolGameObject>();
+            var cull = go.AddComponent<CullPoolGameObjectByMessage>();
             cull.cullType = CullGameObject.CullType.DespawnByTime;
             cull.delayDespawnTime = 0.5f;
-            cull.poolName = PoolName.PoolAllScene;
             cull.poolKey = key;
             return go;
         }
@@ -182,6 +185,11 @@ namespace Example
             var item = go.AddComponent<CollectibleItem>();
             item.itemType = type;
             item.poolKey = key;
+            if (key == PoolKey.Coin)
+            {
+                var spin = new SpriteAnimator.SprAnimation { name = "spin", fps = 12, frames = Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("Sprites/Coin_" + i)).ToArray() };
+                go.AddComponent<SpriteAnimator>().allAnimation = new[] { spin };
+            }
             var cull = go.AddComponent<CullPoolGameObject>();
             cull.cullType = CullGameObject.CullType.DespawnOnOutOfLeftScreen;
             cull.poolName = PoolName.PoolItem;
@@ -228,6 +236,10 @@ namespace Example
             var box = platform.gameObject.AddComponent<BoxCollider2D>();
             box.size = platform.bound.size;
             box.offset = new Vector2(data.width / 2f, -0.5f);
+            platform.gameObject.AddComponent<EnableAllChildObject>();
+            var torch = Make<ParticleSystem>("Torch", platform.transform);
+            torch.transform.localPosition = new Vector3(data.width, 0.5f, 0f);
+            torch.gameObject.AddComponent<CullGameObject>().cullType = CullGameObject.CullType.DespawnOnOutOfLeftScreen;
             for (int i = 0; i < data.coins.Length; i++)
             {
                 var coin = Make<SpawnItemPooling>("CoinPoint" + i, platform.transform);
@@ -248,6 +260,7 @@ namespace Example
             var box = portal.gameObject.AddComponent<BoxCollider2D>();
             box.isTrigger = true;
             box.size = new Vector2(1f, 3f);
+            Make<SpriteRenderer>("Swirl", portal.transform).gameObject.AddComponent<TransformAutoRotate>();
             return portal;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameScripts;
 using UnityEngine;
 using Xunit;
@@ -136,6 +137,29 @@ namespace Tests
             Host.Run(0.5f);
             Assert.Equal("fly0", renderer.sprite.name);
             Assert.False(animator.isPlaying);
+        }
+
+        [Fact]
+        public void InAZoneTheCoinSpinsTheTrapBobsTheDustFollowsThePlayerAndTheJumpEffectGoesBackToItsPool()
+        {
+            Start();
+            Host.LoadScene(3);
+            Do("wait 1");
+            var player = GameController.instance.player.transform;
+            var pool = CustomPool.PoolManager.GetPool(CustomPool.PoolName.PoolItem);
+            var coin = pool.Spawn(CustomPool.PoolKey.Coin, player.position + new Vector3(6f, 4f, 0f), true).GetComponent<SpriteRenderer>();
+            var trap = CustomPool.PoolManager.GetPool(CustomPool.PoolName.PoolEnemy).Spawn(CustomPool.PoolKey.EnemyTrap, player.position + new Vector3(15f, 0f, 0f), true);
+            var sprites = new HashSet<string>();
+            var trapY = new HashSet<float>();
+            Host.onFrame += () => { sprites.Add(coin.sprite.name); trapY.Add(trap.position.y); };
+            Do("tap", "wait 0.2", "tap");
+            var efx = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name.StartsWith("Efx_Player_DoubleJump")).gameObject;
+            Do("wait 0.6");
+
+            Assert.True(sprites.Count > 3);
+            Assert.True(trapY.Max() - trapY.Min() > 0.3f);
+            Assert.False(efx.activeSelf);
+            Assert.True(Vector2.Distance(Example.Commands.Find("DustRun").transform.position, player.position) <= 0.51f);
         }
 
         #endregion
