@@ -88,16 +88,7 @@ namespace DG.Tweening
         #region Material
         public static Tweener DOFade(this Material target, float endValue, float duration)
         {
-            return TweenManager.Create(target, duration, () =>
-            {
-                float from = target.color.a;
-                return p =>
-                {
-                    Color color = target.color;
-                    color.a = from + (endValue - from) * p;
-                    target.color = color;
-                };
-            });
+            return ShortcutExtensions.FadeAlpha(target, () => target.color, c => target.color = c, endValue, duration);
         }
         #endregion
 
@@ -110,6 +101,21 @@ namespace DG.Tweening
         #endregion
 
         #region Helpers
+        /// <summary>A tween of the alpha of a colour that the getter and setter reach.</summary>
+        internal static Tweener FadeAlpha(object target, Func<Color> get, Action<Color> set, float endValue, float duration)
+        {
+            return TweenManager.Create(target, duration, () =>
+            {
+                float from = get().a;
+                return p =>
+                {
+                    Color color = get();
+                    color.a = from + (endValue - from) * p;
+                    set(color);
+                };
+            });
+        }
+
         internal static Vector3 Lerp(Vector3 from, Vector3 to, float p)
         {
             return new Vector3(from.x + (to.x - from.x) * p, from.y + (to.y - from.y) * p, from.z + (to.z - from.z) * p);
@@ -189,16 +195,7 @@ namespace DG.Tweening
         #region Image
         public static Tweener DOFade(this Image target, float endValue, float duration)
         {
-            return TweenManager.Create(target, duration, () =>
-            {
-                float from = target.color.a;
-                return p =>
-                {
-                    Color color = target.color;
-                    color.a = from + (endValue - from) * p;
-                    target.color = color;
-                };
-            });
+            return ShortcutExtensions.FadeAlpha(target, () => target.color, c => target.color = c, endValue, duration);
         }
         #endregion
 
@@ -258,16 +255,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return TweenManager.Create(target, duration, () =>
-            {
-                float from = target.color.a;
-                return p =>
-                {
-                    Color color = target.color;
-                    color.a = from + (endValue - from) * p;
-                    target.color = color;
-                };
-            });
+            return ShortcutExtensions.FadeAlpha(target, () => target.color, c => target.color = c, endValue, duration);
         }
         #endregion
     }

@@ -45,15 +45,7 @@ namespace Spine.Unity
 
         private SkeletonData GetData()
         {
-            if (skeletonDataAsset != null)
-            {
-                return skeletonDataAsset.GetSkeletonData(true);
-            }
-            if (_fallbackData == null)
-            {
-                _fallbackData = new SkeletonData();
-            }
-            return _fallbackData;
+            return SkeletonDataAsset.DataOf(skeletonDataAsset, ref _fallbackData);
         }
     }
 }

@@ -18,6 +18,20 @@ namespace Spine.Unity
             return _skeletonData;
         }
 
+        /// <summary>The data of a component's asset; a component without one gets empty data of its own.</summary>
+        internal static SkeletonData DataOf(SkeletonDataAsset asset, ref SkeletonData fallback)
+        {
+            if (asset != null)
+            {
+                return asset.GetSkeletonData(true);
+            }
+            if (fallback == null)
+            {
+                fallback = new SkeletonData();
+            }
+            return fallback;
+        }
+
         /// <summary>Host hook: registers an animation with its duration (seconds) and its events (name, time in seconds).</summary>
         public Animation AddAnimation(string name, float duration, params (string name, float time)[] events)
         {
