@@ -151,6 +151,7 @@ namespace UnityEngine
         {
             if (dt <= 0f)
                 return;
+            var all = Colliders(-1).ToArray();
             foreach (var body in Engine.FindObjects(typeof(Rigidbody2D)).Cast<Rigidbody2D>().ToArray())
             {
                 if (!body.simulated || body.bodyType == RigidbodyType2D.Static)
@@ -160,9 +161,8 @@ namespace UnityEngine
                     body.velocity += gravity * body.gravityScale * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
                 if (body.bodyType == RigidbodyType2D.Dynamic)
-                    Land(body, Math.Max(before, body.lastBottom));
+                    Land(body, Math.Max(before, body.lastBottom), all);
             }
-            var all = Colliders(-1).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
@@ -189,14 +189,14 @@ namespace UnityEngine
         }
 
         /// <summary>A dynamic body coming down through the top of a solid collider without a body of its own stops on that top.</summary>
-        static void Land(Rigidbody2D body, float from)
+        static void Land(Rigidbody2D body, float from, Collider2D[] colliders)
         {
             var own = body.GetComponent<Collider2D>();
             if (own == null || own.isTrigger || !own.enabled)
                 return;
             float bottom = Bottom(body);
             if (body.velocity.y <= 0f)
-                foreach (var c in Colliders(-1))
+                foreach (var c in colliders)
                 {
                     float top = c.Center.y + c.HalfExtents.y;
                     if (c.isTrigger || c.attachedRigidbody != null || !Meet(own, c) || bottom >= top || from < top - 1e-3f || Math.Abs(c.Center.x - own.Center.x) > c.HalfExtents.x + own.HalfExtents.x)
