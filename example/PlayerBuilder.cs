@@ -1,5 +1,6 @@
-// The player of a hero, as its prefab holds it: body, collider, skeleton, sound, health, items
-// and status effects. The heroes' skill systems and skill objects are added to it by their issue.
+// The player of each hero, as its prefab holds it: body, collider, skeleton, sound, health, items
+// and status effects, with the hero's skill system and the skill objects it drives.
+using System;
 using System.Linq;
 using GameScripts;
 using Spine.Unity;
@@ -12,7 +13,22 @@ namespace Example
     {
         public const int groundLayer = 8;
 
-        public static PlayerController Player(PlayerName hero, Transform parent)
+        static GameObject[] _playerPrefabs;
+
+        /// <summary>The heroes' player prefabs, in PlayerName's order; assets, so made once.</summary>
+        static GameObject[] PlayerPrefabs()
+        {
+            if (_playerPrefabs == null || _playerPrefabs[0] == null)
+                _playerPrefabs = Enum.GetValues(typeof(PlayerName)).Cast<PlayerName>().Select(hero =>
+                {
+                    var root = Host.MakePrefab(new GameObject(hero.ToString()));
+                    Player(hero, root.transform);
+                    return root;
+                }).ToArray();
+            return _playerPrefabs;
+        }
+
+        static PlayerController Player(PlayerName hero, Transform parent)
         {
             var data = Resources.Load<HeroData>("Heroes/" + hero);
             var go = Make("Player", parent);

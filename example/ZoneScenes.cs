@@ -76,15 +76,15 @@ namespace Example
         static GameObject Boss(string zone) => BossPrefab(zone);
 
         /// <summary>
-        /// The run's controller with the input, the player of the hero being played and QuestManager,
-        /// kept across the zones of a run. The scene a run starts from (LoadingStory) holds it, as
-        /// each zone does: the copy made when one already exists removes itself.
+        /// The run's controller with the input, the heroes' player prefabs and QuestManager, kept across
+        /// the zones of a run. The scene a run starts from (LoadingStory) holds it, as each zone does:
+        /// the copy made when one already exists removes itself.
         /// </summary>
         public static GameController Run()
         {
             var game = Make<GameController>("GameController");
             Make<InputController>("InputController", game.transform);
-            game.player = Player(GameManager.instance.playingCharacter, game.transform);
+            game.playerPrefabs = PlayerPrefabs();
             var quests = Object.Instantiate(Resources.Load<QuestData>("Quests"));
             var questManager = Make<QuestManager>("QuestManager", game.transform);
             questManager.listTotalValueTracking = quests.listTotalValueTracking;

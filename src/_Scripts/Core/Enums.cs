@@ -51,7 +51,6 @@ namespace GameScripts
     // Saved in PlayerPrefs ("currentPlayer"): 0, a new player's value, is Raven, the free hero.
     public enum PlayerName
     {
-        NONE = -1,
         Raven = 0,
         Edger = 1,
         Thor = 2,

@@ -59,6 +59,8 @@ namespace GameScripts
         #region Variables
 
         public PlayerController player;
+        // One per PlayerName, in its order: the hero's player with the skill objects it drives.
+        public GameObject[] playerPrefabs;
         // The tutorial zone teaches running and jumping for this distance; then the shop's step comes.
         public float tutorialDistance = 200f;
 
@@ -88,6 +90,7 @@ namespace GameScripts
 
             isStartLevel = true;
             _playingCharacter = GameManager.instance.playingCharacter;
+            player = Instantiate(playerPrefabs[(int)_playingCharacter], transform).GetComponentInChildren<PlayerController>();
             ResetValue();
 
             MessageManager.AddListener<GameState>(MessageName.GameStateChange, OnGameStateChange);
@@ -127,7 +130,7 @@ namespace GameScripts
 
         public void RestartGame()
         {
-            // Another hero (one to try): this run's objects go and Zone1 makes them for that hero.
+            // Another hero (one to try): this run's objects go and Zone1's GameController makes that hero's player.
             if (_playingCharacter != GameManager.instance.playingCharacter)
             {
                 RemoveRun();
