@@ -1,4 +1,4 @@
-// The typed commands of the start (and of the tests): wait, click, toggle, slide, key, tap,
+// The typed commands of the start (and of the tests): wait, click, toggle, slide, key, app, tap,
 // screen, prefs, quit. NAME is an object's name or the end of its path, unique among the
 // active objects.
 using System;
@@ -47,6 +47,10 @@ namespace Example
                         Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                         Host.Step();
                         break;
+                    case "app":
+                        Host.SetApplicationPause(arg == "pause");
+                        Host.Step();
+                        break;
                     case "tap":
                         Host.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
                         Host.Step();
@@ -61,7 +65,7 @@ namespace Example
                     case "quit":
                         return false;
                     default:
-                        _print("unknown command: " + parts[0] + " (wait, click, toggle, slide, key, tap, screen, prefs, quit)");
+                        _print("unknown command: " + parts[0] + " (wait, click, toggle, slide, key, app, tap, screen, prefs, quit)");
                         break;
                 }
             }

@@ -181,6 +181,21 @@ namespace Tests
         #region Branches
 
         [Fact]
+        public void TheBackKeyAfterDeathPausesNothingAndTheDeadRunsCountdownEndsOnlyThatRun()
+        {
+            Run();
+            Die();
+            Do("key Escape", "wait 1");
+            Assert.Equal((false, true), (Shown("PanelPause"), Shown("PanelReborn")));
+            Do("wait 5", "key Escape", "wait 1");
+            Assert.Equal((false, true), (Shown("PanelPause"), Shown("PanelGameOver")));
+
+            Do("click btRestart", "wait 0.5", "click btClose", "click btRestart", "wait 7");
+            Assert.False(Shown("PanelReborn") || Shown("PanelGameOver"));
+            Assert.Equal(PlayerController.PlayerState.Run, run.player.currentState);
+        }
+
+        [Fact]
         public void TooFewCoinsToRebornOffersThemForGemsOrSaysThereIsNotEnoughMoney()
         {
             Run(coin: 100, gem: 30);

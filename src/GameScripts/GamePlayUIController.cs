@@ -26,6 +26,8 @@ namespace GameScripts
 
         public void ResetValue()
         {
+            pnlReborn.ImmediateHide();
+            pnlGameOver.ImmediatelyHide();
             pnlGamePlay.OnShow();
             pnlGamePlay.ResetValue();
             questInfo.ResetValue();

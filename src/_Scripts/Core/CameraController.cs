@@ -194,8 +194,8 @@ namespace GameScripts
 
         public void ShakeOnEvent(float duration)
         {
-            _durationShakeEventTime = duration;
             StopShakeOnEvent();
+            _durationShakeEventTime = duration;
 
             soundPlay.Play(0, true);
             shakeOnEventTweener = camTransform.DOShakePosition(duration, Vector2.one * strengthShake, vibratoOnShake, 90, false, true);

@@ -40,6 +40,7 @@ namespace GameScripts
             _timeScale = Time.timeScale;
             Time.timeScale = 0f;
             AudioController.PauseAudio(true);
+            CameraController.instance.PauseVibrationShakeEvent();
 
             m_CanvasGroup.alpha = 0f;
             gameObject.SetActive(true);
@@ -66,6 +67,7 @@ namespace GameScripts
             AudioController.SoundClickButton();
             Hide();
             Time.timeScale = _timeScale;
+            CameraController.instance.ContinueVibrationShakeEvent();
             GamePlayUIController.instance.pnlGamePlay.OnShow();
         }
 
