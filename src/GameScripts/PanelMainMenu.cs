@@ -3,9 +3,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The main menu: the heroes to choose, the player's coins and gems, the way to the other panels.
-    /// </summary>
     public class PanelMainMenu : BasePanelUI
     {
         public PanelChooseCharacter pnlChooseCharacter;

@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The tutorial overlay: a hand pointing at what to touch, with the step's message.
-    /// </summary>
     public class PanelOverlayTutorial : MonoBehaviour
     {
         public RectTransform rtfHand;

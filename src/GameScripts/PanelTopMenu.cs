@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The top of the menu: the title on a new start, and the settings and credits panels.
-    /// </summary>
     public class PanelTopMenu : BasePanelUI
     {
         public GameObject gojTitle;

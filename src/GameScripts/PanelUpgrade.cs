@@ -4,10 +4,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The chosen hero's panel: unlock it (coins, gems or its store product) and upgrade its base
-    /// attack, skill 1, skill 2 and health. What is bought is kept in PlayerPrefs.
-    /// </summary>
     public class PanelUpgrade : BasePanelUI
     {
         private enum UpgradeType

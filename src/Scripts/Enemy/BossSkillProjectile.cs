@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>A boss's projectile: flies at its velocity from each spawn.</summary>
     [RequireComponent(typeof(Rigidbody2D))]
     public class BossSkillProjectile : MonoBehaviour
     {

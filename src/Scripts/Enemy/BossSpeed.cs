@@ -2,7 +2,6 @@ using System;
 
 namespace GameScripts
 {
-    /// <summary>How fast a boss moves (units a second, in the camera's frame).</summary>
     [Serializable]
     public class BossSpeed
     {

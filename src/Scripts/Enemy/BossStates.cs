@@ -4,7 +4,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>What the boss states share: moving the boss in the camera's frame, naming animations and events.</summary>
     public static class BossStateUtils
     {
         // Moves the boss's local position (its parent follows the camera) toward target; true once there.

@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// A boss that alternates melee and range attacks.
-    /// </summary>
     public class BossTypeA : BaseBoss
     {
         public enum AttackType

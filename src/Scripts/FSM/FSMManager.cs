@@ -1,7 +1,3 @@
-/// <summary>
-/// Runs one state at a time. ChangeState may name the state to go to once the new one is done
-/// (nextState), e.g. idle, then attack.
-/// </summary>
 public class FSMManager
 {
     #region Properties

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Spawns a pooled item every so often: the delay is drawn between rangeDelaySpawnItem.x and .y seconds.
-    /// </summary>
     [System.Serializable]
     public class GroupItemSetting
     {
@@ -20,10 +17,6 @@ namespace GameScripts
         }
     }
 
-    /// <summary>
-    /// Spawns the special item (a soul box) every so often: the delay is drawn between
-    /// rangeDelaySpawnSpecialItem.x and .y seconds.
-    /// </summary>
     [System.Serializable]
     public class SpecialItemSetting
     {

@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// A pooled pickup (coin, health, magnet, shield): on contact it hands its item to the collector
-    /// it touched (the player's BaseItemCollect) and goes back to its pool.
-    /// </summary>
     public class CollectibleItem : MonoBehaviour
     {
         #region Variables

@@ -5,7 +5,6 @@ namespace GameScripts
     public enum GameState
     {
         GameStart,
-        Start,
         GameRestart,
         GameEnd,
         PlayerDie,

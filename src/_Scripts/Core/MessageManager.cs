@@ -14,10 +14,6 @@ namespace CustomMessage
         PoolGameObjectDespawn
     }
 
-    /// <summary>
-    /// Typed messages: a listener is registered for a message name with 0 to 3 arguments,
-    /// and a broadcast calls every listener of that name whose argument types match.
-    /// </summary>
     public static class MessageManager
     {
         #region Variables

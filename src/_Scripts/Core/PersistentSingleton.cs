@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The one T of the game, kept across scene loads: found in the scene or created on first use.
-    /// </summary>
     public class PersistentSingleton<T> : MonoBehaviour where T : Component
     {
         #region Variables
@@ -31,23 +28,6 @@ namespace GameScripts
                 }
 
                 return _instance;
-            }
-        }
-
-        #endregion
-
-        #region MonoBehaviour callbacks
-
-        protected virtual void Awake()
-        {
-            if (_instance == null || _instance == this as T)
-            {
-                _instance = this as T;
-                DontDestroyOnLoad(gameObject);
-            }
-            else
-            {
-                Destroy(gameObject);
             }
         }
 

@@ -30,11 +30,6 @@ namespace CustomPool
         Shield
     }
 
-    /// <summary>
-    /// Holds the prefabs of a scene for the pools: each entry puts a prefab in the pool
-    /// named by poolName under poolKey while this object lives. Copies spawned from those
-    /// prefabs are children of this object (they go with it when its scene unloads).
-    /// </summary>
     public class PoolManager : MonoBehaviour
     {
         [Serializable]
@@ -109,9 +104,6 @@ namespace CustomPool
         #endregion
     }
 
-    /// <summary>
-    /// A pool: spawns a copy of the prefab kept for a key, reusing a despawned (inactive) copy first.
-    /// </summary>
     public class Pool
     {
         private class PoolEntry

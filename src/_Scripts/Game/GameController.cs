@@ -5,9 +5,6 @@ using UnityEngine.SceneManagement;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The run in progress: its player, speed, zone and score. Kept across the zones of a run.
-    /// </summary>
     public class GameController : MonoBehaviour
     {
         #region Properties

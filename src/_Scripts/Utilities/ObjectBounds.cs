@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace GameUtils
 {
-    /// <summary>
-    /// The size of a piece of level (ground, platform, background), set in the inspector.
-    /// </summary>
     public class ObjectBounds : MonoBehaviour
     {
         #region Variables

@@ -44,7 +44,7 @@ namespace GameScripts
 
         #region Layers
 
-        /// <summary>Physics layers (the value is the layer index: mask = 1 &lt;&lt; value).</summary>
+        // Physics layers (the value is the layer index: mask = 1 << value).
         public enum Layer
         {
             Enemy = 9,
@@ -53,7 +53,7 @@ namespace GameScripts
             Portal = 12
         }
 
-        /// <summary>Sorting layers (the value is the sorting layer's unique id).</summary>
+        // Sorting layers (the value is the sorting layer's unique id).
         public enum SortingLayers
         {
             MediumFront = -1361175411

@@ -2,12 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Kenshin's skills. Skill 1: a shadow clone (DominoSkill1) runs ahead of the hero for the skill's
-    /// duration, attacks with the hero and collects items for him. Skill 2: a shuriken
-    /// (DominoSkillTemp) bounces through addtionalDataInt1 enemies with the skill's damage, and a
-    /// running clone throws its darts (DominoSkill2).
-    /// </summary>
     public class KenshinSkillSystem : SkillSystem
     {
         #region Variables

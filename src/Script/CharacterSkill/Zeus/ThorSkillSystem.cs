@@ -2,12 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Thor's skills. Skill 1: lightning from the hero's hand chains through the enemies in sight
-    /// (Char2Skill1, the skill's damage) under the bolt from the sky (ZeusSkill1, through
-    /// addtionalDataInt1 of them). Skill 2: the storm cloud (Char2Skill2) strikes the enemies
-    /// below it for the skill's duration.
-    /// </summary>
     public class ThorSkillSystem : SkillSystem
     {
         #region Variables

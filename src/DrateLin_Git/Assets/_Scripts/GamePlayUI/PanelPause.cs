@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The pause of a run: time and audio stop while it shows; resume, restart or exit.
-    /// </summary>
     public class PanelPause : MonoBehaviour
     {
         #region Variables

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// A popup panel: shown, hidden, closed by the back button.
-    /// </summary>
     public class PanelPopupBase : MonoBehaviour
     {
         #region Properties

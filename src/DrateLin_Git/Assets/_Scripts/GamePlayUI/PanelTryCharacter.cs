@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Offers, at a restart from game over, a run with a hero the player has not unlocked.
-    /// </summary>
     public class PanelTryCharacter : MonoBehaviour
     {
         #region Variables

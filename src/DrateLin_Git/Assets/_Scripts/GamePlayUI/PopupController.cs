@@ -12,10 +12,6 @@ namespace GameScripts
         Center
     }
 
-    /// <summary>
-    /// Shows the game's popups and toasts. Kept across scenes; a popup asked for while another
-    /// one shows waits for it to close.
-    /// </summary>
     public class PopupController : MonoBehaviour
     {
         #region Properties
@@ -99,7 +95,6 @@ namespace GameScripts
             });
         }
 
-        /// <summary>Offers the coins needed for gems (GameConstant.coinPerGem coins a gem).</summary>
         public static void ShowBuyCoinPopup(int coinNeed, Action onSuccess = null, Action onFail = null, Action onClose = null)
         {
             int gemPay = Mathf.CeilToInt(coinNeed / (float)GameConstant.coinPerGem);
@@ -129,7 +124,6 @@ namespace GameScripts
             }, onClose, "BUY COIN");
         }
 
-        /// <summary>Offers a pack of souls for gems.</summary>
         public static void ShowPopupBuySoul(Action<bool> onComplete)
         {
             int soulNumber = instance ? instance.soulNumberPerBuy : 0;
@@ -152,7 +146,6 @@ namespace GameScripts
             }, () => onComplete(false), "BUY SOUL");
         }
 
-        /// <summary>Offers the x2reward store product; onSuccess once it is bought.</summary>
         public static void ShowPopupBuyDoubleReward(Action onSuccess)
         {
             string inAppId = InappController.Instance.shopConfig.GetNonComsumableInAppId(NonComsumableItemName.x2reward);
@@ -166,7 +159,6 @@ namespace GameScripts
             }, null, "DOUBLE REWARD");
         }
 
-        /// <summary>Offers the hero just tried: at its unlock price, or as its store product.</summary>
         public static void ShowPopupSellHero(PlayerName heroName)
         {
             if (PlayerPrefManager.CheckUnlockedPlayer(heroName))
@@ -202,7 +194,6 @@ namespace GameScripts
             }, null, "UNLOCK HERO");
         }
 
-        /// <summary>Shows the popup that waited for the one just closed.</summary>
         public static void ShowNextPopup()
         {
             if (_waitingPopups.Count > 0)

@@ -3,9 +3,6 @@ using UnityEngine.UI;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The HUD's line about the quest being tracked: each of its sub quests' info and progress.
-    /// </summary>
     public class UIQuestInfo : MonoBehaviour
     {
         #region Variables

@@ -3,11 +3,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// A running character other than the player (a skill's clone or companion): while isAutoMove it
-    /// runs at currentSpeed, jumps on isJump (once more from the air), falls and lands, as
-    /// PlayerController does.
-    /// </summary>
     [RequireComponent(typeof(Rigidbody2D))]
     public class BaseCharacterController : MonoBehaviour
     {

@@ -2,9 +2,6 @@ using System;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// The start items bought for the next run.
-    /// </summary>
     [Serializable]
     public class BonusItem
     {

@@ -2,12 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Worgen's skills. Skill 1: the rage (WorgenSkill1): the hero turns wolf for the skill's duration
-    /// and his base attacks become the wolf's claws, with the skill's damage. Skill 2: the feast
-    /// (WorgenSkill2): addtionalDataInt1 wolves run with the hero for the skill's duration, each
-    /// gone at its first kill; the skill ends when the last one is gone.
-    /// </summary>
     public class WorgenSkillSystem : SkillSystem
     {
         #region Variables

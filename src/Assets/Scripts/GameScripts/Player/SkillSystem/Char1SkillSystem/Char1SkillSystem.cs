@@ -3,11 +3,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Raven's skills. Skill 1: the blade aura (Char1Skill1) around the hero for the skill's duration.
-    /// Skill 2: the ship (RavenSkill2) charging beside the hero for the skill's duration, while
-    /// meteors (Char1Skill2) fall ahead of it, addtionalDataInt1 of them spread over the duration.
-    /// </summary>
     public class Char1SkillSystem : SkillSystem
     {
         #region Variables

@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace GameScripts
 {
-    /// <summary>
-    /// Edger's skills: each sends a flash of blades (EdgerSkill3) from the hero that strikes the
-    /// nearest enemies, addtionalDataInt1 strikes within the skill's duration, with the skill's damage.
-    /// </summary>
     public class EdgerSkillSystem : SkillSystem
     {
         #region Variables
