@@ -1,6 +1,6 @@
 // The typed commands of the start (and of the tests): wait, click, toggle, slide, key, tap,
 // screen, prefs, quit. NAME is an object's name or the end of its path, unique among the
-// active objects.
+// active objects; click, toggle and slide reach only what is on screen (what `screen` lists).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -31,16 +31,16 @@ namespace Example
                         Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                         break;
                     case "click":
-                        if (!Find(arg).GetComponent<Button>().Click())
+                        if (!Reach<Button>(arg).Click())
                             _print("(not interactable)");
                         Host.Step();
                         break;
                     case "toggle":
-                        Find(arg).GetComponent<Toggle>().isOn = parts[2] == "on";
+                        Reach<Toggle>(arg).isOn = parts[2] == "on";
                         Host.Step();
                         break;
                     case "slide":
-                        Find(arg).GetComponent<Slider>().value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                        Reach<Slider>(arg).value = float.Parse(parts[2], CultureInfo.InvariantCulture);
                         Host.Step();
                         break;
                     case "key":
@@ -84,17 +84,39 @@ namespace Example
             throw new ArgumentException(found.Length == 0 ? $"no active object named {name}" : $"{found.Length} active objects named {name}: " + string.Join(", ", found.Select(o => PathOf(o.transform))));
         }
 
+        static T Reach<T>(string name)
+        {
+            var go = Find(name);
+            if (!Host.IsOnScreen(go))
+                throw new ArgumentException($"{name} is not on screen");
+            return go.GetComponent<T>();
+        }
+
         void PrintScreen()
         {
-            foreach (var o in Host.Objects.Where(o => o.activeInHierarchy))
+            _print($"Scene  {Host.activeScene} {Host.activeSceneName}");
+            foreach (var o in Host.Objects.Where(Host.IsOnScreen))
             {
-                var text = o.GetComponent<Text>();
-                if (text != null && text.enabled)
-                    _print($"Text   {PathOf(o.transform)}: \"{text.text}\"");
-                var button = o.GetComponent<Button>();
-                if (button != null && button.enabled)
-                    _print($"Button {PathOf(o.transform)}" + (button.IsInteractable() ? "" : " (not interactable)"));
+                string path = PathOf(o.transform);
+                Vector2 p = o.transform.position - o.transform.root.position;
+                foreach (var c in o.GetComponents<Behaviour>().Where(c => c.enabled))
+                {
+                    string line = c switch
+                    {
+                        Text t => $"Text   {path}: \"{t.text}\"",
+                        Button b => $"Button {path}" + (b.IsInteractable() ? "" : " (not interactable)"),
+                        Toggle t => $"Toggle {path}: " + (t.isOn ? "on" : "off"),
+                        Slider s => $"Slider {path}: {s.value:0.##}",
+                        Image i when i.color.a > 0f && o.GetComponent<Selectable>() == null => $"Image  {path}" + (i.type == Image.Type.Filled ? $": fill {i.fillAmount:0.##}" : $" at ({p.x:0}, {p.y:0})"),
+                        _ => null
+                    };
+                    if (line != null)
+                        _print(line);
+                }
             }
+            foreach (var source in Host.Objects.SelectMany(o => o.GetComponents<AudioSource>()))
+                foreach (var clip in source.clipsPlaying)
+                    _print($"Audio  {PathOf(source.transform)}: {clip.name}");
         }
     }
 }

@@ -177,6 +177,7 @@ namespace Example
             var bar = Make<HealthBar>("HealthBar", go.transform);
             bar.transform.localPosition = new Vector3(0f, 2.8f, 0f);
             bar.imgHealthBar = Image("Fill", bar.transform);
+            bar.imgHealthBar.type = UnityEngine.UI.Image.Type.Filled;
 
             var boss = go.AddComponent<T>();
             boss.soundPlay = sound;

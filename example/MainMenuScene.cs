@@ -30,7 +30,8 @@ namespace Example
             var ui = canvas.gameObject.AddComponent<MainMenuUIController>();
             ui.move_RectTransform = UIObject("Move", canvas).GetComponent<RectTransform>();
             ui.move_RectTransform.anchoredPosition = new Vector2(0, -840);
-            ui.rtf_PanelAutoCenter = UIObject("PanelAutoCenter", canvas).GetComponent<RectTransform>();
+            // Inside Move, the header is slid back by as much as Move slides to the shop: it stays in view.
+            ui.rtf_PanelAutoCenter = UIObject("PanelAutoCenter", ui.move_RectTransform).GetComponent<RectTransform>();
             var move = ui.move_RectTransform;
 
             // The header that stays in view: coins, gems and the way to the shop.
@@ -39,11 +40,15 @@ namespace Example
             var btAddMoney = Button("btAddMoney", ui.rtf_PanelAutoCenter);
 
             ui.pnlTopMenu = UIObject("PanelTopMenu", move).AddComponent<PanelTopMenu>();
+            ui.pnlTopMenu.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 840);
             ui.pnlMainMenu = UIObject("PanelMainMenu", move).AddComponent<PanelMainMenu>();
             ui.pnlShop = UIObject("PanelShop", move).AddComponent<PanelShop>();
             ui.pnlShop.GetComponent<RectTransform>().anchoredPosition = new Vector2(1279, 0);
             ui.pnlUpgrade = UIObject("PanelUpgrade", move).AddComponent<PanelUpgrade>();
+            Backdrop(ui.pnlUpgrade);
+            ui.rtf_PanelAutoCenter.SetAsLastSibling();
             var startShop = UIObject("PanelStartGameShop", canvas).AddComponent<PanelStartGameShop>();
+            Backdrop(startShop);
             MainMenuParts.DailyLoginBonus(canvas);
             ui.pnlTutorial = UIObject("PanelOverlayTutorial", canvas, false).AddComponent<PanelOverlayTutorial>();
 
@@ -145,6 +150,7 @@ namespace Example
             popups.gameObject.AddComponent<Canvas>().sortingOrder = 100;
             var popup = UIObject("PanelDefaultPopup", popups.transform, false).AddComponent<PanelDefaultPopup>();
             popups.pnlDefaultPopup = popup;
+            Backdrop(popup);
             popup.m_AnimTransform = UIObject("Anim", popup.transform).GetComponent<RectTransform>();
             popup.txtTitle = Text("txtPopupTitle", popup.m_AnimTransform);
             popup.txtContent = Text("txtPopupContent", popup.m_AnimTransform);
@@ -154,6 +160,7 @@ namespace Example
             popup.btExit = Button("btExitPopup", popup.m_AnimTransform);
             popups.rtfToast = UIObject("Toast", popups.transform, false).GetComponent<RectTransform>();
             popups.txtToast = Text("txtToast", popups.rtfToast);
+            popups.toastTopPosY = 280f;
         }
 
         public static void Shop(PanelShop shop, ShopConfig shopConfig, Text txtCoin, Text txtGem, Button btAddMoney)

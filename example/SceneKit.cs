@@ -50,6 +50,12 @@ namespace Example
             return b;
         }
 
+        /// <summary>A panel's backdrop: an Image over the whole screen, which takes the touches meant for what is under the panel.</summary>
+        public static void Backdrop(Component panel)
+        {
+            panel.gameObject.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
+        }
+
         public static Camera MainCamera()
         {
             var cam = Make<Camera>("Main Camera");

@@ -119,6 +119,13 @@ namespace Example
             ui.pnlReborn = Panel<PanelReborn>("PanelReborn", ui.transform, false);
             ui.pnlGameOver = Panel<PanelGameOver>("PanelGameOver", ui.transform, false);
             ui.pnlGameOver.pnlTryCharacter.gameObject.SetActive(false);
+            Backdrop(ui.pnlPause);
+            Backdrop(ui.pnlReborn);
+            Backdrop(ui.pnlGameOver);
+            var hud = ui.pnlGamePlay;
+            foreach (var fill in new[] { hud.imgOverlayBaseAttack, hud.imgOverlaySkill1, hud.imgOverlaySkill2, hud.playerHealthBar.imgHealthBar, hud.playerHealthBar.imgFadeHealthBar })
+                fill.type = UnityEngine.UI.Image.Type.Filled;
+            hud.rtfPlayerMark.gameObject.AddComponent<UnityEngine.UI.Image>();
         }
 
         static T Panel<T>(string name, Transform parent, bool active) where T : Component

@@ -252,11 +252,21 @@ namespace Tests
             Run();
             run.coinCount = 30;
             Die();
-            Do("wait 7", "click btBuyDoubleReward", "wait 1", "click btYes", "wait 1");
+            Do("wait 7", "click btBuyDoubleReward", "wait 1", "click btYes", "wait 2");
             Assert.Equal("Purchase failed !", Popup);
             Assert.Equal("30", Txt("txtCoinCollectNumber"));
-            Do("click btOk", "wait 1", "click btExit", "wait 2");
+            Do("click btOk", "wait 1.5", "click btExit", "wait 2");
             Assert.Equal((0, 30), (Host.activeScene, Coin));
+        }
+
+        [Fact]
+        public void ThePausePanelTakesTheClickAndTheTapMeantForTheRunUnderIt()
+        {
+            Run();
+            var voice = run.player.GetComponent<AudioSource>();
+            Do("click btPause", "wait 1", "click btPause", "tap", "click btResume", "wait 1");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.DoesNotContain(voice.oneShots, c => c.name == "PlayerJump");
         }
 
         #endregion

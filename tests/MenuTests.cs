@@ -190,7 +190,7 @@ namespace Tests
         {
             AdmobAds.SetRewardedVideoAnswer(ShowResult.Finished);
             Menu();
-            Do("click btShop", "toggle tgTabSpecial on", "click btWatchAdsGem");
+            Do("click btShop", "wait 1", "toggle tgTabSpecial on", "click btWatchAdsGem");
             Assert.InRange(Gem, 5, 10);
             Do("key Escape", "wait 1", "click btFight", "click btWatchAdsGetCoin");
             Assert.Equal(500, Coin);
@@ -331,7 +331,7 @@ namespace Tests
         {
             Menu();
             AdmobAds.SetRewardedVideoAnswer(ShowResult.Skipped);
-            Do("click btShop", "toggle tgTabSpecial on", "click btWatchAdsGem", "wait 1");
+            Do("click btShop", "wait 1", "toggle tgTabSpecial on", "click btWatchAdsGem", "wait 1");
             Assert.Equal("Please wait video end !", Popup);
             Do("click btOk", "wait 1.5", "key Escape", "wait 1", "click btDailyGift", "click btGiftChest0", "click btGiftChest1", "wait 1");
             Assert.Equal("Please wait video end to get your reward !", Popup);

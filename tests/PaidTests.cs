@@ -72,7 +72,7 @@ namespace Tests
         {
             AdmobAds.SetRewardedVideoAnswer(ShowResult.Finished);
             Menu();
-            Do("click btShop", "toggle tgTabSpecial on", "click btWatchAdsGem", "wait 0.5");
+            Do("click btShop", "wait 1", "toggle tgTabSpecial on", "click btWatchAdsGem", "wait 0.5");
             Assert.Equal("Collect " + Gem + " gem !", Txt("txtToast"));
             Assert.Equal(Gem.ToString(), Txt("txtGem"));
 
@@ -108,7 +108,7 @@ namespace Tests
             Assert.Single(log, l => l == "Toast: +1500 gem");
 
             Host.LoadScene(0);
-            Do("wait 0.1", "toggle tgTabSpecial on");
+            Do("wait 0.1", "click btOk", "wait 1.5", "click btShop", "wait 1", "toggle tgTabSpecial on");
             Assert.Equal(1500, Gem);
             Assert.False(Shown("btBuyComboChar3"));
         }

@@ -1,6 +1,7 @@
 // Stand-in for the Vibration plugin (Vibration), with the game's isEnable switch: there is no
-// device, so it keeps what it was asked. While isEnable is false a request does not vibrate and
-// is not counted. Host.onReset forgets the record and enables it again.
+// device, so it keeps what it was asked and writes one log line per vibration or cancel. While
+// isEnable is false a request does not vibrate and is not counted. Host.onReset forgets the record
+// and enables it again.
 using UnityEngine;
 
 public static class Vibration
@@ -40,6 +41,7 @@ public static class Vibration
         {
             return;
         }
+        Debug.Log("Vibration: " + milliseconds + " ms");
         vibrateCount++;
         lastMilliseconds = milliseconds;
         lastPattern = null;
@@ -52,6 +54,7 @@ public static class Vibration
         {
             return;
         }
+        Debug.Log("Vibration: pattern " + (pattern != null ? string.Join(" ", pattern) : "") + " ms, repeat " + repeat);
         vibrateCount++;
         lastPattern = pattern != null ? (long[])pattern.Clone() : null;
         lastRepeat = repeat;
@@ -67,6 +70,7 @@ public static class Vibration
 
     public static void Cancel()
     {
+        Debug.Log("Vibration: Cancel");
         cancelCount++;
     }
 }

@@ -1,9 +1,11 @@
 // The host API of the engine stand-in: what Unity's player does around the game's code.
 // Only the example (the start) and the tests use it: register scene builders, load a scene,
-// step frames, hand in keys and touches, pause the application, mark prefabs, reset.
+// step frames, hand in keys and touches, pause the application, mark prefabs, reset; and tell
+// what UI is on screen, as a player sees and touches it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -108,6 +110,63 @@ namespace UnityEngine
         public static void Tap(Vector2 screenPosition) => Input.Touch(screenPosition);
 
         public static void SetApplicationPause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
+
+        /// <summary>
+        /// Whether a UI object is on screen: active, its centre inside the screen (its place from its canvas's
+        /// centre, as the builders and the game set it), not faded out by a CanvasGroup, and not covered by UI
+        /// that blocks touches drawn above it (a later canvas or a later object in sibling order).
+        /// </summary>
+        public static bool IsOnScreen(GameObject go)
+        {
+            var t = go.transform;
+            Vector2 p = t.position - t.root.position;
+            if (!(t is RectTransform) || !go.activeInHierarchy || Mathf.Abs(p.x) > Screen.width / 2f || Mathf.Abs(p.y) > Screen.height / 2f
+                || CanvasGroups(t).Any(g => g.alpha <= 0f))
+                return false;
+            var drawn = DrawOrder();
+            return !drawn.Skip(drawn.IndexOf(t) + 1).Any(b => !b.IsChildOf(t) && Blocks(b, p));
+        }
+
+        /// <summary>Whether UI that blocks touches covers a screen point (pixels from the bottom left).</summary>
+        public static bool IsOverUI(Vector2 screenPosition)
+        {
+            var p = screenPosition - new Vector2(Screen.width / 2f, Screen.height / 2f);
+            return DrawOrder().Any(b => Blocks(b, p));
+        }
+
+        static IEnumerable<CanvasGroup> CanvasGroups(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                foreach (var g in t.GetComponents<CanvasGroup>())
+                    yield return g;
+        }
+
+        // Canvases by their sorting order, then each hierarchy in sibling order: what is drawn later is above.
+        static List<Transform> DrawOrder()
+        {
+            var drawn = new List<Transform>();
+            void Add(Transform t)
+            {
+                drawn.Add(t);
+                foreach (Transform child in t)
+                    Add(child);
+            }
+            foreach (var root in Objects.Where(o => o.transform.parent == null && o.transform is RectTransform).OrderBy(o => o.GetComponent<Canvas>()?.sortingOrder ?? 0))
+                Add(root.transform);
+            return drawn;
+        }
+
+        // As Unity's raycast: an active Graphic that is a raycast target, where no CanvasGroup above lets
+        // touches through, blocks them over its rect (a rect without size blocks nothing).
+        static bool Blocks(Transform b, Vector2 p)
+        {
+            var rt = b as RectTransform;
+            if (rt == null || !b.gameObject.activeInHierarchy || !b.GetComponents<Graphic>().Any(g => g.enabled && g.raycastTarget)
+                || CanvasGroups(b).Any(g => !g.blocksRaycasts))
+                return false;
+            Vector2 c = b.position - b.root.position;
+            return Mathf.Abs(p.x - c.x) * 2f < rt.sizeDelta.x * b.lossyScale.x && Mathf.Abs(p.y - c.y) * 2f < rt.sizeDelta.y * b.lossyScale.y;
+        }
 
         /// <summary>The live objects of the scene and those kept across scenes (not prefabs).</summary>
         public static IEnumerable<GameObject> Objects => Engine.objects.Where(o => !o.destroyed && !Engine.IsPrefab(o)).ToArray();

@@ -3,6 +3,7 @@
 // game's code runs and what it asked for can be read back. Art is a blank placeholder.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -152,20 +153,29 @@ namespace UnityEngine
 
         /// <summary>The clips started with PlayOneShot, newest last (nothing is heard here).</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
+        readonly List<(AudioClip clip, float end)> _shots = new List<(AudioClip, float)>();
+        float _heard;
 
         public bool isPlaying => _playing && !_paused && gameObject.activeInHierarchy;
         public float time => _time;
+
+        /// <summary>The clips heard from it now: the one played and the one-shots not yet over (the host's `screen`).</summary>
+        public IEnumerable<AudioClip> clipsPlaying => _paused || !isActiveAndEnabled ? Enumerable.Empty<AudioClip>() : _shots.Select(s => s.clip).Prepend(_playing ? clip : null).Where(c => c != null);
 
         public void Play() { _playing = clip != null; _paused = false; _time = 0f; }
         public void Stop() { _playing = false; _paused = false; _time = 0f; }
         public void Pause() { _paused = true; }
         public void UnPause() { _paused = false; }
-        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShots.Add(clip); }
+        public void PlayOneShot(AudioClip clip) { if (clip != null) { oneShots.Add(clip); _shots.Add((clip, _heard + clip.length)); } }
         public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
 
         void Update()
         {
-            if (!_playing || _paused || AudioListener.pause)
+            if (_paused || AudioListener.pause)
+                return;
+            _heard += Time.unscaledDeltaTime;
+            _shots.RemoveAll(s => s.end <= _heard);
+            if (!_playing)
                 return;
             _time += Time.unscaledDeltaTime;
             if (_time >= clip.length)

@@ -97,8 +97,11 @@ namespace UnityEngine
             _values.Clear();
             if (Host.prefsPath == null || !File.Exists(Host.prefsPath))
                 return;
+            string json = File.ReadAllText(Host.prefsPath);
+            if (string.IsNullOrWhiteSpace(json))
+                return;
             var inv = System.Globalization.CultureInfo.InvariantCulture;
-            foreach (var p in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Host.prefsPath)))
+            foreach (var p in JsonSerializer.Deserialize<Dictionary<string, string[]>>(json))
                 _values[p.Key] = p.Value[0] == "int" ? int.Parse(p.Value[1], inv) : p.Value[0] == "float" ? float.Parse(p.Value[1], inv) : (object)p.Value[1];
         }
     }

@@ -218,7 +218,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>No pointer is ever over the UI here: taps reach the game; clicks go through Button.</summary>
+    /// <summary>A touch is over the UI where UI that blocks touches covers it (Host.IsOverUI); clicks go through Button.</summary>
     public class EventSystem : MonoBehaviour
     {
         static EventSystem _current;
@@ -238,7 +238,12 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject { get; set; }
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            for (int i = 0; i < Input.touchCount; i++)
+                if (Input.GetTouch(i).fingerId == pointerId)
+                    return Host.IsOverUI(Input.GetTouch(i).position);
+            return false;
+        }
     }
 }
