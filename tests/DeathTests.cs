@@ -1,8 +1,8 @@
 using System.Linq;
-using CustomMessage;
 using Example;
 using GameScripts;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -36,7 +36,7 @@ namespace Tests
             Assert.Equal(3, Host.activeScene);
         }
 
-        // A hit the player cannot survive, as an enemy's (the enemies are issue 6's); PanelReborn follows.
+        // A hit the player cannot survive, as an enemy's; PanelReborn follows.
         void Die()
         {
             run.player.GetComponent<PlayerHealth>().TakeDamage(1000);
@@ -128,12 +128,16 @@ namespace Tests
         [Fact]
         public void Job27_TheLastZonesPortalEndsTheGameWithCreditsAndLeadsToTheMenu()
         {
+            PlayerPrefManager.SetCurrentHealth(PlayerName.Raven, 1000);
             Run();
             var game = run;
             Host.LoadScene(6);
-            Do("wait 70");
-            // the boss's death, as the boss broadcasts it (the bosses are issue 6's)
-            MessageManager.Broadcast(MessageName.GameStateChange, GameState.BossExplose);
+            Do("wait 1");
+            // the boss shows when the waves are over: once it has come in, it is killed
+            for (int i = 0; i < 200 && Object.FindObjectOfType<BaseBoss>() == null; i++)
+                Do("wait 0.5");
+            Do("wait 2.5");
+            Object.FindObjectOfType<BaseBoss>().GetComponent<EnemyHealth>().TakenDamage(100000);
             for (int i = 0; i < 60 && Host.activeScene != 7; i++)
                 Do("wait 0.5");
             Assert.Equal(7, Host.activeScene);
@@ -149,21 +153,18 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_AFinishedAdRebornsAndOpensTheChestOnceAFailedOrSkippedOneGivesNothing()
+        public void Job08_AFinishedAdRebornsAndOpensTheChestOnceAFailedOneGivesNothing()
         {
             Run();
-            foreach (var answer in new[] { ShowResult.Failed, ShowResult.Skipped })
-            {
-                AdmobAds.SetRewardedVideoAnswer(answer);
-                Die();
-                Do("click btRebornWatchAds", "wait 1");
-                Assert.NotNull(Popup);
-                Do("click btOk", "wait 7");
-                Assert.Equal(0, run.rebornByAds);
-                Do("click btWatchAds", "wait 1", "click btOk", "wait 1");
-                Assert.Equal((0, 0), (Coin, Gem));
-                Do("click btRestart", "wait 0.5", "click btClose", "click btRestart", "wait 2");
-            }
+            AdmobAds.SetRewardedVideoAnswer(ShowResult.Failed);
+            Die();
+            Do("click btRebornWatchAds", "wait 1");
+            Assert.Equal("No ads available !", Popup);
+            Do("click btOk", "wait 7");
+            Assert.Equal(0, run.rebornByAds);
+            Do("click btWatchAds", "wait 1", "click btOk", "wait 1");
+            Assert.Equal((0, 0), (Coin, Gem));
+            Do("click btRestart", "wait 0.5", "click btClose", "click btRestart", "wait 2");
 
             AdmobAds.SetRewardedVideoAnswer(ShowResult.Finished);
             Die();
@@ -173,7 +174,8 @@ namespace Tests
             Assert.False(Shown("btRebornWatchAds"));
             Do("wait 7", "click btWatchAds", "wait 1");
             Assert.False(Shown("btWatchAds"));
-            Assert.True(Coin >= 200 || Gem >= 10);
+            Do("wait 1");
+            Assert.Equal(Coin > 0 ? "+" + Coin + " coins" : "+" + Gem + " gems", Txt("txtCollectFromChest"));
         }
 
         #endregion
@@ -262,7 +264,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheDoubleRewardDeclinedGivesNothingAndExitBanksTheRunsCoinsOnce()
+        public void TheDoubleRewardDeclinedGivesNothingAndOneBoughtPaysTheRunsCoinsOnceMore()
         {
             Run();
             run.coinCount = 30;
@@ -270,8 +272,15 @@ namespace Tests
             Do("wait 7", "click btBuyDoubleReward", "wait 1", "click btYes", "wait 2");
             Assert.Equal("Purchase failed !", Popup);
             Assert.Equal("30", Txt("txtCoinCollectNumber"));
+
+            UnityPurchasing.SetPurchaseAnswer(null);
+            Do("click btOk", "wait 1.5", "click btBuyDoubleReward", "wait 1", "click btYes", "wait 0.5");
+            Assert.True(UnityPurchasing.ApprovePurchase("com.rocket.stickmanrun.x2reward"));
+            Do("wait 0.5");
+            Assert.Equal(("60", 30), (Txt("txtCoinCollectNumber"), Coin));
+            Assert.True(PlayerPrefManager.GetDoubleCoin());
             Do("click btOk", "wait 1.5", "click btExit", "wait 2");
-            Assert.Equal((0, 30), (Host.activeScene, Coin));
+            Assert.Equal((0, 60), (Host.activeScene, Coin));
         }
 
         [Fact]

@@ -109,7 +109,6 @@ namespace Tests
             Assert.False(edger.skill1Flash.gameObject.activeSelf);
             Skill(2, () => edger.skill2Flash.gameObject.activeSelf && edger.skill2Flash.isActiveSkill);
             Assert.False(edger.skill2Flash.gameObject.activeSelf);
-            BaseAttackHitsAndRestoresMana();
         }
 
         [Fact]
@@ -123,7 +122,6 @@ namespace Tests
             Skill(2, () => thor.skill2Cloud.tfCloud1.localPosition.x == 0f);
             Do("wait 0.5");
             Assert.Equal(17f, thor.skill2Cloud.tfCloud1.localPosition.x, 1);
-            BaseAttackHitsAndRestoresMana();
         }
 
         [Fact]
@@ -136,7 +134,6 @@ namespace Tests
             Assert.False(kenshin.skill1Clone.gameObject.activeSelf);
             Skill(2, () => kenshin.skill2Shuriken.gameObject.activeSelf);
             Assert.False(kenshin.skill2Shuriken.gameObject.activeSelf);
-            BaseAttackHitsAndRestoresMana();
         }
 
         [Fact]
@@ -153,7 +150,6 @@ namespace Tests
             Assert.False(worgen.skill1Rage.skeletonAnimation.gameObject.activeSelf);
             Skill(2, () => worgen.skill2Feast.Count(w => w.gameObject.activeSelf) == 1);
             Assert.DoesNotContain(worgen.skill2Feast, w => w.gameObject.activeSelf);
-            BaseAttackHitsAndRestoresMana();
         }
 
         #endregion

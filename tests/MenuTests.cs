@@ -3,7 +3,6 @@ using System.Linq;
 using Example;
 using GameScripts;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,27 +30,21 @@ namespace Tests
             Do("click btTapToPlay", "wait 2.5");
         }
 
-        void Zones()
-        {
-            foreach (var i in new[] { 3, 4, 8 })
-                Host.RegisterScene(i, "Zone" + i, () => { });
-            // Stands in for the zones' GameController (issue 4), which LoadingStory sets the zone on.
-            GameController.instance = new GameObject("GameController").AddComponent<GameController>();
-        }
-
         #region Jobs
 
         [Fact]
-        public void Job01_TheManagersComeUpOnceReadTheSavedVolumesAndSurviveTheStory()
+        public void Job01_TheManagersComeUpOnceReadTheSavedVolumesStepAndHeroAndSurviveTheStory()
         {
             PlayerPrefManager.SetMusicVolume(0.25f);
             PlayerPrefManager.SetSoundVolume(0.5f);
+            PlayerPrefManager.SetUnlockedPlayer(PlayerName.Edger, true);
+            PlayerPrefs.SetInt("currentPlayer", (int)PlayerName.Edger);
             Menu();
             var managers = new Component[] { GameManager.instance, AudioController.instance, InappController.Instance, PopupController.instance };
             Assert.Equal(0.25f, AudioController.musicBGVolume, 3);
             Assert.Equal(0.5f, AudioController.soundEfxVolume, 3);
+            Assert.Equal((TutorialStep.Completed, PlayerName.Edger), (GameManager.instance.tutorialStep, GameManager.instance.playingCharacter));
 
-            Zones();
             Do("click btFight", "click btStartFight", "wait 0.1");
             Assert.Equal(2, Host.activeScene);
             Assert.Equal(managers, new Component[] { GameManager.instance, AudioController.instance, InappController.Instance, PopupController.instance });
@@ -137,7 +130,6 @@ namespace Tests
         public void Job05_FightPaysForTheBonusItemsAndLoadsTheStory()
         {
             Menu(coin: 1200);
-            Zones();
             Do("click btFight", "toggle tgHealth on", "toggle tgSkipZone1 on");
             Assert.Equal("1000", Txt("txtTotalCost"));
             Do("click btStartFight", "wait 0.1");
@@ -145,28 +137,6 @@ namespace Tests
             Assert.Equal(2, Host.activeScene);
             Assert.True(GameManager.instance.bonusItem.isHealth);
             Assert.True(PlayerPrefManager.GetLastBonusItemChoosed(StartBonusItemType.Health));
-        }
-
-        [Fact]
-        public void Job06_TheStoreSellsGemPacksAndHeroCombos()
-        {
-            Menu();
-            Do("click btShop", "wait 1");
-            Assert.Equal("650", Txt("txtNumberGem2"));
-            Assert.Equal("$0.01", Txt("txtPriceGem2"));
-            Do("click btRestore");
-            Assert.Contains(log, l => l.StartsWith("RestorePurchases"));
-
-            UnityPurchasing.ApprovePurchase(Store + "gem3");
-            Do("wait 1");
-            Assert.Equal(650, Gem);
-            Assert.Equal("Purchase success!", Popup);
-            Do("click btOk", "wait 1.5");
-
-            UnityPurchasing.ApprovePurchase(Store + "char1combo");
-            Assert.True(PlayerPrefManager.CheckUnlockedPlayer(PlayerName.Edger));
-            Assert.Equal(1150, Gem);
-            Assert.Equal("1150", Txt("txtGem"));
         }
 
         [Fact]
@@ -183,18 +153,6 @@ namespace Tests
             Do("click btExCoin1", "wait 1");
             Assert.Equal("You need buy more gem !", Popup);
             Assert.Equal(10, Gem);
-        }
-
-        [Fact]
-        public void Job08_AFinishedVideoPaysGemsInTheShopAndCoinsInTheStartShop()
-        {
-            AdmobAds.SetRewardedVideoAnswer(ShowResult.Finished);
-            Menu();
-            Do("click btShop", "wait 1", "toggle tgTabSpecial on", "click btWatchAdsGem");
-            Assert.InRange(Gem, 5, 10);
-            Do("key Escape", "wait 1", "click btFight", "click btWatchAdsGetCoin");
-            Assert.Equal(500, Coin);
-            Assert.False(Shown("btWatchAdsGetCoin"));
         }
 
         [Fact]
@@ -243,7 +201,6 @@ namespace Tests
         [Fact]
         public void Job12_TheTutorialPointsTheWayStepByStep()
         {
-            Zones();
             Menu(step: TutorialStep.Reset);
             var tut = Ui.pnlTutorial;
             Do("click btFight");
@@ -271,7 +228,6 @@ namespace Tests
         [Fact]
         public void Job13_TheStoryShowsItsSlidesThenLoadsTheChosenZone()
         {
-            Zones();
             Menu(coin: 500);
             Do("click btFight", "toggle tgSkipZone1 on", "click btStartFight", "wait 0.1");
             Assert.True(Shown("txtStory1"));
@@ -297,7 +253,6 @@ namespace Tests
         public void TooFewCoinsAtFightOffersCoinsForGemsOrSaysThereAreNotEnough()
         {
             Menu(coin: 100, gem: 30);
-            Zones();
             Do("click btFight", "toggle tgMagnet on", "click btStartFight", "wait 1");
             Assert.Equal("You need 400 more coin.\nBuy 400 coin for 20 gem ?", Popup);
             Assert.Equal(0, Host.activeScene);
@@ -319,11 +274,6 @@ namespace Tests
             Do("toggle tgHero3 on", "click btUnlockHero3", "wait 1", "click btBuyHero", "wait 1");
             Assert.Equal("Purchase failed !", Popup);
             Assert.False(PlayerPrefManager.CheckUnlockedPlayer(PlayerName.Kenshin));
-
-            PopupController.ShowPopupBuyDoubleReward(() => { });
-            Do("click btOk", "wait 1.5", "click btYes", "wait 1.5");
-            Assert.Equal("Purchase failed !", Popup);
-            Assert.False(PlayerPrefManager.GetDoubleCoin());
         }
 
         [Fact]

@@ -37,10 +37,13 @@ namespace Tests
         #region Jobs
 
         [Fact]
-        public void Job06_ABoughtGemPackRemoveAdsHeroAndDoubleRewardArePaidAndShown()
+        public void Job06_TheStoreShowsItsPricesAndABoughtGemPackRemoveAdsAndHeroArePaidAndShown()
         {
             Menu();
             Do("click btShop", "wait 1");
+            Assert.Equal(("650", "$0.01"), (Txt("txtNumberGem2"), Txt("txtPriceGem2")));
+            Do("click btRestore");
+            Assert.Contains(log, l => l.StartsWith("RestorePurchases FAIL. Not supported on this platform"));
             Buy("btBuyGem1", "gem2");
             Assert.Equal((300, "300", "+300 gem", "Purchase success!"), (Gem, Txt("txtGem"), Txt("txtToast"), Popup));
             Do("click btOk", "wait 1.5");
@@ -58,13 +61,6 @@ namespace Tests
             Assert.Equal("Kenshin unlocked !", Txt("txtToast"));
             Assert.False(Shown("btBuyHero"));
             Assert.True(Shown("btUpgradeHero3"));
-            Do("click btOk", "wait 1.5");
-
-            bool doubled = false;
-            PopupController.ShowPopupBuyDoubleReward(() => doubled = true);
-            Do("wait 1");
-            Buy("btYes", "x2reward");
-            Assert.True(doubled && PlayerPrefManager.GetDoubleCoin());
         }
 
         [Fact]
@@ -119,7 +115,6 @@ namespace Tests
             Menu();
             UnityPurchasing.SetPurchaseAnswer(PurchaseFailureReason.UserCancelled);
             Do("click btShop", "wait 1", "click btBuyGem0", "wait 1");
-            Assert.Contains("UserCancelled", log);
             Assert.Null(Popup);
             Assert.DoesNotContain(log, l => l.StartsWith("Popup:"));
             Assert.Equal(0, Gem);

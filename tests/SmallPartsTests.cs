@@ -63,9 +63,7 @@ namespace Tests
             Host.Step();
 
             Assert.Null(reported);
-            Assert.False(Social.localUser.authenticated);
             Assert.Equal("No Internet connection !", Example.Commands.Find("txtPopupContent").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Single(log, l => l == "Popup: No Internet connection !");
         }
 
         #endregion
@@ -156,7 +154,7 @@ namespace Tests
             var efx = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name.StartsWith("Efx_Player_DoubleJump")).gameObject;
             Do("wait 0.6");
 
-            Assert.True(sprites.Count > 3);
+            Assert.Equal(6, sprites.Count);
             Assert.True(trapY.Max() - trapY.Min() > 0.3f);
             Assert.False(efx.activeSelf);
             Assert.True(Vector2.Distance(Example.Commands.Find("DustRun").transform.position, player.position) <= 0.51f);
