@@ -42,7 +42,8 @@ namespace Example
             lilithSkill1.AddComponent<CircleCollider2D>().isTrigger = true;
             lilithSkill1.AddComponent<Rigidbody2D>().gravityScale = 0f;
             var skill1 = lilithSkill1.AddComponent<BossLilithSkill1>();
-            skill1.velocity = new Vector2(-6f, 0f);
+            // faster than the run (up to 10 in Zone4), so that one the hero turns back catches her up
+            skill1.velocity = new Vector2(-14f, 0f);
             skill1.damage = 1;
             skill1.cullOffsetX = 4f;
             skill1.poolName = PoolName.PoolEnemy;

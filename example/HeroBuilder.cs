@@ -31,6 +31,8 @@ namespace Example
             system.playerStatus = player.GetComponent<PlayerStatusEffect>();
             system.endSkillEfx = Efx("EndSkillEfx");
             system.baseAttackCollider = Make("BaseAttack", player.transform, false);
+            // an obstacle to the projectiles it strikes: BossLilithSkill1 turns back from it
+            system.baseAttackCollider.layer = (int)GameConstant.Layer.Obstacle;
             Trigger(system.baseAttackCollider, new Vector2(2f, 1.6f), new Vector2(1.2f, 0.8f));
             system.baseAttackCollider.AddComponent<PlayerBaseAttackMessage>();
         }

@@ -252,7 +252,7 @@ namespace Example
             return platform;
         }
 
-        /// <summary>The portal LevelManager shows at the zone's end; it starts hidden.</summary>
+        /// <summary>A portal; it starts hidden (LevelManager shows the one at the zone's end).</summary>
         static T Portal<T>() where T : MonoBehaviour
         {
             var portal = Make<T>(typeof(T).Name, null, false);
@@ -260,8 +260,11 @@ namespace Example
             portal.transform.position = new Vector3(0f, -1f, 0f);
             var box = portal.gameObject.AddComponent<BoxCollider2D>();
             box.isTrigger = true;
-            box.size = new Vector2(1f, 3f);
+            // from below the ground (-3) past the double jump's top (3.8): each jump rises v²/g = 10²/(3 x 9.81),
+            // as PlayerController's Translate and the body both move by the jump's velocity
+            box.size = new Vector2(1f, 10f);
             Make<SpriteRenderer>("Swirl", portal.transform).gameObject.AddComponent<TransformAutoRotate>();
+            portal.gameObject.AddComponent<SoundPlayOnTrigger>().listAudio = Clips("Portal");
             return portal;
         }
 
@@ -279,12 +282,9 @@ namespace Example
                 column.delaySpawnTimeMin = 0.05f;
                 column.delaySpawnTimeMax = 0.05f;
             }
-            var end = Make<EndBonusZonePortal>("EndBonusZonePortal");
+            var end = Portal<EndBonusZonePortal>();
             end.transform.position = new Vector3(length, -1f, 0f);
-            end.gameObject.layer = (int)GameConstant.Layer.Portal;
-            var box = end.gameObject.AddComponent<BoxCollider2D>();
-            box.isTrigger = true;
-            box.size = new Vector2(1f, 3f);
+            end.gameObject.SetActive(true);
         }
     }
 }

@@ -184,6 +184,22 @@ namespace Tests
             Assert.Equal(8, thrown);
         }
 
+        [Fact]
+        public void LilithIsHurtByHerProjectileTheHeroStrikesBack()
+        {
+            Zone(4);
+            var lilith = AwakeBoss<BossLilith>();
+            var attack = run.player.GetComponent<SkillSystem>().baseAttackCollider;
+            Do("click btBaseAttack");
+            while (!attack.activeSelf)
+                Host.Step();
+            var projectile = Spawn(PoolName.PoolEnemy, PoolKey.LilithSkill1, 2f);
+            projectile.position += new Vector3(0f, 1.8f, 0f);
+            Do("wait 2");
+            Assert.False(projectile.gameObject.activeSelf);
+            Assert.Equal(0.95f, lilith.healthBar.imgHealthBar.fillAmount, 3);
+        }
+
         [Theory]
         [InlineData(3)]
         [InlineData(5)]

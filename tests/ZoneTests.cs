@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AQuestCompletesAndIsSaved()
+        public void AQuestCompletesPaysItsBonusAndIsSaved()
         {
             Zone();
             Do("wait 1");
@@ -138,6 +138,8 @@ namespace Tests
                 Do("tap", "wait 0.2", "tap", "wait 1.5");
             Assert.Equal("Double jump 3 times (3/3) ", Shown("txtQuestInfo"));
             Assert.True(QuestManager.instance.currentTrackingQuest.isComplete);
+            Assert.Equal(100, PlayerPrefs.GetInt("coin"));
+            Assert.Equal("+100 coin", PopupController.instance.txtToast.text);
 
             run.ExitGame();
             Do("wait 0.1");
