@@ -18,7 +18,7 @@ namespace Example
             _print = print;
         }
 
-        /// <summary>Runs one command line; false on quit.</summary>
+        // Runs one command line; false on quit.
         public bool Run(string line)
         {
             var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -78,7 +78,7 @@ namespace Example
 
         public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-        /// <summary>The one active object whose name or end of path is the given one.</summary>
+        // The one active object whose name or end of path is the given one.
         public static GameObject Find(string name)
         {
             var found = Host.Objects.Where(o => o.activeInHierarchy)

@@ -23,7 +23,7 @@ namespace Example
             ("rangeAttack1_3", 0.5f, new (string, float)[0]), ("rangeAttack2", 1f, new[] { ("eventAttack", 0.5f) }),
         };
 
-        /// <summary>The enemies, the bosses' projectiles and their effects, for the zone's pools.</summary>
+        // The enemies, the bosses' projectiles and their effects, for the zone's pools.
         static void EnemyPools(Action<PoolName, PoolKey, GameObject> add)
         {
             add(PoolName.PoolEnemy, PoolKey.EnemyUnit, Enemy(PoolKey.EnemyUnit, EnemyHealth.EnemyType.Unit, 1));
@@ -59,7 +59,7 @@ namespace Example
                 add(PoolName.PoolEfx, key, Effect(key));
         }
 
-        /// <summary>An enemy or a trap standing on a platform: it hurts the player it touches.</summary>
+        // An enemy or a trap standing on a platform: it hurts the player it touches.
         static GameObject Enemy(PoolKey key, EnemyHealth.EnemyType type, int health)
         {
             var go = Host.MakePrefab(new GameObject(key.ToString()));
@@ -89,7 +89,7 @@ namespace Example
             return go;
         }
 
-        /// <summary>A boss's projectile that hurts the player it touches.</summary>
+        // A boss's projectile that hurts the player it touches.
         static GameObject Projectile(PoolKey key, CullGameObject.CullType cullType)
         {
             var go = Host.MakePrefab(new GameObject(key.ToString()));
@@ -108,7 +108,7 @@ namespace Example
             return go;
         }
 
-        /// <summary>The zone's boss prefab: HorseMan, Lilith, Medusa, then Lilith again; none in the tutorial.</summary>
+        // The zone's boss prefab: HorseMan, Lilith, Medusa, then Lilith again; none in the tutorial.
         static GameObject BossPrefab(string zone)
         {
             switch (zone)
@@ -152,7 +152,7 @@ namespace Example
             return boss.gameObject;
         }
 
-        /// <summary>What every boss holds: body, health, sound, skeleton, blood, health bar, its melee hit.</summary>
+        // What every boss holds: body, health, sound, skeleton, blood, health bar, its melee hit.
         static T Boss<T>(string name, int health, Vector2 rangeIdlePosY) where T : BaseBoss
         {
             var go = Host.MakePrefab(new GameObject(name));
@@ -209,7 +209,7 @@ namespace Example
             return boss;
         }
 
-        /// <summary>An inspector value the component keeps in a protected serialized field.</summary>
+        // An inspector value the component keeps in a protected serialized field.
         static void SetField(object target, string field, object value)
         {
             for (var t = target.GetType(); t != null; t = t.BaseType)

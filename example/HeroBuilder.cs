@@ -207,7 +207,7 @@ namespace Example
             return box;
         }
 
-        /// <summary>A trigger that damages the enemies it meets.</summary>
+        // A trigger that damages the enemies it meets.
         static BoxCollider2D EnemyDamage(GameObject go, Vector2 size)
         {
             go.AddComponent<SendTriggerDamageMessage>().messageName = DamageMessageType.EnemyTakenDamage;
@@ -221,7 +221,7 @@ namespace Example
             return go.transform;
         }
 
-        /// <summary>A skeleton with its animations, each "name duration [event@time ...]".</summary>
+        // A skeleton with its animations, each "name duration [event@time ...]".
         static SkeletonAnimation Skeleton(string name, Transform parent, params string[] animations)
         {
             var skeleton = Make<SkeletonAnimation>(name, parent);

@@ -139,7 +139,7 @@ namespace Example
         }
     }
 
-    /// <summary>The parts of scene 0, as its scene file holds them.</summary>
+    // The parts of scene 0, as its scene file holds them.
     static class MainMenuParts
     {
         public static readonly string[] heroNames = { "Raven", "Edger", "Thor", "Kenshin", "Worgen" };

@@ -15,7 +15,7 @@ namespace Example
 
         static GameObject[] _playerPrefabs;
 
-        /// <summary>The heroes' player prefabs, in PlayerName's order; assets, so made once.</summary>
+        // The heroes' player prefabs, in PlayerName's order; assets, so made once.
         static GameObject[] PlayerPrefabs()
         {
             if (_playerPrefabs == null || _playerPrefabs[0] == null)

@@ -40,7 +40,7 @@ namespace Example
             return UIObject(name, parent).AddComponent<Image>();
         }
 
-        /// <summary>A button; the call is what the inspector wires to its onClick, if any.</summary>
+        // A button; the call is what the inspector wires to its onClick, if any.
         public static Button Button(string name, Transform parent, Action onClick = null)
         {
             var b = UIObject(name, parent).AddComponent<Button>();
@@ -50,7 +50,7 @@ namespace Example
             return b;
         }
 
-        /// <summary>A panel's backdrop: an Image over the whole screen, which takes the touches meant for what is under the panel.</summary>
+        // A panel's backdrop: an Image over the whole screen, which takes the touches meant for what is under the panel.
         public static void Backdrop(Component panel)
         {
             panel.gameObject.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);

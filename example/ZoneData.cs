@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Example
 {
-    /// <summary>A zone: its LevelManager values, its platforms, its music and where its portal leads.</summary>
+    // A zone: its LevelManager values, its platforms, its music and where its portal leads.
     public class ZoneData : ScriptableObject
     {
         public string music;
@@ -30,7 +30,7 @@ namespace Example
         public Vector3[] enemies;
     }
 
-    /// <summary>A hero's jump and the animations of its exported skeleton.</summary>
+    // A hero's jump and the animations of its exported skeleton.
     public class HeroData : ScriptableObject
     {
         public float jumpVelocity;
@@ -55,7 +55,7 @@ namespace Example
         public float time;
     }
 
-    /// <summary>QuestManager's quests and totals.</summary>
+    // QuestManager's quests and totals.
     public class QuestData : ScriptableObject
     {
         public List<PropertyTotalValueTracking> listTotalValueTracking;

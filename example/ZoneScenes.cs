@@ -64,7 +64,7 @@ namespace Example
                 BonusZone(data.bonusZoneLength);
         }
 
-        /// <summary>The zone's weather: one of its effects, or none, at random as a run starts, restarts or comes out of a portal; simulated in the camera rig's space.</summary>
+        // The zone's weather: one of its effects, or none, at random as a run starts, restarts or comes out of a portal; simulated in the camera rig's space.
         static void Weather()
         {
             var weather = Make<RandomEvironmentEfx>("EnvironmentEfx");
@@ -72,14 +72,12 @@ namespace Example
             weather.gameObject.AddComponent<SetParticleSimulationCamSpace>().listParticle = weather.GetComponentsInChildren<ParticleSystem>(true);
         }
 
-        /// <summary>The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss).</summary>
+        // The zone's boss prefab: LevelManager instantiates it in Awake, the waves' end wakes it (AwakeBoss).
         static GameObject Boss(string zone) => BossPrefab(zone);
 
-        /// <summary>
-        /// The run's controller with the input, the heroes' player prefabs and QuestManager, kept across
-        /// the zones of a run. The scene a run starts from (LoadingStory) holds it, as each zone does:
-        /// the copy made when one already exists removes itself.
-        /// </summary>
+        // The run's controller with the input, the heroes' player prefabs and QuestManager, kept across
+        // the zones of a run. The scene a run starts from (LoadingStory) holds it, as each zone does:
+        // the copy made when one already exists removes itself.
         public static GameController Run()
         {
             var game = Make<GameController>("GameController");
@@ -92,7 +90,7 @@ namespace Example
             return game;
         }
 
-        /// <summary>The camera rig and the HUD, kept across the zones too.</summary>
+        // The camera rig and the HUD, kept across the zones too.
         static void CameraAndHud()
         {
             var rig = Make<CameraController>("CameraRig");
@@ -133,7 +131,7 @@ namespace Example
             return (T)Wire(UIObject(name, parent, active).AddComponent<T>());
         }
 
-        /// <summary>A UI child named as each empty field of the panel that holds one (the panel's own m_ components on itself).</summary>
+        // A UI child named as each empty field of the panel that holds one (the panel's own m_ components on itself).
         static Component Wire(Component panel)
         {
             foreach (var f in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -259,7 +257,7 @@ namespace Example
             return platform;
         }
 
-        /// <summary>A portal; it starts hidden (LevelManager shows the one at the zone's end).</summary>
+        // A portal; it starts hidden (LevelManager shows the one at the zone's end).
         static T Portal<T>() where T : MonoBehaviour
         {
             var portal = Make<T>(typeof(T).Name, null, false);
@@ -275,7 +273,7 @@ namespace Example
             return portal;
         }
 
-        /// <summary>The run from the portal into the zone: coin columns, then EndBonusZonePortal.</summary>
+        // The run from the portal into the zone: coin columns, then EndBonusZonePortal.
         static void BonusZone(float length)
         {
             for (float x = 15f; x < length - 5f; x += 10f)

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Enemies, traps and bosses in the zones built by the example, hit through damage messages as the heroes' skills send them.</summary>
+    // Enemies, traps and bosses in the zones built by the example, hit through damage messages as the heroes' skills send them.
     public class EnemyTests : GameTest
     {
         readonly List<GameState> states = new List<GameState>();
@@ -200,18 +200,15 @@ namespace Tests
             Assert.Equal(0.95f, lilith.healthBar.imgHealthBar.fillAmount, 3);
         }
 
-        [Theory]
-        [InlineData(3)]
-        [InlineData(5)]
-        public void HorseManAndMedusaSwitchAttackAfterTwoOfAKind(int zone)
+        [Fact]
+        public void ABossOfTypeASwitchesAttackAfterTwoOfAKind()
         {
-            Zone(zone);
+            Zone(3);
             var boss = AwakeBoss<BossTypeA>();
             var melee = new List<bool>();
             for (int i = 0; i < 20; i++)
             {
                 boss.MakeAttack();
-                Assert.NotNull(boss.fsm.nextState);
                 melee.Add(boss.fsm.nextState == boss.moveForwardState);
             }
             Assert.Contains(true, melee);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Each test starts from a fresh engine, empty prefs and the game's scenes registered.</summary>
+    // Each test starts from a fresh engine, empty prefs and the game's scenes registered.
     public abstract class GameTest : IDisposable
     {
         protected readonly List<string> log = new List<string>();

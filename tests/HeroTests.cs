@@ -10,10 +10,10 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 16: each hero chosen in the menu and played in Zone1 with the HUD's attack and skill buttons.</summary>
+    // Job 16: each hero chosen in the menu and played in Zone1 with the HUD's attack and skill buttons.
     public class HeroTests : GameTest
     {
-        /// <summary>What touched the enemy.</summary>
+        // What touched the enemy.
         class Hits : MonoBehaviour
         {
             public readonly List<string> names = new List<string>();
@@ -38,7 +38,7 @@ namespace Tests
             Assert.Equal(3, Host.activeScene);
         }
 
-        /// <summary>A plain enemy a little ahead of the player, at his height.</summary>
+        // A plain enemy a little ahead of the player, at his height.
         Hits Enemy(float ahead = 1.5f)
         {
             var enemy = new GameObject("Enemy") { layer = (int)GameConstant.Layer.Enemy };
@@ -50,7 +50,7 @@ namespace Tests
             return enemy.AddComponent<Hits>();
         }
 
-        /// <summary>The base attack meets the enemy; each hit the enemy takes gives 10 mana (a tenth of skill 1's cost) on top of 2 a second.</summary>
+        // The base attack meets the enemy; each hit the enemy takes gives 10 mana (a tenth of skill 1's cost) on top of 2 a second.
         void BaseAttackHitsAndRestoresMana()
         {
             Do("wait 0.5");
@@ -64,7 +64,7 @@ namespace Tests
             Assert.Equal(mana + 0.01f + 0.1f * taken, Overlay("imgOverlaySkill1"), 2);
         }
 
-        /// <summary>The skill starts when its button is clicked with full mana (shows, after a while), and ends (the end-of-skill flash) after its duration.</summary>
+        // The skill starts when its button is clicked with full mana (shows, after a while), and ends (the end-of-skill flash) after its duration.
         void Skill(int index, Func<bool> shows, float after = 0.6f)
         {
             string bt = "btSkill" + index;

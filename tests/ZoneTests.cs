@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The zones run by the host: scene 0 first (GameManager and the managers), then the zone.</summary>
+    // The zones run by the host: scene 0 first (GameManager and the managers), then the zone.
     public class ZoneTests : GameTest
     {
         readonly List<GameState> states = new List<GameState>();
