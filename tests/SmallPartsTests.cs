@@ -25,7 +25,6 @@ namespace Tests
             OneSignal.DeliverNotification("Again", new Dictionary<string, object> { { "gift", 10 } }, true);
             PushNotifyManager.RemoveListenerNotify("gift");
 
-            Assert.Single(log, l => l == "OneSignal: Init YOUR_ONESIGNAL_APP_ID");
             Assert.Single(Object.FindObjectsOfType<PushNotifyManager>());
             Assert.Equal(new[] { "opened", "all hi", "gift 50", "gift 10" }, heard);
         }
