@@ -1,7 +1,6 @@
 // Stand-in for DigitalRuby's LightningBoltScript (DigitalRuby.LightningBolt), as the game's copy
 // of it was extended: a component that draws bolts through a list of target transforms while
-// autoGen is on. Nothing is drawn here; it keeps the targets it is given.
-using System.Collections.Generic;
+// autoGen is on. Nothing is drawn here.
 using UnityEngine;
 
 namespace DigitalRuby.LightningBolt
@@ -10,23 +9,12 @@ namespace DigitalRuby.LightningBolt
     {
         public bool autoGen;
 
-        private List<Transform> _targets;
-
         public void AddTarget(Transform target)
         {
-            if (_targets == null)
-            {
-                _targets = new List<Transform>();
-            }
-            _targets.Add(target);
         }
 
         public void Clear()
         {
-            if (_targets != null)
-            {
-                _targets.Clear();
-            }
         }
     }
 }

@@ -1,26 +1,10 @@
 // Stand-in for the UnbiasedTime plugin (UnbiasedTime): a clock the player cannot cheat by changing
-// the device's time. Here it is the local clock plus an offset that a test or the host may set
-// (UnbiasedTime.Instance.offset); Host.onReset sets the offset back to zero.
+// the device's time. Here it is the local clock.
 using System;
-using UnityEngine;
 
 public class UnbiasedTime
 {
     private static UnbiasedTime _instance;
-
-    /// <summary>Host/test hook: added to the local clock.</summary>
-    public TimeSpan offset = TimeSpan.Zero;
-
-    static UnbiasedTime()
-    {
-        Host.onReset += () =>
-        {
-            if (_instance != null)
-            {
-                _instance.offset = TimeSpan.Zero;
-            }
-        };
-    }
 
     public static UnbiasedTime Instance
     {
@@ -36,6 +20,6 @@ public class UnbiasedTime
 
     public DateTime Now()
     {
-        return DateTime.Now + offset;
+        return DateTime.Now;
     }
 }

@@ -19,16 +19,13 @@ namespace Spine
         internal float mixTime;
         internal bool applied;
 
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             this.animation = animation;
             Loop = loop;
             TrackEnd = float.MaxValue;
             TimeScale = 1f;
         }
-
-        public int TrackIndex { get; private set; }
 
         public Animation Animation { get { return animation; } }
 
@@ -46,10 +43,6 @@ namespace Spine
         public float TimeScale { get; set; }
 
         public float MixDuration { get; set; }
-
-        public TrackEntry Next { get { return next; } }
-
-        public bool IsComplete { get { return TrackTime >= animation.duration; } }
 
         public override string ToString()
         {
@@ -340,7 +333,7 @@ namespace Spine
             {
                 current.next = null;
             }
-            var entry = new TrackEntry(trackIndex, animation, loop);
+            var entry = new TrackEntry(animation, loop);
             SetCurrent(trackIndex, entry, current);
             return entry;
         }
@@ -352,7 +345,7 @@ namespace Spine
             {
                 last = last.next;
             }
-            var entry = new TrackEntry(trackIndex, animation, loop);
+            var entry = new TrackEntry(animation, loop);
             if (last == null)
             {
                 SetCurrent(trackIndex, entry, null);

@@ -79,8 +79,6 @@ namespace Spine
 
         public string Name { get { return name; } }
 
-        public float Duration { get { return duration; } }
-
         internal void AddEvent(Event e)
         {
             int index = events.Count;
@@ -126,8 +124,6 @@ namespace Spine
         }
 
         public EventData Data { get { return data; } }
-
-        public float Time { get { return time; } }
 
         public override string ToString()
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: component messages by name (Awake, OnEnable, Start,
-// Update, LateUpdate, OnDisable, OnDestroy ...), coroutines, Invoke, deferred Destroy and scene
+// Update, LateUpdate, OnDisable, OnDestroy ...), coroutines, deferred Destroy and scene
 // loading through the builders the host registers. Internal; the host drives it through Host.
 using System;
 using System.Collections;
@@ -74,8 +74,6 @@ namespace UnityEngine
             }
             return result;
         }
-
-        internal static bool Has(Component c, string name) => Find(c.GetType(), name) != null;
 
         static void Awake(Behaviour b)
         {
@@ -224,7 +222,7 @@ namespace UnityEngine
         {
             if (routine == null)
                 return null;
-            var co = new Coroutine { owner = owner, routine = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             _coroutines.Add(co);
             Advance(co);
@@ -258,15 +256,9 @@ namespace UnityEngine
                 switch (top.Current)
                 {
                     case null:
-                    case WaitForEndOfFrame _:
                         return;
                     case WaitForSeconds w:
                         co.waitUntil = Time.time + w.seconds;
-                        co.realtime = false;
-                        return;
-                    case WaitForSecondsRealtime w:
-                        co.waitUntil = Time.unscaledTime + w.waitTime;
-                        co.realtime = true;
                         return;
                     case IEnumerator nested:
                         co.stack.Push(nested);
@@ -282,15 +274,13 @@ namespace UnityEngine
         static bool Ready(Coroutine co)
         {
             if (co.waitUntil >= 0f)
-                return (co.realtime ? Time.unscaledTime : Time.time) >= co.waitUntil - 1e-5f;
+                return Time.time >= co.waitUntil - 1e-5f;
             switch (co.waitingFor)
             {
                 case Coroutine other:
                     return other.finished;
                 case AsyncOperation op:
                     return op.isDone;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
                 default:
                     return co.frame < Time.frameCount;
             }
@@ -312,51 +302,6 @@ namespace UnityEngine
             }
             _coroutines.RemoveAll(c => c.finished);
         }
-
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co != null)
-                co.finished = true;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in _coroutines.Where(c => c.owner == owner && c.routine == routine))
-                co.finished = true;
-        }
-
-        internal static void StopAllCoroutines(MonoBehaviour owner)
-        {
-            foreach (var co in _coroutines.Where(c => c.owner == owner))
-                co.finished = true;
-        }
-
-        internal static void Invoke(MonoBehaviour owner, string name, float delay, float repeat)
-        {
-            var co = StartCoroutine(owner, InvokeRoutine(owner, name, delay, repeat));
-            co.invokeName = name;
-        }
-
-        static IEnumerator InvokeRoutine(MonoBehaviour owner, string name, float delay, float repeat)
-        {
-            yield return new WaitForSeconds(delay);
-            while (true)
-            {
-                Call(owner, name);
-                if (repeat < 0f)
-                    yield break;
-                yield return new WaitForSeconds(repeat);
-            }
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string name)
-        {
-            foreach (var co in _coroutines.Where(c => c.owner == owner && c.invokeName != null && (name == null || c.invokeName == name)))
-                co.finished = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            _coroutines.Any(c => !c.finished && c.owner == owner && c.invokeName == name);
         #endregion
 
         #region Instantiate and Destroy

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Action<string> log = Console.WriteLine;
         /// <summary>The file PlayerPrefs.Save writes; null keeps the prefs in memory only.</summary>
         public static string prefsPath;
-        public static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "Enemy", "Player", "Obstacle", "Portal" };
         public const float defaultFrame = 1f / 30f;
 
         public static int activeScene { get; private set; } = -1;
@@ -45,8 +44,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(int buildIndex, string name, Action build) => _scenes[buildIndex] = (name, build);
-
-        internal static int SceneIndex(string name) => _scenes.FirstOrDefault(s => s.Value.name == name).Key;
 
         internal static bool HasScene(int buildIndex) => _scenes.ContainsKey(buildIndex);
 

@@ -10,27 +10,14 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float gravityScale = 1f;
         public bool simulated = true;
-        public float mass = 1f;
-        public float angularVelocity;
         public RigidbodyType2D bodyType;
         internal float lastBottom = float.NegativeInfinity;
-
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
-        public void MovePosition(Vector2 p) => transform.position = new Vector3(p.x, p.y, transform.position.z);
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) => velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
     }
 
     public abstract class Collider2D : Behaviour
@@ -43,8 +30,6 @@ namespace UnityEngine
         internal abstract Vector2 HalfExtents { get; }
         internal virtual bool IsCircle => false;
         internal virtual float Radius => 0f;
-
-        public Bounds bounds => new Bounds(Center, HalfExtents * 2f);
 
         internal bool Overlaps(Vector2 center, Vector2 half, bool circle, float radius)
         {
@@ -84,11 +69,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
@@ -141,7 +122,7 @@ namespace UnityEngine
                 Vector2 p = origin + direction * d;
                 var hit = colliders.FirstOrDefault(c => c.Overlaps(p, size * 0.5f, false, 0f));
                 if (hit != null)
-                    return new RaycastHit2D { collider = hit, distance = d, point = p, normal = -direction };
+                    return new RaycastHit2D { collider = hit };
             }
             return default;
         }

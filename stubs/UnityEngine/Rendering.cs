@@ -19,25 +19,17 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 
         public Color color = Color.white;
         public Vector2 GetTextureOffset(string name) => _offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
         public void SetTextureOffset(string name, Vector2 value) => _offsets[name] = value;
-        public void SetFloat(string name, float value) => _floats[name] = value;
-        public float GetFloat(string name) => _floats.TryGetValue(name, out var v) ? v : 0f;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public int sortingOrder;
         public int sortingLayerID;
         public string sortingLayerName = "Default";
         public Material sharedMaterial = new Material();
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public class SpriteRenderer : Renderer
@@ -46,37 +38,21 @@ namespace UnityEngine
         public Color color = Color.white;
         public bool flipX;
         public bool flipY;
-        public Vector2 size = Vector2.one;
     }
 
     public class LineRenderer : Renderer
     {
-        Vector3[] _positions = new Vector3[2];
         public float widthMultiplier = 1f;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
         public Color startColor = Color.white;
-        public Color endColor = Color.white;
 
-        public int positionCount
-        {
-            get { return _positions.Length; }
-            set { Array.Resize(ref _positions, value); }
-        }
-
-        public void SetPosition(int index, Vector3 position) => _positions[index] = position;
-        public Vector3 GetPosition(int index) => _positions[index];
-        public void SetPositions(Vector3[] positions) => _positions = (Vector3[])positions.Clone();
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class TrailRenderer : Renderer
     {
-        public float time = 1f;
-        public bool emitting = true;
-        public void Clear() { }
     }
 
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
+    public enum ParticleSystemSimulationSpace { Local, Custom }
 
     public class ParticleSystem : Component
     {
@@ -85,16 +61,13 @@ namespace UnityEngine
         internal Transform customSimulationSpace;
 
         public bool isPlaying => _playing && gameObject.activeInHierarchy && (loop || Time.time - _playTime < duration);
-        public bool playOnAwake = true;
         internal bool loop = true;
         internal float duration = 5f;
         float _playTime;
         public MainModule main => new MainModule(this);
 
         public void Play() { _playing = true; _playTime = Time.time; }
-        public void Play(bool withChildren) { Play(); }
         public void Stop() { _playing = false; }
-        public void Stop(bool withChildren) { Stop(); }
         public void Clear() { }
         public void Emit(int count) { }
 
@@ -112,9 +85,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float aspect = 16f / 9f;
-        public Color backgroundColor = Color.black;
 
         /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
         public static Camera main
@@ -127,9 +98,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3((p.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect, (p.y / Screen.height - 0.5f) * 2f * orthographicSize, p.z);
-        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(((p.x - transform.position.x) / (2f * orthographicSize * aspect) + 0.5f) * Screen.width, ((p.y - transform.position.y) / (2f * orthographicSize) + 0.5f) * Screen.height, p.z);
     }
 
     public class AudioClip : Object
@@ -149,7 +117,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
 
         /// <summary>The clips started with PlayOneShot, newest last (nothing is heard here).</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -157,7 +124,6 @@ namespace UnityEngine
         float _heard;
 
         public bool isPlaying => _playing && !_paused && gameObject.activeInHierarchy;
-        public float time => _time;
 
         /// <summary>The clips heard from it now: the one played and the one-shots not yet over (the host's `screen`).</summary>
         public IEnumerable<AudioClip> clipsPlaying => _paused || !isActiveAndEnabled ? Enumerable.Empty<AudioClip>() : _shots.Select(s => s.clip).Prepend(_playing ? clip : null).Where(c => c != null);
@@ -167,7 +133,6 @@ namespace UnityEngine
         public void Pause() { _paused = true; }
         public void UnPause() { _paused = false; }
         public void PlayOneShot(AudioClip clip) { if (clip != null) { oneShots.Add(clip); _shots.Add((clip, _heard + clip.length)); } }
-        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
 
         void Update()
         {
@@ -204,7 +169,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 
     public class ScriptableObject : Object

@@ -15,10 +15,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float seconds)
@@ -44,19 +41,14 @@ namespace UnityEngine
         public static void LogWarning(object message) => Host.log?.Invoke("Warning: " + message);
         public static void LogError(object message) => Host.log?.Invoke("Error: " + message);
         public static void LogException(Exception e) => Host.log?.Invoke("Exception: " + e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-        public static void Quit() => Debug.Log("Application.Quit");
     }
 
     public static class Screen
@@ -76,7 +68,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => _values[key] = value;
         public static void SetString(string key, string value) => _values[key] = value;
         public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static void DeleteKey(string key) => _values.Remove(key);
         public static void DeleteAll() => _values.Clear();
 
         /// <summary>Every saved value, for the host's `prefs` command.</summary>
@@ -106,9 +97,9 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115 }
+    public enum KeyCode { Escape = 27, Space = 32, A = 97, D = 100, S = 115 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -151,12 +142,9 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-        public static bool GetKey(KeyCode key) => _down.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && _touches.Count > 0;
-        public static bool GetMouseButtonDown(int button) => button == 0 && _touches.Any(t => t.phase == TouchPhase.Began);
         public static int touchCount => _touches.Count;
         public static Touch GetTouch(int index) => _touches[index];
-        public static Vector3 mousePosition => _touches.Count > 0 ? (Vector3)_touches[0].position : Vector3.zero;
     }
 
     #region Yield instructions
@@ -168,33 +156,6 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        readonly float _until;
-        public WaitForSecondsRealtime(float time) { waitTime = time; _until = Time.unscaledTime + time; }
-        public override bool keepWaiting => Time.unscaledTime < _until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting => !_predicate();
     }
 
     public class AsyncOperation : YieldInstruction
@@ -212,30 +173,23 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height) { } }
 
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public class HideInInspector : Attribute { }
+    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } }
     public class SerializeField : Attribute { }
-    public class ExecuteInEditMode : Attribute { }
-    public class DisallowMultipleComponent : Attribute { }
 
     public class CreateAssetMenuAttribute : Attribute
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
     #endregion
 }

@@ -103,7 +103,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             _products.RemoveAll(p => p.id == id);
-            _products.Add(new ProductDefinition(id, type));
+            _products.Add(new ProductDefinition(id));
             return this;
         }
 

@@ -7,15 +7,12 @@ namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; private set; }
-
-        internal ProductType type { get; private set; }
     }
 
     public class ProductMetadata

@@ -6,12 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
-        public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
@@ -20,10 +18,9 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene, name = Host.activeSceneName };
+        public static Scene GetActiveScene() => new Scene();
 
         public static void LoadScene(int sceneBuildIndex) => Host.RequestScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => Host.RequestScene(Host.SceneIndex(sceneName));
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
@@ -31,8 +28,6 @@ namespace UnityEngine.SceneManagement
             _loading.Add((op, sceneBuildIndex));
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Host.SceneIndex(sceneName));
 
         /// <summary>Each frame a loading scene gets further; at 0.9 it waits for allowSceneActivation.</summary>
         internal static void UpdateAsync()
