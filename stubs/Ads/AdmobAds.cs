@@ -21,13 +21,13 @@ public class AdmobAds : MonoBehaviour
         Host.onReset += () => _rewardedVideoAnswer = ShowResult.Failed;
     }
 
-    /// <summary>Test hook: the answer every rewarded video gives from now on (Failed until set).</summary>
+    // Test hook: the answer every rewarded video gives from now on (Failed until set).
     public static void SetRewardedVideoAnswer(ShowResult answer)
     {
         _rewardedVideoAnswer = answer;
     }
 
-    /// <summary>Whether an interstitial is loaded: never.</summary>
+    // Whether an interstitial is loaded: never.
     public bool IsLoaded()
     {
         return false;

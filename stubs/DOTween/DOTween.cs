@@ -52,7 +52,7 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>A virtual tween: calls the setter with values from startValue to endValue.</summary>
+        // A virtual tween: calls the setter with values from startValue to endValue.
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
             return TweenManager.Create(null, duration, () => p => setter(startValue + (endValue - startValue) * p));
@@ -83,10 +83,10 @@ namespace DG.Tweening
         {
         }
 
-        /// <summary>Reads the start values (called once, when the delay is over).</summary>
+        // Reads the start values (called once, when the delay is over).
         internal abstract void Startup();
 
-        /// <summary>Sets the target to the value at this eased progress (0 = start, 1 = end).</summary>
+        // Sets the target to the value at this eased progress (0 = start, 1 = end).
         internal abstract void ApplyProgress(float progress);
 
         internal void Update(float deltaTime)
@@ -226,7 +226,7 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A tween built from a start-up function that reads the start values and gives the setter of a progress.</summary>
+    // A tween built from a start-up function that reads the start values and gives the setter of a progress.
     internal sealed class ValueTweener : Tweener
     {
         private readonly Func<Action<float>> _startup;
@@ -251,7 +251,7 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>The running tweens, advanced on Host.onFrame.</summary>
+    // The running tweens, advanced on Host.onFrame.
     internal static class TweenManager
     {
         private static readonly List<Tween> _tweens = new List<Tween>();

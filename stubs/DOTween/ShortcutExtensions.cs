@@ -93,7 +93,7 @@ namespace DG.Tweening
         #endregion
 
         #region Kill
-        /// <summary>Kills the tweens whose target is this component; gives how many.</summary>
+        // Kills the tweens whose target is this component; gives how many.
         public static int DOKill(this Component target, bool complete = false)
         {
             return TweenManager.KillByTarget(target, complete);
@@ -101,7 +101,7 @@ namespace DG.Tweening
         #endregion
 
         #region Helpers
-        /// <summary>A tween of the alpha of a colour that the getter and setter reach.</summary>
+        // A tween of the alpha of a colour that the getter and setter reach.
         internal static Tweener FadeAlpha(object target, Func<Color> get, Action<Color> set, float endValue, float duration)
         {
             return TweenManager.Create(target, duration, () =>
@@ -146,7 +146,7 @@ namespace DG.Tweening
             return snapping ? new Vector2(Snap(value.x, true), Snap(value.y, true)) : value;
         }
 
-        /// <summary>A decaying swing around the start: zero at the start and at the end.</summary>
+        // A decaying swing around the start: zero at the start and at the end.
         internal static Vector3 Punch(Vector3 punch, float p, int vibrato, float elasticity)
         {
             if (p <= 0f || p >= 1f)
@@ -162,7 +162,7 @@ namespace DG.Tweening
             return new Vector3(punch.x * factor, punch.y * factor, punch.z * factor);
         }
 
-        /// <summary>A shake around the start: zero at the end.</summary>
+        // A shake around the start: zero at the end.
         internal static Vector3 Shake(Vector3 strength, float p, float duration, int vibrato, bool fadeOut)
         {
             if (p >= 1f)

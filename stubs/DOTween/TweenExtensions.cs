@@ -23,7 +23,7 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Loops -1 plays for ever; Yoyo plays every other loop backwards.</summary>
+        // Loops -1 plays for ever; Yoyo plays every other loop backwards.
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             if (t != null && t.active)
@@ -34,7 +34,7 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>True: the tween runs on unscaled time (it ignores Time.timeScale).</summary>
+        // True: the tween runs on unscaled time (it ignores Time.timeScale).
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
             if (t != null && t.active)
@@ -74,7 +74,7 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        /// <summary>Kills the tween; with complete true a finite tween first jumps to its end and calls OnComplete.</summary>
+        // Kills the tween; with complete true a finite tween first jumps to its end and calls OnComplete.
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t != null)

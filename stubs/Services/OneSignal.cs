@@ -16,14 +16,14 @@ public static class OneSignal
         Host.onReset += () => _notificationDelegate = null;
     }
 
-    /// <summary>Registers the game's notification handler.</summary>
+    // Registers the game's notification handler.
     public static void Init(string appId, NotificationReceived inNotificationDelegate)
     {
         _notificationDelegate = inNotificationDelegate;
         Debug.Log("OneSignal: Init " + appId);
     }
 
-    /// <summary>Host/test hook: hands a notification to the registered handler; false if none is registered.</summary>
+    // Host/test hook: hands a notification to the registered handler; false if none is registered.
     public static bool DeliverNotification(string message, Dictionary<string, object> additionalData, bool isActive)
     {
         if (_notificationDelegate == null)

@@ -31,13 +31,13 @@ namespace Spine
 
         public bool Loop { get; set; }
 
-        /// <summary>Seconds (of this entry's time) to wait before it plays.</summary>
+        // Seconds (of this entry's time) to wait before it plays.
         public float Delay { get; set; }
 
-        /// <summary>Seconds this entry has played.</summary>
+        // Seconds this entry has played.
         public float TrackTime { get; set; }
 
-        /// <summary>The track time at which the track is cleared (empty animations end so).</summary>
+        // The track time at which the track is cleared (empty animations end so).
         public float TrackEnd { get; set; }
 
         public float TimeScale { get; set; }
@@ -84,7 +84,7 @@ namespace Spine
             return SetAnimation(trackIndex, FindAnimation(animationName), loop);
         }
 
-        /// <summary>Queues an animation after the last one of the track; a delay of 0 or less counts from that one's end.</summary>
+        // Queues an animation after the last one of the track; a delay of 0 or less counts from that one's end.
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
             return AddAnimation(trackIndex, FindAnimation(animationName), loop, delay);
@@ -143,7 +143,7 @@ namespace Spine
         #endregion
 
         #region Update
-        /// <summary>Moves every track on by delta seconds, then raises the events and completions that were passed.</summary>
+        // Moves every track on by delta seconds, then raises the events and completions that were passed.
         public void Update(float delta)
         {
             for (int i = 0; i < _tracks.Count; i++)
@@ -236,7 +236,7 @@ namespace Spine
             }
         }
 
-        /// <summary>Queues the events and completions of an entry whose track time goes from..to.</summary>
+        // Queues the events and completions of an entry whose track time goes from..to.
         private void QueueEvents(TrackEntry entry, float from, float to)
         {
             bool first = !entry.applied;

@@ -6,14 +6,14 @@ using System.Collections.Generic;
 
 namespace Spine
 {
-    /// <summary>The animations of one skeleton, registered by the host or scene builder.</summary>
+    // The animations of one skeleton, registered by the host or scene builder.
     public class SkeletonData
     {
         private readonly Dictionary<string, Animation> _animations = new Dictionary<string, Animation>();
         private readonly Dictionary<string, EventData> _events = new Dictionary<string, EventData>();
         private readonly Dictionary<string, Animation> _missing = new Dictionary<string, Animation>();
 
-        /// <summary>Registers (or replaces) an animation with its duration and its events (name, time).</summary>
+        // Registers (or replaces) an animation with its duration and its events (name, time).
         public Animation AddAnimation(string name, float duration, params (string name, float time)[] events)
         {
             var animation = new Animation(name, duration);
@@ -28,14 +28,14 @@ namespace Spine
             return animation;
         }
 
-        /// <summary>The animation with that name, or null.</summary>
+        // The animation with that name, or null.
         public Animation FindAnimation(string animationName)
         {
             Animation animation;
             return animationName != null && _animations.TryGetValue(animationName, out animation) ? animation : null;
         }
 
-        /// <summary>The animation with that name; an unknown one is warned about once and plays with duration 0.</summary>
+        // The animation with that name; an unknown one is warned about once and plays with duration 0.
         internal Animation FindOrMissing(string animationName)
         {
             Animation animation = FindAnimation(animationName);
@@ -133,7 +133,7 @@ namespace Spine
 
     public class Skeleton
     {
-        /// <summary>The skeleton's tint alpha.</summary>
+        // The skeleton's tint alpha.
         public float a = 1f;
 
         public void SetBonesToSetupPose()

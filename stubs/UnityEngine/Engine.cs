@@ -49,7 +49,7 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Calls the named message on a component, as the engine does, passing only the arguments it takes.</summary>
+        // Calls the named message on a component, as the engine does, passing only the arguments it takes.
         internal static object Call(Component c, string name, params object[] args)
         {
             var m = Find(c.GetType(), name);
@@ -167,7 +167,7 @@ namespace UnityEngine
                 Disable(b);
         }
 
-        /// <summary>After a scene builder has set every field: Awake and OnEnable of what it made.</summary>
+        // After a scene builder has set every field: Awake and OnEnable of what it made.
         internal static void FlushPendingAwake()
         {
             building = false;
@@ -442,7 +442,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Unloads the scene's objects (all but DontDestroyOnLoad ones) and builds the next.</summary>
+        // Unloads the scene's objects (all but DontDestroyOnLoad ones) and builds the next.
         internal static void LoadScene(int buildIndex)
         {
             foreach (var go in objects.Where(o => o.transform.parent == null && !o.dontDestroyOnLoad && !o.isPrefab).ToArray())

@@ -14,20 +14,20 @@ namespace UnityEngine
         static readonly Dictionary<int, (string name, Action build)> _scenes = new Dictionary<int, (string, Action)>();
         static int _pendingScene = -1;
 
-        /// <summary>Raised once a frame after every Update and before the coroutines and LateUpdate.</summary>
+        // Raised once a frame after every Update and before the coroutines and LateUpdate.
         public static event Action onFrame;
-        /// <summary>Raised by Reset, for stand-ins that keep state of their own.</summary>
+        // Raised by Reset, for stand-ins that keep state of their own.
         public static event Action onReset;
-        /// <summary>Where Debug.Log lines go.</summary>
+        // Where Debug.Log lines go.
         public static Action<string> log = Console.WriteLine;
-        /// <summary>The file PlayerPrefs.Save writes; null keeps the prefs in memory only.</summary>
+        // The file PlayerPrefs.Save writes; null keeps the prefs in memory only.
         public static string prefsPath;
         public const float defaultFrame = 1f / 30f;
 
         public static int activeScene { get; private set; } = -1;
         public static string activeSceneName => _scenes.TryGetValue(activeScene, out var s) ? s.name : "";
 
-        /// <summary>Forgets every object, scene, pref, tween and input: a fresh engine.</summary>
+        // Forgets every object, scene, pref, tween and input: a fresh engine.
         public static void Reset()
         {
             Engine.Clear();
@@ -53,7 +53,7 @@ namespace UnityEngine
             _scenes[buildIndex].build();
         }
 
-        /// <summary>Loads a scene now (the start loads scene 0 so).</summary>
+        // Loads a scene now (the start loads scene 0 so).
         public static void LoadScene(int buildIndex)
         {
             _pendingScene = -1;
@@ -71,14 +71,14 @@ namespace UnityEngine
             _pendingScene = buildIndex;
         }
 
-        /// <summary>A prefab: an object the scene builder makes outside the scene; it gets no messages.</summary>
+        // A prefab: an object the scene builder makes outside the scene; it gets no messages.
         public static GameObject MakePrefab(GameObject go)
         {
             Engine.MarkPrefab(go);
             return go;
         }
 
-        /// <summary>Runs one frame of the given length (seconds of real time).</summary>
+        // Runs one frame of the given length (seconds of real time).
         public static void Step(float seconds = defaultFrame)
         {
             Time.BeginFrame(seconds);
@@ -96,7 +96,7 @@ namespace UnityEngine
                 LoadScene(_pendingScene);
         }
 
-        /// <summary>Runs frames for the given seconds of real time.</summary>
+        // Runs frames for the given seconds of real time.
         public static void Run(float seconds, float frame = defaultFrame)
         {
             for (float t = 0; t < seconds - 1e-4f; t += frame)
@@ -108,11 +108,9 @@ namespace UnityEngine
 
         public static void SetApplicationPause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
 
-        /// <summary>
-        /// Whether a UI object is on screen: active, its centre inside the screen (its place from its canvas's
-        /// centre, as the builders and the game set it), not faded out by a CanvasGroup, and not covered by UI
-        /// that blocks touches drawn above it (a later canvas or a later object in sibling order).
-        /// </summary>
+        // Whether a UI object is on screen: active, its centre inside the screen (its place from its canvas's
+        // centre, as the builders and the game set it), not faded out by a CanvasGroup, and not covered by UI
+        // that blocks touches drawn above it (a later canvas or a later object in sibling order).
         public static bool IsOnScreen(GameObject go)
         {
             var t = go.transform;
@@ -124,7 +122,7 @@ namespace UnityEngine
             return !drawn.Skip(drawn.IndexOf(t) + 1).Any(b => !b.IsChildOf(t) && Blocks(b, p));
         }
 
-        /// <summary>Whether UI that blocks touches covers a screen point (pixels from the bottom left).</summary>
+        // Whether UI that blocks touches covers a screen point (pixels from the bottom left).
         public static bool IsOverUI(Vector2 screenPosition)
         {
             var p = screenPosition - new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -165,7 +163,7 @@ namespace UnityEngine
             return Mathf.Abs(p.x - c.x) * 2f < rt.sizeDelta.x * b.lossyScale.x && Mathf.Abs(p.y - c.y) * 2f < rt.sizeDelta.y * b.lossyScale.y;
         }
 
-        /// <summary>The live objects of the scene and those kept across scenes (not prefabs).</summary>
+        // The live objects of the scene and those kept across scenes (not prefabs).
         public static IEnumerable<GameObject> Objects => Engine.objects.Where(o => !o.destroyed && !Engine.IsPrefab(o)).ToArray();
     }
 }

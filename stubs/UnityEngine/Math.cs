@@ -209,7 +209,7 @@ namespace UnityEngine
     {
         static System.Random _random = new System.Random();
 
-        /// <summary>Host and tests may seed the generator for a repeatable run.</summary>
+        // Host and tests may seed the generator for a repeatable run.
         public static void InitState(int seed) { _random = new System.Random(seed); }
 
         public static int Range(int min, int max) => max <= min ? min : _random.Next(min, max);

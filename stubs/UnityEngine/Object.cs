@@ -63,7 +63,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
 
-        /// <summary>Copies this component's state onto a fresh one for Instantiate.</summary>
+        // Copies this component's state onto a fresh one for Instantiate.
         internal virtual Component CloneInto(GameObject target)
         {
             var copy = (Component)MemberwiseClone();
@@ -71,7 +71,7 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Replaces references into the copied hierarchy after Instantiate.</summary>
+        // Replaces references into the copied hierarchy after Instantiate.
         internal virtual void Remap(Func<object, object> map)
         {
         }
@@ -133,7 +133,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Which fields Unity would serialize, and copying them as Instantiate does.</summary>
+    // Which fields Unity would serialize, and copying them as Instantiate does.
     internal static class Serialization
     {
         static readonly Dictionary<Type, FieldInfo[]> _cache = new Dictionary<Type, FieldInfo[]>();
@@ -160,7 +160,7 @@ namespace UnityEngine
 
         static bool IsDataClass(Type t) => t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.IsSerializable;
 
-        /// <summary>Deep copy of serialized data; references to engine objects stay references.</summary>
+        // Deep copy of serialized data; references to engine objects stay references.
         public static object Copy(object value)
         {
             if (value == null || value is Object || value is string || value.GetType().IsValueType || value is Delegate)

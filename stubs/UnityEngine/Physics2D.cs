@@ -80,7 +80,7 @@ namespace UnityEngine
 
         static Physics2D() => Host.onReset += () => Array.Clear(_ignored, 0, 32);
 
-        /// <summary>The layer collision matrix: colliders on the two layers get no trigger message and no contact.</summary>
+        // The layer collision matrix: colliders on the two layers get no trigger message and no contact.
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
             _ignored[layer1] = ignore ? _ignored[layer1] | 1 << layer2 : _ignored[layer1] & ~(1 << layer2);
@@ -110,7 +110,7 @@ namespace UnityEngine
             return n;
         }
 
-        /// <summary>Sweeps the box along the direction in small steps; the first collider met.</summary>
+        // Sweeps the box along the direction in small steps; the first collider met.
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask = -1)
         {
             direction = direction.normalized;
@@ -127,7 +127,7 @@ namespace UnityEngine
             return default;
         }
 
-        /// <summary>One physics step: bodies move by their velocity, then trigger messages.</summary>
+        // One physics step: bodies move by their velocity, then trigger messages.
         internal static void Simulate(float dt)
         {
             if (dt <= 0f)
@@ -169,7 +169,7 @@ namespace UnityEngine
             return own == null ? float.NegativeInfinity : own.Center.y - own.HalfExtents.y;
         }
 
-        /// <summary>A dynamic body coming down through the top of a solid collider without a body of its own stops on that top.</summary>
+        // A dynamic body coming down through the top of a solid collider without a body of its own stops on that top.
         static void Land(Rigidbody2D body, float from, Collider2D[] colliders)
         {
             var own = body.GetComponent<Collider2D>();

@@ -87,7 +87,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float aspect = 16f / 9f;
 
-        /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
+        // The first enabled camera of an active object tagged MainCamera.
         public static Camera main
         {
             get
@@ -118,14 +118,14 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
 
-        /// <summary>The clips started with PlayOneShot, newest last (nothing is heard here).</summary>
+        // The clips started with PlayOneShot, newest last (nothing is heard here).
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
         readonly List<(AudioClip clip, float end)> _shots = new List<(AudioClip, float)>();
         float _heard;
 
         public bool isPlaying => _playing && !_paused && gameObject.activeInHierarchy;
 
-        /// <summary>The clips heard from it now: the one played and the one-shots not yet over (the host's `screen`).</summary>
+        // The clips heard from it now: the one played and the one-shots not yet over (the host's `screen`).
         public IEnumerable<AudioClip> clipsPlaying => _paused || !isActiveAndEnabled ? Enumerable.Empty<AudioClip>() : _shots.Select(s => s.clip).Prepend(_playing ? clip : null).Where(c => c != null);
 
         public void Play() { _playing = clip != null; _paused = false; _time = 0f; }

@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string), Object> _cache = new Dictionary<(Type, string), Object>();
 
-        /// <summary>The folder the assets are read from.</summary>
+        // The folder the assets are read from.
         public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         internal static void ClearCache() => _cache.Clear();
@@ -44,7 +44,7 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>Sets the object's serialized fields from the JSON properties of the same names.</summary>
+        // Sets the object's serialized fields from the JSON properties of the same names.
         internal static void Populate(object target, JsonElement json)
         {
             var type = target.GetType();

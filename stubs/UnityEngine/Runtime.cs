@@ -70,7 +70,7 @@ namespace UnityEngine
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static void DeleteAll() => _values.Clear();
 
-        /// <summary>Every saved value, for the host's `prefs` command.</summary>
+        // Every saved value, for the host's `prefs` command.
         public static IReadOnlyDictionary<string, object> All => _values;
 
         public static void Save()
@@ -82,7 +82,7 @@ namespace UnityEngine
             File.WriteAllText(Host.prefsPath, JsonSerializer.Serialize(rows));
         }
 
-        /// <summary>Reads back what Save wrote to the host's file, as a phone keeps it between runs.</summary>
+        // Reads back what Save wrote to the host's file, as a phone keeps it between runs.
         public static void Load()
         {
             _values.Clear();

@@ -18,7 +18,7 @@ namespace Spine.Unity
             return _skeletonData;
         }
 
-        /// <summary>The data of a component's asset; a component without one gets empty data of its own.</summary>
+        // The data of a component's asset; a component without one gets empty data of its own.
         internal static SkeletonData DataOf(SkeletonDataAsset asset, ref SkeletonData fallback)
         {
             if (asset != null)
@@ -32,7 +32,7 @@ namespace Spine.Unity
             return fallback;
         }
 
-        /// <summary>Host hook: registers an animation with its duration (seconds) and its events (name, time in seconds).</summary>
+        // Host hook: registers an animation with its duration (seconds) and its events (name, time in seconds).
         public Animation AddAnimation(string name, float duration, params (string name, float time)[] events)
         {
             return GetSkeletonData(true).AddAnimation(name, duration, events);

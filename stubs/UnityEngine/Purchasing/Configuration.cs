@@ -51,7 +51,7 @@ namespace UnityEngine.Purchasing
         public const string Name = "GooglePlay";
     }
 
-    /// <summary>A product's id in each store.</summary>
+    // A product's id in each store.
     public class IDs : IEnumerable<KeyValuePair<string, string>>
     {
         private readonly Dictionary<string, string> _storeIds = new Dictionary<string, string>();

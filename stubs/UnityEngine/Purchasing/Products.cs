@@ -46,7 +46,7 @@ namespace UnityEngine.Purchasing
 
         public bool availableToPurchase { get; private set; }
 
-        /// <summary>Only a purchase a test approved gives a receipt.</summary>
+        // Only a purchase a test approved gives a receipt.
         public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
         public string receipt { get; internal set; }

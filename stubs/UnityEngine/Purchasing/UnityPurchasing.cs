@@ -57,10 +57,8 @@ namespace UnityEngine.Purchasing
             };
         }
 
-        /// <summary>
-        /// Test hook: how the store answers every purchase from now on: a failure with this reason,
-        /// or (null) nothing, the purchase left open until the test's ApprovePurchase.
-        /// </summary>
+        // Test hook: how the store answers every purchase from now on: a failure with this reason,
+        // or (null) nothing, the purchase left open until the test's ApprovePurchase.
         public static void SetPurchaseAnswer(PurchaseFailureReason? answer)
         {
             _purchaseAnswer = answer;
@@ -78,11 +76,9 @@ namespace UnityEngine.Purchasing
             listener.OnInitialized(_controller, new ExtensionProvider());
         }
 
-        /// <summary>
-        /// Test hook: the store approves a purchase of this product (its full id): it gets a receipt
-        /// and the listener's ProcessPurchase is called. False if billing is not initialised or the
-        /// product is unknown.
-        /// </summary>
+        // Test hook: the store approves a purchase of this product (its full id): it gets a receipt
+        // and the listener's ProcessPurchase is called. False if billing is not initialised or the
+        // product is unknown.
         public static bool ApprovePurchase(string productId)
         {
             if (_controller == null)

@@ -29,7 +29,7 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>Each frame a loading scene gets further; at 0.9 it waits for allowSceneActivation.</summary>
+        // Each frame a loading scene gets further; at 0.9 it waits for allowSceneActivation.
         internal static void UpdateAsync()
         {
             foreach (var (op, index) in _loading.ToArray())

@@ -87,7 +87,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public Graphic targetGraphic;
 
-        /// <summary>As Unity: not interactable when a CanvasGroup above says so.</summary>
+        // As Unity: not interactable when a CanvasGroup above says so.
         public bool IsInteractable()
         {
             if (!interactable)
@@ -116,7 +116,7 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        /// <summary>The host's click: fires onClick when the button is active and interactable.</summary>
+        // The host's click: fires onClick when the button is active and interactable.
         public bool Click()
         {
             if (!isActiveAndEnabled || !IsInteractable())
@@ -161,7 +161,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>The enabled toggles naming this group: turning one on turns the others off.</summary>
+    // The enabled toggles naming this group: turning one on turns the others off.
     public class ToggleGroup : MonoBehaviour
     {
         public bool allowSwitchOff;
@@ -211,7 +211,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>A touch is over the UI where UI that blocks touches covers it (Host.IsOverUI); clicks go through Button.</summary>
+    // A touch is over the UI where UI that blocks touches covers it (Host.IsOverUI); clicks go through Button.
     public class EventSystem : MonoBehaviour
     {
         static EventSystem _current;
