@@ -270,6 +270,7 @@ namespace Example
         public static void DailyLoginBonus(Transform canvas)
         {
             var bonus = UIObject("PanelDailyLoginBonus", canvas).AddComponent<PanelDailyLoginBonus>();
+            Backdrop(bonus);
             var t = bonus.transform;
             bonus.txtLoginDayNumber = Text("txtLoginDayNumber", t);
             bonus.btExit = Button("btExitLoginBonus", t);
@@ -295,7 +296,8 @@ namespace Example
             gift.btDailyGift = Button("btDailyGift", t);
             gift.rtfGif = Image("GiftIcon", gift.btDailyGift.transform).rectTransform;
             gift.txtTime = Text("txtGiftTime", t);
-            gift.gojPnlDailyGift = UIObject("PanelDailyGift", t, false);
+            gift.gojPnlDailyGift = UIObject("PanelDailyGift", t.root, false);
+            Backdrop(gift.gojPnlDailyGift.transform);
             var panel = gift.gojPnlDailyGift.transform;
             gift.txtContent = Text("txtGiftContent", panel);
             gift.btExit = Button("btExitGift", panel);

@@ -121,6 +121,7 @@ namespace Example
             Backdrop(ui.pnlReborn);
             Backdrop(ui.pnlGameOver);
             var hud = ui.pnlGamePlay;
+            hud.txtCombo.transform.SetParent(hud.cvgCombo.transform, false);
             foreach (var fill in new[] { hud.imgOverlayBaseAttack, hud.imgOverlaySkill1, hud.imgOverlaySkill2, hud.playerHealthBar.imgHealthBar, hud.playerHealthBar.imgFadeHealthBar })
                 fill.type = UnityEngine.UI.Image.Type.Filled;
             hud.rtfPlayerMark.gameObject.AddComponent<UnityEngine.UI.Image>();

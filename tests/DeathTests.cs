@@ -27,6 +27,7 @@ namespace Tests
             PlayerPrefs.SetInt("gem", gem);
             PlayerPrefManager.numberSoul = soul;
             Start();
+            Do("click btExitLoginBonus");
             Fight();
         }
 

@@ -33,7 +33,7 @@ namespace Tests
             PlayerPrefs.SetInt("tutorialStep", (int)TutorialStep.Completed);
             PlayerPrefManager.SetUnlockedPlayer(hero, true);
             Start();
-            Do("click btTapToPlay", "wait 2.5", "toggle tgHero" + (int)hero + " on", "click btFight", "click btStartFight", "wait 0.1",
+            Do("click btExitLoginBonus", "click btTapToPlay", "wait 2.5", "toggle tgHero" + (int)hero + " on", "click btFight", "click btStartFight", "wait 0.1",
                "click btNext", "click btNext", "click btNext", "wait 1.5");
             Assert.Equal(3, Host.activeScene);
         }

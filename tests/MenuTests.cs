@@ -27,7 +27,7 @@ namespace Tests
             PlayerPrefs.SetInt("coin", coin);
             PlayerPrefs.SetInt("gem", gem);
             Start();
-            Do("click btTapToPlay", "wait 2.5");
+            Do("click btExitLoginBonus", "click btTapToPlay", "wait 2.5");
         }
 
         #region Jobs
@@ -160,13 +160,16 @@ namespace Tests
         {
             PlayerPrefs.SetInt("dailyLoginCount", 2);
             PlayerPrefs.SetString("lastLoginTime", DateTime.Now.AddDays(-1).ToBinary().ToString());
-            Menu();
+            Start();
             Assert.Equal("3", Txt("txtLoginDayNumber"));
-            Do("click btClaim");
+            Do("click btTapToPlay", "click btClaim", "click btTapToPlay", "wait 2.5");
             Assert.True(Shown("OpenChest2"));
             Assert.False(Shown("OpenChest3"));
             Assert.InRange(Coin, 300, 600);
             Assert.InRange(Gem, 5, 10);
+            Assert.True(Shown("Title"));
+            Do("click btExitLoginBonus", "click btTapToPlay", "wait 2.5");
+            Assert.False(Shown("Title"));
         }
 
         [Fact]
@@ -174,7 +177,8 @@ namespace Tests
         {
             AdmobAds.SetRewardedVideoAnswer(ShowResult.Finished);
             Menu();
-            Do("click btDailyGift");
+            Do("click btDailyGift", "click btFight");
+            Assert.False(Host.IsOnScreen(Commands.Find("btStartFight")));
             Assert.Equal("THE FIRST CHEST IS FREE!", Txt("txtGiftContent"));
             Do("click btGiftChest0");
             int first = Gem;
@@ -299,7 +303,7 @@ namespace Tests
         {
             PlayerPrefs.SetInt("dailyLoginCount", 5);
             PlayerPrefs.SetString("lastLoginTime", DateTime.Now.AddDays(-3).ToBinary().ToString());
-            Menu();
+            Start();
             Assert.Equal("1", Txt("txtLoginDayNumber"));
 
             Host.LoadScene(0);

@@ -24,7 +24,7 @@ namespace Tests
             PlayerPrefs.SetInt("tutorialStep", (int)TutorialStep.Completed);
             UnityPurchasing.SetPurchaseAnswer(null);
             Start();
-            Do("click btTapToPlay", "wait 2.5");
+            Do("click btExitLoginBonus", "click btTapToPlay", "wait 2.5");
         }
 
         void Buy(string button, string inAppId)

@@ -162,6 +162,8 @@ namespace Tests
             run.combo = 3;
             Do("wait 0.1");
             Assert.Equal("3", Shown("txtCombo"));
+            Do("wait 2.1");
+            Assert.False(Host.IsOnScreen(Commands.Find("txtCombo")));
             player.GetComponent<PlayerHealth>().TakeDamage(1);
             Assert.Equal(0, run.combo);
             Assert.Equal(3, run.comboCount);
