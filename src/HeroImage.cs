@@ -30,6 +30,7 @@ public class HeroImage : MonoBehaviour {
 
 	public void MoveToPanelUpgradeImmediate()
 	{
+		transform.DOKill ();
 		toggleHero.isOn = true;
 		toggleHero.gameObject.SetActive (false);
 		gameObject.SetActive (true);
@@ -52,6 +53,7 @@ public class HeroImage : MonoBehaviour {
 
 	public void MoveToMainMenuImmediate()
 	{
+		transform.DOKill ();
 		toggleHero.isOn = false;
 		toggleHero.gameObject.SetActive (true);
 		gameObject.SetActive (false);

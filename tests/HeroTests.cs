@@ -100,6 +100,25 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryEnemyInRavensAuraTakesItsDamageEachSecond()
+        {
+            Play(PlayerName.Raven);
+            var taken = new int[2];
+            for (int i = 0; i < 2; i++)
+            {
+                int index = i;
+                var health = Enemy(0.5f).GetComponent<EnemyHealth>();
+                health.transform.SetParent(player.transform, true);
+                health.originHealth = 100;
+                health.ResetValue();
+                health.changeHealth += (current, origin) => taken[index]++;
+            }
+            Do("click btSkill1", "wait 2.5");
+            Assert.Equal(taken[0], taken[1]);
+            Assert.True(taken[0] >= 3);
+        }
+
+        [Fact]
         public void EdgerFlashesAtTheNearestEnemy()
         {
             Play(PlayerName.Edger);

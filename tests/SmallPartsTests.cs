@@ -109,6 +109,12 @@ namespace Tests
             Assert.True(renderer.flipX && renderer.flipY && animator.isPlaying);
 
             shown.Clear();
+            animator.Play("fly");
+            animator.Play("walk", 1);
+            Host.Run(0.5f);
+            Assert.Equal(new[] { "walk1", "walk2", "walk0", "walk1" }, shown);
+
+            shown.Clear();
             animator.Play(0);
             Host.Run(0.5f);
             Assert.Equal(new[] { "fly0", "fly1", "fly0", "fly1" }, shown.GetRange(0, 4));

@@ -116,6 +116,8 @@ namespace Tests
             Assert.Equal(1, run.coinCount);
             Assert.False(coin.gameObject.activeSelf);
             Assert.Same(coin, PutInPath(PoolKey.Coin));
+            var pool = PoolManager.GetPool(PoolName.PoolItem);
+            Assert.NotSame(pool.Spawn(PoolKey.Coin, Vector3.zero, false), pool.Spawn(PoolKey.Coin, Vector3.zero, false));
 
             run.RestartGame();
             Do("wait 1");
@@ -148,6 +150,21 @@ namespace Tests
             Host.LoadScene(3);
             Do("wait 1");
             Assert.Equal("Collect 100 coins (0/100) ", Shown("txtQuestInfo"));
+        }
+
+        [Fact]
+        public void WithEveryQuestDoneTheFirstStartsOverFromNothing()
+        {
+            foreach (var (sub, value) in new[] { ("JumperSub0", 3), ("CoinCollectorSub0", 100), ("PortalRunnerSub0", 2), ("BossHunterSub0", 1), ("BossHunterSub1", 1) })
+            {
+                PlayerPrefs.SetInt(sub + "isComplete", 1);
+                PlayerPrefs.SetInt(sub + "Prop0", value);
+            }
+            Zone();
+            Do("wait 1", "tap", "wait 0.2", "tap", "wait 1.5");
+            Assert.Equal("Double jump 3 times (1/3) ", Shown("txtQuestInfo"));
+            Assert.False(QuestManager.instance.currentTrackingQuest.isComplete);
+            Assert.Equal(0, PlayerPrefs.GetInt("coin"));
         }
 
         [Fact]

@@ -564,6 +564,7 @@ namespace GameScripts
                 PopupController.ShowPopup("Do you want?", () =>
                 {
                     Analytics.LogSpentCredit("buyCoin", shopConfig.listGemToCoinExchange[index].gemPay);
+                    currentGem = PlayerPrefManager.GetGem();
                     currentGem -= shopConfig.listGemToCoinExchange[index].gemPay;
                     txtGem.text = currentGem.ToString();
                     PlayerPrefManager.SetGem(currentGem);

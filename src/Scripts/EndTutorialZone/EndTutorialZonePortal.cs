@@ -11,6 +11,7 @@ namespace GameScripts
         private Transform _camTransform;
         private float _camSizeX;
         private bool _inSpawnPos;
+        private bool _isEntered;
 
         private void Awake()
         {
@@ -35,6 +36,12 @@ namespace GameScripts
 
         private void OnTriggerEnter2D(Collider2D other)
         {
+            if (_isEntered)
+            {
+                return;
+            }
+
+            _isEntered = true;
             MessageManager.Broadcast(MessageName.GameStateChange, GameState.SwitchStage);
             QuestManager.modifyPropertyValue(TrackingPropertyName.RunThroughPortalCount, ModifyType.ADD, 1);
             StartCoroutine(LoadNextScene());

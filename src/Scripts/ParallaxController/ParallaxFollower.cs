@@ -10,7 +10,7 @@ namespace GameScripts
         public float parallaxScales = 1f;
         public float offsetMoveX;
 
-        private Vector3 _moveVelocity;
+        private Vector3[] _moveVelocity;
         private Transform followTransform;
         private Vector3 lastFollowPos;
         private Vector3 _tempPos = new Vector3();
@@ -25,6 +25,7 @@ namespace GameScripts
             _currentIndex = 0;
             camSizeX = Camera.main.orthographicSize * Camera.main.aspect;
             _tempPos = Vector3.zero;
+            _moveVelocity = new Vector3[backgrounds.Length];
             originPos = backgrounds[0].transform.localPosition;
             ResetPos();
         }
@@ -60,7 +61,7 @@ namespace GameScripts
                 }
                 else
                 {
-                    backgrounds[i].m_Transform.position = Vector3.SmoothDamp(backgrounds[i].m_Transform.position, _tempPos, ref _moveVelocity, 0.001f);
+                    backgrounds[i].m_Transform.position = Vector3.SmoothDamp(backgrounds[i].m_Transform.position, _tempPos, ref _moveVelocity[i], 0.001f);
                 }
             }
 

@@ -106,6 +106,10 @@ namespace GameScripts
                             });
                     break;
                 case GameState.PlayerReborn:
+                    if (offsetChangeTweener != null)
+                    {
+                        offsetChangeTweener.Kill();
+                    }
                     isFollowing = true;
                     offsetChangeTweener = DOTween.To(() => currentOffsetX, v => currentOffsetX = v, originOffsetX, 1f);
                     break;

@@ -54,7 +54,7 @@ namespace GameScripts
                     }
                 }
             }
-            else if (cullType == (cullType | CullType.DespawnOnOutOfLeftScreen))
+            if (cullType == (cullType | CullType.DespawnOnOutOfLeftScreen))
             {
                 if (m_Transform.position.x < m_Cam.position.x)
                 {
@@ -64,7 +64,7 @@ namespace GameScripts
                     }
                 }
             }
-            else if (cullType == (cullType | CullType.DespawnOnOutOfRightScreen))
+            if (cullType == (cullType | CullType.DespawnOnOutOfRightScreen))
             {
                 if (m_Transform.position.x > m_Cam.position.x)
                 {

@@ -111,6 +111,8 @@ namespace CustomPool
             public GameObject prefab;
             public Transform parent;
             public readonly List<Transform> items = new List<Transform>();
+            // copies handed out inactive, until their caller activates them or they are despawned
+            public readonly HashSet<Transform> handedOut = new HashSet<Transform>();
         }
 
         #region Variables
@@ -157,10 +159,15 @@ namespace CustomPool
             for (int i = 0; i < entry.items.Count; i++)
             {
                 Transform item = entry.items[i];
-                if (!item.gameObject.activeSelf)
+                if (item.gameObject.activeSelf)
+                {
+                    entry.handedOut.Remove(item);
+                }
+                else if (!entry.handedOut.Contains(item))
                 {
                     item.position = position;
                     item.gameObject.SetActive(isActive);
+                    if (!isActive) entry.handedOut.Add(item);
                     return item;
                 }
             }
@@ -168,6 +175,7 @@ namespace CustomPool
             GameObject copy = UnityEngine.Object.Instantiate(entry.prefab, position, entry.prefab.transform.rotation, entry.parent);
             copy.SetActive(isActive);
             entry.items.Add(copy.transform);
+            if (!isActive) entry.handedOut.Add(copy.transform);
             return copy.transform;
         }
 
@@ -179,6 +187,11 @@ namespace CustomPool
             }
 
             item.gameObject.SetActive(false);
+            PoolEntry entry;
+            if (_dicEntry.TryGetValue(poolKey, out entry))
+            {
+                entry.handedOut.Remove(item);
+            }
         }
 
         #endregion

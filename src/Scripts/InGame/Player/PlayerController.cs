@@ -289,7 +289,10 @@ namespace GameScripts
                     if (_isCanDoubleJump && isJump)
                     {
                         isJump = false;
-                        currentState = PlayerState.DoubleJump;
+                        if (isCanControlMove)
+                        {
+                            currentState = PlayerState.DoubleJump;
+                        }
                     }
                     else if (isOnGround)
                     {

@@ -181,6 +181,7 @@ namespace GameScripts
             _currentDelayAttack = 0;
             _currentDelayFindEnemy = 0;
             _currentDelayDmg = 0;
+            tfCurrentEnemy = null;
             tfCloud1.localPosition = Vector3.left * 17.0f;
             ClearLightning();
         }

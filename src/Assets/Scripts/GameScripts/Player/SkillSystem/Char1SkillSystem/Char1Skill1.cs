@@ -7,6 +7,7 @@ namespace GameScripts
     {
         private float _currentDelayDmg;
         private float delayDmg = 1;
+        private int _dmgFrame;
         private void Update()
         {
             if (_currentDelayDmg > 0)
@@ -24,11 +25,12 @@ namespace GameScripts
 
         private void OnTriggerStay2D(Collider2D other)
         {
-            if (_currentDelayDmg > 0) return;
+            if (_currentDelayDmg > 0 && _dmgFrame != Time.frameCount) return;
 
             if (other.gameObject.layer != 9) return;
 
             _currentDelayDmg = delayDmg;
+            _dmgFrame = Time.frameCount;
             other.GetComponent<EnemyHealth>().TakenDamage(damage);
         }
     }

@@ -128,6 +128,7 @@ namespace GameScripts
                     if (_currentWaitTime >= skillWaitTime)
                     {
                         currentState = FlashState.Despawn;
+                        return;
                     }
 
                     _currentDelayTrackTarget -= Time.deltaTime;

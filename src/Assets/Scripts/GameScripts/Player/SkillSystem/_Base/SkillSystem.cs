@@ -207,7 +207,7 @@ namespace GameScripts
             {
                 case 1:
                     _skill1Duration = 0;
-                    playerController.isCanControlMove = true;
+                    playerController.isCanControlMove = !(_skill2Duration > 0 && skillData.skill2.isControlMove);
 
                     if (!skillData.skill1.canUseWithBaseAttack)
                     {
@@ -226,7 +226,7 @@ namespace GameScripts
                     break;
                 case 2:
                     _skill2Duration = 0;
-                    playerController.isCanControlMove = true;
+                    playerController.isCanControlMove = !(_skill1Duration > 0 && skillData.skill1.isControlMove);
 
                     if (!skillData.skill2.canUseWithBaseAttack)
                     {
