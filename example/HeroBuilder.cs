@@ -55,7 +55,7 @@ namespace Example
             meteor.AddComponent<Rigidbody2D>().gravityScale = 0f;
             var skill2 = meteor.AddComponent<Char1Skill2>();
             skill2.moveSpeed = 15f;
-            skill2.localPosXStopMove = -2.5f;
+            skill2.localPosYStopMove = -2.5f;
             skill2.trail = meteor.AddComponent<TrailRenderer>();
             skill2.ptcsExplosion = Make<ParticleSystem>("EfxExplosion", meteor.transform);
             skill2.colDmg = EnemyDamage(Make("Damage", meteor.transform), new Vector2(1f, 1f));

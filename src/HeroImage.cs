@@ -8,14 +8,14 @@ public class HeroImage : MonoBehaviour {
 	public Toggle toggleHero;
 
 	public Vector3 localPositionOnHeroPanel;
-	private Vector3 localPoisonOnMainMenu;
+	private Vector3 localPositionOnMainMenu;
 
 	private string _animAction = "action";
 	private string _animIdle = "idle";
 
 	void Awake()
 	{
-		localPoisonOnMainMenu = transform.localPosition;
+		localPositionOnMainMenu = transform.localPosition;
 	}
 
 	public void MoveToPanelUpgrade(float moveTime)
@@ -45,7 +45,7 @@ public class HeroImage : MonoBehaviour {
 	{
 		transform.DOKill ();
 		transform.DOScale (1f, moveTime).SetDelay(delay);
-		transform.DOLocalMove (localPoisonOnMainMenu, moveTime).SetDelay(delay).SetEase (Ease.InOutSine).OnComplete (()=> {
+		transform.DOLocalMove (localPositionOnMainMenu, moveTime).SetDelay(delay).SetEase (Ease.InOutSine).OnComplete (()=> {
 			toggleHero.gameObject.SetActive (true);
 			gameObject.SetActive (false);
 		});
@@ -58,7 +58,7 @@ public class HeroImage : MonoBehaviour {
 		toggleHero.gameObject.SetActive (true);
 		gameObject.SetActive (false);
 
-		transform.localPosition = localPoisonOnMainMenu;
+		transform.localPosition = localPositionOnMainMenu;
 		transform.localScale = Vector3.one;
 	}
 

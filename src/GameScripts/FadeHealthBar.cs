@@ -9,7 +9,7 @@ namespace GameScripts
         public Image imgFadeHealthBar;
         public Image imgHealthBar;
 
-        private float _floatOriginHealth;
+        private float _originHealth;
         private float _fadeHealthBarFillValue = 1;
         private float _healthBarFillValue = 1;
         private float _currentFillValue;
@@ -29,7 +29,7 @@ namespace GameScripts
                 tween.Kill();
             }
 
-            _newFillValue = Mathf.Clamp01(newHealth / _floatOriginHealth);
+            _newFillValue = Mathf.Clamp01(newHealth / _originHealth);
             if (_newFillValue < _currentFillValue)
             {
                 _healthBarFillValue = _newFillValue;
@@ -51,7 +51,7 @@ namespace GameScripts
             if (tween != null)
                 tween.Kill();
 
-            _floatOriginHealth = GameManager.instance.playerStartHealth;
+            _originHealth = GameManager.instance.playerStartHealth;
             _fadeHealthBarFillValue = 1;
             _healthBarFillValue = 1;
             _currentFillValue = 1;

@@ -28,8 +28,8 @@ namespace GameScripts
                 return;
             }
 
-            int tmpLength = maxEnemyCanSpawn > listEnemySpawnPos.Length ? listEnemySpawnPos.Length : maxEnemyCanSpawn;
-            int randomEnemyNumber = Random.Range(1, tmpLength + 1);
+            int maxEnemyNumber = maxEnemyCanSpawn > listEnemySpawnPos.Length ? listEnemySpawnPos.Length : maxEnemyCanSpawn;
+            int randomEnemyNumber = Random.Range(1, maxEnemyNumber + 1);
 
             for (int i = 0; i < randomEnemyNumber; i++)
             {

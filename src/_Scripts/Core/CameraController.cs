@@ -206,8 +206,8 @@ namespace GameScripts
             //manual vibration
             if (duration > 1f)
             {
-                int milisecondDuration = (int)duration;
-                long[] milisecondPattern = new long[milisecondDuration];
+                int secondCount = (int)duration;
+                long[] milisecondPattern = new long[secondCount];
                 for (int i = 0; i < milisecondPattern.Length; i++)
                 {
                     milisecondPattern[i] = 1000;
@@ -245,8 +245,8 @@ namespace GameScripts
             //manual vibration
             if (_durationShakeEventTime > 1f)
             {
-                int milisecondDuration = (int)_durationShakeEventTime;
-                long[] milisecondPattern = new long[milisecondDuration];
+                int secondCount = (int)_durationShakeEventTime;
+                long[] milisecondPattern = new long[secondCount];
                 for (int i = 0; i < milisecondPattern.Length; i++)
                 {
                     milisecondPattern[i] = 1000;

@@ -4,7 +4,7 @@ public class PingPongMovement : MonoBehaviour
 {
 	public enum MoveDirection{Horizontal, Vertical}
 
-	public bool useRigidBbody2D;
+	public bool useRigidbody2D;
 
 	public MoveDirection moveDirection;
 
@@ -26,7 +26,7 @@ public class PingPongMovement : MonoBehaviour
 
 	void Awake()
 	{
-		if(useRigidBbody2D)
+		if(useRigidbody2D)
 		{
 			m_Rigidbody2D = GetComponent<Rigidbody2D>();
 		}
@@ -51,7 +51,7 @@ public class PingPongMovement : MonoBehaviour
 			_gliderProgress = 0;
 			_direction *= -1;
 		}
-		if(!useRigidBbody2D)
+		if(!useRigidbody2D)
 		{
 			_nextPos.Set(m_Transform.position.x + _currentVelocity.x * Time.deltaTime, m_Transform.position.y + _currentVelocity.y * Time.deltaTime, m_Transform.position.z);
 			m_Transform.position = _nextPos;

@@ -6,7 +6,7 @@ namespace GameScripts
     public class Char1Skill2 : MonoBehaviour
     {
         public float moveSpeed;
-        public float localPosXStopMove;
+        public float localPosYStopMove;
         public TrailRenderer trail;
         public ParticleSystem ptcsExplosion;
         public Collider2D colDmg;
@@ -22,7 +22,7 @@ namespace GameScripts
 
         private float _spawnOffsetX = 3f;
         private float _spawnOffsetY = 2f;
-        private float _desSpawnOffsetX = 2;
+        private float _despawnOffsetX = 2;
 
         public Char1SkillSystem skillSystem { get; set; }
 
@@ -49,11 +49,11 @@ namespace GameScripts
         {
             if (isMoving)
             {
-                if (m_Transform.localPosition.y <= localPosXStopMove)
+                if (m_Transform.localPosition.y <= localPosYStopMove)
                 {
                     isMoving = false;
                     m_rigidBody2d.velocity = Vector2.zero;
-                    m_Transform.localPosition = new Vector3(m_Transform.localPosition.x, localPosXStopMove, 0);
+                    m_Transform.localPosition = new Vector3(m_Transform.localPosition.x, localPosYStopMove, 0);
                     colExplosion.enabled = true;
                     ptcsExplosion.Play();
                 }
@@ -67,7 +67,7 @@ namespace GameScripts
                     colExplosion.enabled = false;
                 }
 
-                if (m_Transform.position.x < m_Cam.position.x - _camSize.x - _desSpawnOffsetX || m_Transform.position.x > m_Cam.position.x + _camSize.x + _desSpawnOffsetX)
+                if (m_Transform.position.x < m_Cam.position.x - _camSize.x - _despawnOffsetX || m_Transform.position.x > m_Cam.position.x + _camSize.x + _despawnOffsetX)
                 {
                     Despawn();
                 }

@@ -106,7 +106,7 @@ namespace GameScripts
         {
             _skill1Duration = 0;
             _skill2Duration = 0;
-            _isDisableBaseAttackBySkill = 0;
+            _baseAttackDisablingSkillCount = 0;
 
             _baseAttackCooldown = skillData.baseAttack.coolDown;
             _currentSkill1Mana = skillData.skill1.manaCost;
@@ -165,7 +165,7 @@ namespace GameScripts
                 _currentBaseAttackCooldown -= Time.deltaTime;
 
                 GamePlayUIController.instance.pnlGamePlay.SetBaseAttackOverlay((_baseAttackCooldown - _currentBaseAttackCooldown) / _baseAttackCooldown);
-                if (_currentBaseAttackCooldown <= 0 && _isDisableBaseAttackBySkill == 0)
+                if (_currentBaseAttackCooldown <= 0 && _baseAttackDisablingSkillCount == 0)
                 {
                     GamePlayUIController.instance.pnlGamePlay.SetBaseAttackInteractable(true);
                 }
@@ -211,8 +211,8 @@ namespace GameScripts
 
                     if (!skillData.skill1.canUseWithBaseAttack)
                     {
-                        _isDisableBaseAttackBySkill--;
-                        if (_isDisableBaseAttackBySkill == 0 && _currentBaseAttackCooldown <= 0)
+                        _baseAttackDisablingSkillCount--;
+                        if (_baseAttackDisablingSkillCount == 0 && _currentBaseAttackCooldown <= 0)
                         {
                             GamePlayUIController.instance.pnlGamePlay.SetBaseAttackInteractable(true);
                         }
@@ -230,8 +230,8 @@ namespace GameScripts
 
                     if (!skillData.skill2.canUseWithBaseAttack)
                     {
-                        _isDisableBaseAttackBySkill--;
-                        if (_isDisableBaseAttackBySkill == 0 && _currentBaseAttackCooldown <= 0)
+                        _baseAttackDisablingSkillCount--;
+                        if (_baseAttackDisablingSkillCount == 0 && _currentBaseAttackCooldown <= 0)
                         {
                             GamePlayUIController.instance.pnlGamePlay.SetBaseAttackInteractable(true);
                         }
@@ -292,7 +292,7 @@ namespace GameScripts
 
             if (!skillData.skill1.canUseWithBaseAttack)
             {
-                _isDisableBaseAttackBySkill++;
+                _baseAttackDisablingSkillCount++;
                 GamePlayUIController.instance.pnlGamePlay.SetBaseAttackInteractable(false);
             }
 
@@ -320,7 +320,7 @@ namespace GameScripts
 
             if (!skillData.skill2.canUseWithBaseAttack)
             {
-                _isDisableBaseAttackBySkill++;
+                _baseAttackDisablingSkillCount++;
                 GamePlayUIController.instance.pnlGamePlay.SetBaseAttackInteractable(false);
             }
 
@@ -371,12 +371,12 @@ namespace GameScripts
             return _currentSkill2Mana >= skillData.skill2.manaCost;
         }
 
-        private int _isDisableBaseAttackBySkill;
+        private int _baseAttackDisablingSkillCount;
 
-        private void RestoreMana(float m)
+        private void RestoreMana(float amount)
         {
-            _currentSkill1Mana += m;
-            _currentSkill2Mana += m;
+            _currentSkill1Mana += amount;
+            _currentSkill2Mana += amount;
 
             if (_currentSkill1Mana >= skillData.skill1.manaCost)
             {
