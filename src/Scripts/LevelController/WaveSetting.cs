@@ -20,12 +20,12 @@ namespace GameScripts
         public float currentWaveDuration {get; set;}
         public float delaySpawnPlatform
         {
-            get => Random.Range(distanceBetweenPlatform.x, distanceBetweenPlatform.y) / 7f;
+            get => Random.Range(distanceBetweenPlatform.x, distanceBetweenPlatform.y) / GameConstant.gameSpeedForCalWaveTime;
         }
 
         public void GetWaveDuration()
         {
-            currentWaveDuration = waveLength / 7f;
+            currentWaveDuration = waveLength / GameConstant.gameSpeedForCalWaveTime;
         }
     }
 }

@@ -12,8 +12,7 @@ namespace GameScripts
 
         void OnTriggerEnter2D(Collider2D other)
         {
-            int otherLayer = other.gameObject.layer;
-            if (otherLayer == 9)
+            if (other.gameObject.layer == (int)GameConstant.Layer.Enemy)
             {
                 if (other.GetComponent<EnemyHealth>().TakenDamage(damage))
                 {

@@ -188,7 +188,7 @@ namespace GameScripts
                 }
             }
           
-            SceneManager.LoadScene(2);
+            SceneManager.LoadScene((int)ScenesName.LoadingStory);
         }
 
         private void OnClickBack()

@@ -11,7 +11,7 @@ namespace GameScripts
         {
             if (currentHealth < 10)
                 return 3000;
-            else if (currentHealth < coinPerGem)
+            else if (currentHealth < 20)
                 return 5000;
             else
                 return 10000;

@@ -156,7 +156,7 @@ namespace GameScripts
                 OnHide();
                 CustomMessage.MessageManager.Broadcast(CustomMessage.MessageName.RebornPlayer);
             }
-            else if (_currentGem * 20 >= _rebornCoin)
+            else if (_currentGem * GameConstant.coinPerGem >= _rebornCoin)
             {
                 PopupController.ShowBuyCoinPopup(_rebornCoin, OnBuyCoinSuccess, null, () =>
                 {

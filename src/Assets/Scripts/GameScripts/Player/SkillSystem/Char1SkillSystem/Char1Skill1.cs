@@ -18,7 +18,7 @@ namespace GameScripts
 
         private void OnTriggerEnter2D(Collider2D other)
         {
-            if (other.gameObject.layer != 9) return;
+            if (other.gameObject.layer != (int)GameConstant.Layer.Enemy) return;
 
             other.GetComponent<EnemyHealth>().TakenDamage(damage);
         }
@@ -27,7 +27,7 @@ namespace GameScripts
         {
             if (_currentDelayDmg > 0 && _dmgFrame != Time.frameCount) return;
 
-            if (other.gameObject.layer != 9) return;
+            if (other.gameObject.layer != (int)GameConstant.Layer.Enemy) return;
 
             _currentDelayDmg = delayDmg;
             _dmgFrame = Time.frameCount;

@@ -114,7 +114,7 @@ namespace GameScripts
 
         private void OnTriggerEnter2D(Collider2D other)
         {
-            if (other.gameObject.layer == 9 && currentEnemyDamaged != other.gameObject)
+            if (other.gameObject.layer == (int)GameConstant.Layer.Enemy && currentEnemyDamaged != other.gameObject)
             {
                 currentEnemyDamaged = other.gameObject;
                 other.GetComponent<EnemyHealth>().TakenDamage(damage);
