@@ -148,7 +148,7 @@ namespace Example
             boss.offsetSpawnPos = new Vector2(3f, 1f);
             boss.damageObjectSpawnPoint = Make("DamageObjectSpawnPoint", boss.transform).transform;
             boss.damageObjectSpawnPoint.localPosition = new Vector3(-0.8f, 0.2f, 0f);
-            boss.listRangeOffsetXAttackSkill1 = new[] { new Vector2(-2.6f, -2.2f), new Vector2(-1.4f, -1f) };
+            boss.listRangeOffsetYAttackSkill1 = new[] { new Vector2(-2.6f, -2.2f), new Vector2(-1.4f, -1f) };
             return boss.gameObject;
         }
 

@@ -276,14 +276,14 @@ namespace GameScripts
             GetIdleTime();
             MakeAttack();
         }
-        private void OnHealthChange(int _currentHealth, int health)
+        private void OnHealthChange(int currentHealth, int originHealth)
         {
-            if (_currentHealth <= 0 || _currentHealth == health)
+            if (currentHealth <= 0 || currentHealth == originHealth)
                 return;
-            OnHurt(_currentHealth, health);
+            OnHurt(currentHealth, originHealth);
         }
 
-        protected virtual void OnHurt(int _currentHealth, int health)
+        protected virtual void OnHurt(int currentHealth, int originHealth)
         {
             if (isIdle)
             {

@@ -8,7 +8,7 @@ namespace GameScripts
     public class BossLilith : BaseBoss
     {
         public Transform damageObjectSpawnPoint;
-        public Vector2[] listRangeOffsetXAttackSkill1;
+        public Vector2[] listRangeOffsetYAttackSkill1;
         public int numberProjectileRangeAttackType1
         {
             get;
@@ -80,10 +80,10 @@ namespace GameScripts
             ((SpineBaseState)fsm.currentState).OnAnimationComplete(entry);
         }
 
-        protected override void OnHurt(int _currentHealth, int health)
+        protected override void OnHurt(int currentHealth, int originHealth)
         {
-            base.OnHurt(_currentHealth, health);
-            float rate = (float)_currentHealth / (float)health;
+            base.OnHurt(currentHealth, originHealth);
+            float rate = (float)currentHealth / originHealth;
             if (rate < 0.2f)
             {
                 numberProjectileRangeAttackType1 = 9;
@@ -126,10 +126,10 @@ namespace GameScripts
 
         public void AttackSkill1(int indexSpawn)
         {
-            int randomRangeIndex = Random.Range(0, listRangeOffsetXAttackSkill1.Length);
-            float offsetSpawnPosX = _camTransform.position.x + _camSize.x + Random.Range(1f, 1.5f) + 0.25f * indexSpawn;
-            float offsetSpawnPosY = _camTransform.position.y + Random.Range(listRangeOffsetXAttackSkill1[randomRangeIndex].x, listRangeOffsetXAttackSkill1[randomRangeIndex].y);
-            Vector3 spawnPos = new Vector3(offsetSpawnPosX, offsetSpawnPosY, 10f);
+            int randomRangeIndex = Random.Range(0, listRangeOffsetYAttackSkill1.Length);
+            float spawnPosX = _camTransform.position.x + _camSize.x + Random.Range(1f, 1.5f) + 0.25f * indexSpawn;
+            float spawnPosY = _camTransform.position.y + Random.Range(listRangeOffsetYAttackSkill1[randomRangeIndex].x, listRangeOffsetYAttackSkill1[randomRangeIndex].y);
+            Vector3 spawnPos = new Vector3(spawnPosX, spawnPosY, 10f);
             CustomPool.PoolManager.GetPool(CustomPool.PoolName.PoolEnemy).Spawn(CustomPool.PoolKey.LilithSkill1, spawnPos, true);
         }
 

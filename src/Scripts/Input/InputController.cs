@@ -60,7 +60,7 @@ namespace GameScripts
             bt2();
         }
 
-        private Touch t;
+        private Touch touch;
 
         private void MobileInputUpdate()
         {
@@ -68,8 +68,8 @@ namespace GameScripts
             if (EventSystem.current.currentSelectedGameObject != null) return;
             for (int i = 0; i < Input.touchCount; ++i)
             {
-                t = Input.GetTouch(i);
-                if (t.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(t.fingerId))
+                touch = Input.GetTouch(i);
+                if (touch.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                     isTouchBegan = true;
             }
         }

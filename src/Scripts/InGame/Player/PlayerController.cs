@@ -149,10 +149,7 @@ namespace GameScripts
                 case PlayerState.Jump:
                 {
                     skeletonAnimation.state.SetAnimation(0, jumpAnimationName, false);
-                    GameScripts.PlayerController m_PlayerController = this;
-                    var vector2 = Vector2.up;
-                    m_PlayerController.m_Rigidbody2D.velocity =
-                        vector2 * jumpVelocity;
+                    m_Rigidbody2D.velocity = Vector2.up * jumpVelocity;
                     playerSound.PlayerJump();
                     break;
                 }
@@ -163,10 +160,7 @@ namespace GameScripts
                     PoolManager.GetPool(PoolName.PoolAllScene)
                         .Spawn(PoolKey.Efx_Player_DoubleJump,
                             (m_Transform.position + Vector3.right * (0.8f) + Vector3.up * (0.75f)), true);
-                    GameScripts.PlayerController m_PlayerController = this;
-                    var vector2 = Vector2.up;
-                    m_PlayerController.m_Rigidbody2D.velocity =
-                        vector2 * doubleJumpVelocity;
+                    m_Rigidbody2D.velocity = Vector2.up * doubleJumpVelocity;
                     QuestManager.modifyPropertyValue(TrackingPropertyName.DoubleJumpCount, ModifyType.ADD, 1);
                     playerSound.PlayerJump();
                     break;
@@ -335,7 +329,7 @@ namespace GameScripts
             isCanControlMove = true;
             m_Rigidbody2D.velocity = Vector2.zero;
             _runSpeedScale = 1f;
-            originSpeed = 5f;
+            originSpeed = GameConstant.startGameSpeed;
             runSpeed = originSpeed;
             currentSpeed = runSpeed;
             OnEnterState(PlayerState.Fall);

@@ -51,7 +51,7 @@ namespace GameScripts
 
         #region Public Method
 
-        public void Healing(int h, bool restoreAll = false)
+        public void Healing(int amount, bool restoreAll = false)
         {
             if (restoreAll)
             {
@@ -59,7 +59,7 @@ namespace GameScripts
             }
             else
             {
-                _currentHealth += h;
+                _currentHealth += amount;
                 if (_currentHealth > _originHealth)
                 {
                     _currentHealth = _originHealth;

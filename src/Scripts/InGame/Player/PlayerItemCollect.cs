@@ -46,7 +46,7 @@ namespace GameScripts
                 case CollectiblesItemType.HealthItem:
                 {
                     playerSound.ItemCollect();
-                    playerHealth.Healing(2);
+                    playerHealth.Healing(GameConstant.soulBoxHealthRestore);
                     QuestManager.modifyPropertyValue(TrackingPropertyName.BreakSoulBoxCount, ModifyType.ADD, 1);
                     break;
                 }

@@ -5,14 +5,14 @@ namespace GameScripts
 {
     public class PlayerStatusEffect : MonoBehaviour
     {
-        public bool isProtected => _currentProtectByItemDuration > 0 || _isProtectedBySkillCount > 0;
+        public bool isProtected => _currentProtectByItemDuration > 0 || _protectedBySkillCount > 0;
 
         #region Variables
 
         public GameObject gojMagetTrigger;
         public GameObject gojItemProtectEfx;
 
-        private int _isProtectedBySkillCount;
+        private int _protectedBySkillCount;
 
         private float _currentMagnetEffectDuration;
         private float _currentProtectByItemDuration;
@@ -63,18 +63,18 @@ namespace GameScripts
             {
                 case PlayerEffectType.Magnet:
                 {
-                    _currentMagnetEffectDuration = 15f;
+                    _currentMagnetEffectDuration = GameConstant.magnetEffectDuration;
                     gojMagetTrigger.SetActive(true);
                     break;
                 }
                 case PlayerEffectType.ProtectBySkill:
                 {
-                    _isProtectedBySkillCount++;
+                    _protectedBySkillCount++;
                     break;
                 }
                 case PlayerEffectType.ProtectByItem:
                 {
-                    _currentProtectByItemDuration = 8f;
+                    _currentProtectByItemDuration = GameConstant.protectByItemDuration;
                     gojItemProtectEfx.SetActive(true);
                     break;
                 }
@@ -87,9 +87,9 @@ namespace GameScripts
             {
                 case PlayerEffectType.ProtectBySkill:
                 {
-                    if (_isProtectedBySkillCount  >0 )
+                    if (_protectedBySkillCount  >0 )
                     {
-                        _isProtectedBySkillCount--;
+                        _protectedBySkillCount--;
                     }
                     break;
                 }
@@ -99,7 +99,7 @@ namespace GameScripts
         public void ResetValue()
         {
             _currentProtectByItemDuration = 0;
-            _isProtectedBySkillCount = 0;
+            _protectedBySkillCount = 0;
             _currentMagnetEffectDuration = 0;
             gojMagetTrigger.SetActive(false);
             gojItemProtectEfx.SetActive(false);

@@ -21,7 +21,7 @@ namespace GameScripts
         void Awake()
         {
             m_Transform = transform;
-            GetComponent<TrailRenderer>().sortingLayerID = -1361175411;
+            GetComponent<TrailRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
         }
 
         void Start()

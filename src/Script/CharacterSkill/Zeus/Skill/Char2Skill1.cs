@@ -79,7 +79,7 @@ namespace GameScripts
         void Awake()
         {
             m_Transform = transform;
-            base.GetComponent<LineRenderer>().sortingLayerID = -1361175411;
+            base.GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
 
             for (int i = 0; i < arrEfxLightingPoint.Length; i++)
             {
@@ -147,7 +147,7 @@ namespace GameScripts
         {
             ResetValue();
             _detectPos.Set(m_Cam.position.x + detectOffet.x, m_Cam.position.y + detectOffet.y, 0); // CenterPoint of box detect
-            int length = Physics2D.OverlapBoxNonAlloc(_detectPos, detectSize, 0f, arrCol, 512);
+            int length = Physics2D.OverlapBoxNonAlloc(_detectPos, detectSize, 0f, arrCol, 1 << (int)GameConstant.Layer.Enemy);
             if (length > 0)
             {
                 for (int i = 0; i < length; i++)

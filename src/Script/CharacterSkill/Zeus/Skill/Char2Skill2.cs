@@ -35,7 +35,7 @@ namespace GameScripts
         void Awake()
         {
             m_Transform = transform;
-            base.GetComponent<LineRenderer>().sortingLayerID = -1361175411;
+            base.GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
 
             tfCloud1.localPosition = Vector3.left * 17.0f;
 
@@ -137,7 +137,7 @@ namespace GameScripts
         void Attack()
         {
             isCanAttack = true;
-            int length = Physics2D.OverlapBoxNonAlloc(m_Transform.position + (Vector3)detectOffset, detectSize, 0f, arrCol, 512);
+            int length = Physics2D.OverlapBoxNonAlloc(m_Transform.position + (Vector3)detectOffset, detectSize, 0f, arrCol, 1 << (int)GameConstant.Layer.Enemy);
             if (length > 0)
             {
                 for (int i = 0; i < length; i++)
