@@ -174,7 +174,7 @@ namespace GameScripts
             healthBar.gameObject.SetActive(false);
             health.changeHealth += OnHealthChange;
             health.changeHealth += healthBar.UpdateHealth;
-            CustomMessage.MessageManager.AddListener<GameState>(CustomMessage.MessageName.GameStateChange, OnGameStateChange);
+            MessageManager.AddListener<GameState>(MessageName.GameStateChange, OnGameStateChange);
         }
 
         protected virtual void Start()
@@ -272,7 +272,7 @@ namespace GameScripts
         public void StartBattle()
         {
             healthBar.gameObject.SetActive(true);
-            CustomMessage.MessageManager.Broadcast(MessageName.GameStateChange, GameState.StartBossBattle);
+            MessageManager.Broadcast(MessageName.GameStateChange, GameState.StartBossBattle);
             GetIdleTime();
             MakeAttack();
         }
@@ -304,7 +304,7 @@ namespace GameScripts
             GameController.instance.bossKillCount += 1;
 
             fsm.ChangeState(gonnaDieState);
-            CustomMessage.MessageManager.Broadcast<GameState>(CustomMessage.MessageName.GameStateChange, GameState.KilledBoss);
+            MessageManager.Broadcast<GameState>(MessageName.GameStateChange, GameState.KilledBoss);
         }
         public void PlayAnimation(string animationName, bool loop = false, int trackIndex = 0)
         {

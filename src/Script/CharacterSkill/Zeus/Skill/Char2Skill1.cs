@@ -79,7 +79,7 @@ namespace GameScripts
         void Awake()
         {
             m_Transform = transform;
-            base.GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
+            GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
 
             for (int i = 0; i < arrEfxLightingPoint.Length; i++)
             {

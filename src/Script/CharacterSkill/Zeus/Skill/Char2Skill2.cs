@@ -35,7 +35,7 @@ namespace GameScripts
         void Awake()
         {
             m_Transform = transform;
-            base.GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
+            GetComponent<LineRenderer>().sortingLayerID = (int)GameConstant.SortingLayers.MediumFront;
 
             tfCloud1.localPosition = Vector3.left * 17.0f;
 
